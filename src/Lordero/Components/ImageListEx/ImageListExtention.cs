@@ -1,0 +1,68 @@
+using System;
+using Lordero.Components.IconListEx ;
+using Xicon = System.Drawing.Icon;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Drawing2D;
+
+
+namespace Lordero.Components.ImageListEx
+{
+	#region Enumerations
+
+	/// <summary>
+	/// Size codes used when choosing the system image list.
+	/// </summary>
+	public enum SysImageListSize
+	{
+		largeIcons = 0x0,
+		smallIcons = 0x1,
+		extraLargeIcons = 0x2,
+	}
+
+	/// <summary>
+	/// Flags; they may be combined, for example selected together with the link overlay.
+	/// </summary>
+	[Flags()]
+	public enum ShellIconStateConstants
+	{	
+		ShellIconStateNormal       = 0x0	    ,
+		ShellIconStateLinkOverlay  = 0x8000	,
+		ShellIconStateSelected     = 0x00010000,
+		ShellIconStateOpen         = 0x2	    ,
+		ShellIconAddOverlays       = 0x20	    
+	}
+	
+	/// <summary>
+	/// Flags for drawing an image list item; several may be OR'ed into one value.
+	/// </summary>
+	[Flags()]
+	public enum ImageListDrawItemConstants
+	{
+		ILD_NORMAL       = 0x0,
+		ILD_TRANSPARENT  = 0x1,
+		ILD_BLEND25      = 0x2,
+		ILD_SELECTED     = 0x4,
+		ILD_MASK         = 0x10,
+		ILD_IMAGE        = 0x20,
+		ILD_ROP          = 0x40,
+		ILD_PRESERVEALPHA= 0x1000,
+		ILD_SCALE        = 0x2000,
+		ILD_DPISCALE     = 0x4000
+	}
+	
+	/// <summary>
+	/// Flags for the drawing state; the effects may be combined.
+	/// </summary>
+	[Flags()]
+	public enum ImageListDrawStateConstants
+	{
+		ILS_NORMAL   = 0x0,
+		ILS_GLOW     = 0x1,
+		ILS_SHADOW   = 0x2,
+		ILS_SATURATE = 0x4,
+		ILS_ALPHA    = 0x8
+	}
+	
+	#endregion
+}

@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using Lordero.Utilities.Zip;
+
+namespace XStart.Libraries.Methods
+{
+	/// <summary>
+	/// Unpacks a zipped theme into a folder of ThemesPath named after the file.
+	/// </summary>
+	public struct theme_struct
+	{
+		public bool ImportThemeFile(string filePath)
+		{
+			if (!File.Exists(filePath))
+			{return false;}
+			XStart.Libraries.Variables.VariablesLib VariablesLibrary = new XStart.Libraries.Variables.VariablesLib();
+			// The extension is stripped twice, so "Blue%20Sky.theme.zip" becomes folder "Blue
+			// Sky".
+			string text = VariablesLibrary.Path.ThemesPath + "\\" + Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(filePath)).Replace("%20", " ").TrimStart(new char[0])
+			                                                                                                                    .TrimEnd(new char[0]);
+			if (!Directory.Exists(text))
+			{
+				Directory.CreateDirectory(text);
+			}
+			ZipInputStream zipInputStream = null;
+			ZipEntry zipEntry = null;
+			try
+			{
+				// Trailing separator makes the prefix check below reject sibling folders such as
+				// "Blue Sky2".
+				string themeFolder = Path.GetFullPath(text).TrimEnd(new char[]{'\\'}) + "\\";
+				zipInputStream = new ZipInputStream(File.OpenRead(filePath));
+				while ((zipEntry = zipInputStream.GetNextEntry()) != null)
+				{
+					// Directory entries have no file name and are skipped; their folders are not
+					// created here.
+					if (!(Path.GetFileName(zipEntry.Name) != string.Empty))
+					{continue;}
+					string entryPath = Path.GetFullPath(text + "\\" + zipEntry.Name);
+					// Entries that resolve outside the theme folder, for example via "..", are
+					// skipped.
+					if (!entryPath.StartsWith(themeFolder, StringComparison.OrdinalIgnoreCase))
+					{continue;}
+					int num = 2048;
+					byte[] buffer = new byte[2048];
+					// An existing file of the same name is overwritten.
+					FileStream fileStream = File.Create(entryPath);
+					do
+					{
+						num = zipInputStream.Read(buffer, 0, buffer.Length);
+						if (num > 0)
+						{
+							fileStream.Write(buffer, 0, num);
+						}
+					}
+					while (num > 0);
+					fileStream.Close();
+					fileStream = null;
+				}
+				zipEntry = null;
+				zipInputStream.Close();
+				zipInputStream = null;
+				return true;
+			}
+			catch (Exception)
+			{
+				zipEntry = null;
+				if (zipInputStream != null)
+				{
+					zipInputStream.Close();
+				}
+				zipInputStream = null;
+			}
+			return false;
+		}
+	}
+}

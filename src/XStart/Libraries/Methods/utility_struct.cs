@@ -1,0 +1,346 @@
+using System;
+using System.IO;
+using Microsoft.Win32;
+using System.Drawing;
+using System.Drawing.Text;
+
+namespace XStart.Libraries.Methods
+{
+
+	/// <summary>
+	/// Registry and folder copy helpers plus small string checks.
+	/// </summary>
+	public struct utility_struct
+	{
+		public bool IsLink(string path)
+		{
+			// Extension comparison is case-sensitive, so ".LNK" is not treated as a link.
+			if (Path.GetExtension(path) == ".lnk")
+			{return true;}
+			if (Path.GetExtension(path) == ".url")
+			{return true;}
+			return false;
+		}
+
+		/// <summary>
+		/// Rejects the characters Windows disallows in file names; empty input returns true.
+		/// </summary>
+		public bool IsValidSystemName(string input)
+		{
+			char[] array = input.ToCharArray();
+			for (int i = 0; i < array.Length; i++)
+			{
+				if (array[i] == '"')
+				{return false;}
+				if (array[i] == '*')
+				{return false;}
+				if (array[i] == '|')
+				{return false;}
+				if (array[i] == '?')
+				{return false;}
+				if (array[i] == ':')
+				{return false;}
+				if (array[i] == '\\')
+				{return false;}
+				if (array[i] == '<')
+				{return false;}
+				if (array[i] == '>')
+				{return false;}
+				if (array[i] == '/')
+				{return false;}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Returns a reversed copy; the input array is left unchanged.
+		/// </summary>
+		public string[] InvertString(string[] input)
+		{
+			string[] array = new string[input.Length];
+			int num = 0;
+			for (int i = input.Length - 1; i >= 0; i--)
+			{
+				array[num] = input[i];
+				num++;
+			}
+			return array;
+		}
+
+		/// <summary>
+		/// Recursive copy of all subkeys and their values; the first failure stops the walk and
+		/// returns false, leaving a partial copy.
+		/// </summary>
+		public bool CopySubKeys(RegistryKey sourceKey, RegistryKey destinationKey)
+		{
+			bool result = true;
+			try
+			{
+				int subKeyCount = sourceKey.SubKeyCount;
+				if (subKeyCount > 0)
+				{
+					string[] subKeyNames = sourceKey.GetSubKeyNames();
+					for (int i = 0; i < subKeyCount; i++)
+					{
+						destinationKey.CreateSubKey(subKeyNames[i]);
+						this.CopyKeyValues(sourceKey.OpenSubKey(subKeyNames[i]), destinationKey.OpenSubKey(subKeyNames[i], true));
+						this.CopySubKeys(sourceKey.OpenSubKey(subKeyNames[i]), destinationKey.OpenSubKey(subKeyNames[i], true));
+					}
+				}
+			}
+			catch (Exception)
+			{
+				result = false;
+			}
+			return result;
+		}
+
+		public bool CopyKeyValues(RegistryKey sourceKey, RegistryKey destinationKey)
+		{
+			bool result = true;
+			try
+			{
+				int valueCount = sourceKey.ValueCount;
+				if (valueCount > 0)
+				{
+					string[] valueNames = sourceKey.GetValueNames();
+					for (int i = 0; i < valueCount; i++)
+					{
+						// Value kinds are inferred by SetValue from the managed type, so the
+						// original registry kind may not be kept.
+						destinationKey.SetValue(valueNames[i], sourceKey.GetValue(valueNames[i]));
+					}
+				}
+			}
+			catch (Exception)
+			{
+				result = false;
+			}
+			return result;
+		}
+
+		public bool CopyKeyTree(string sourcePath, string destinationPath)
+		{
+			return this.CopyKeyTree(Registry.CurrentUser, Registry.CurrentUser, sourcePath, destinationPath, false);
+		}
+
+		public bool CopyKeyTree(string sourcePath, string destinationPath, bool overwrite)
+		{
+			return this.CopyKeyTree(Registry.CurrentUser, Registry.CurrentUser, sourcePath, destinationPath, overwrite);
+		}
+
+		public bool CopyKeyTree(RegistryKey sourceKey, RegistryKey destinationKey, string sourcePath, string destinationPath)
+		{
+			return this.CopyKeyTree(sourceKey, destinationKey, sourcePath, destinationPath, false);
+		}
+
+		/// <summary>
+		/// Fails when the source is missing or the destination exists and overwrite is false; with
+		/// overwrite the destination is deleted first.
+		/// </summary>
+		public bool CopyKeyTree(RegistryKey sourceKey, RegistryKey destinationKey, string sourcePath, string destinationPath, bool overwrite)
+		{
+			bool result = true;
+			try
+			{
+				if (sourceKey.OpenSubKey(sourcePath) == null)
+				{
+					return false;
+				}
+				if (overwrite && destinationKey.OpenSubKey(destinationPath) != null)
+				{
+					destinationKey.DeleteSubKeyTree(destinationPath);
+				}
+				if (destinationKey.OpenSubKey(destinationPath) != null)
+				{
+					return false;
+				}
+				destinationKey.CreateSubKey(destinationPath);
+				this.CopyKeyValues(sourceKey.OpenSubKey(sourcePath), destinationKey.OpenSubKey(destinationPath, true));
+				this.CopySubKeys(sourceKey.OpenSubKey(sourcePath), destinationKey.OpenSubKey(destinationPath, true));
+			}
+			catch (Exception)
+			{
+				result = false;
+			}
+			return result;
+		}
+
+		public bool RenameKey(string sourcePath, string destinationPath)
+		{
+			return this.RenameKey(Registry.CurrentUser, sourcePath, destinationPath);
+		}
+
+		public bool RenameKey(RegistryKey key, string sourcePath, string destinationPath)
+		{
+			bool result = true;
+			try
+			{
+				// The copy result is ignored, so the source is deleted even when the copy returned
+				// false.
+				this.CopyKeyTree(key, key, sourcePath, destinationPath);
+				key.DeleteSubKeyTree(sourcePath);
+			}
+			catch (Exception)
+			{
+				result = false;
+			}
+			return result;
+		}
+
+		public void CheckDeleteOrderGroupKey(string registryPath)
+		{
+			this.CheckDeleteOrderGroupKey(Registry.CurrentUser, registryPath);
+		}
+
+		/// <summary>
+		/// Removes the Order value and deletes the key when it is left empty; a missing key is
+		/// swallowed.
+		/// </summary>
+		public void CheckDeleteOrderGroupKey(RegistryKey registryKey, string registryPath)
+		{
+			try
+			{
+				RegistryKey registryKey2 = registryKey.OpenSubKey(registryPath, true);
+				if ((string)registryKey2.GetValue("Order") != null)
+				{
+					registryKey2.DeleteValue("Order");
+				}
+				if (registryKey2.SubKeyCount == 0 && registryKey2.ValueCount == 0)
+				{
+					registryKey2 = null;
+					registryKey.DeleteSubKeyTree(registryPath);
+				}
+			}
+			catch (Exception)
+			{
+			}
+		}
+
+		public bool CopySubDirectories(string sourcePath, string destinationPath)
+		{
+			bool result = true;
+			try
+			{
+				string[] directories = Directory.GetDirectories(sourcePath);
+				foreach (string path in directories)
+				{
+					Directory.CreateDirectory(destinationPath + "\\" + Path.GetFileName(path));
+					this.CopySubFiles(path, destinationPath + "\\" + Path.GetFileName(path));
+					this.CopySubDirectories(path, destinationPath + "\\" + Path.GetFileName(path));
+				}
+			}
+			catch (Exception)
+			{
+				result = false;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Copies the files of one folder and, if missing, writes a desktop.ini folder icon from
+		/// shell32.dll; existing target files make File.Copy throw.
+		/// </summary>
+		public bool CopySubFiles(string sourcePath, string destinationPath)
+		{
+			XStart.Libraries.Variables.VariablesLib VariablesLibrary = new XStart.Libraries.Variables.VariablesLib();
+			bool result = true;
+			try
+			{
+				string[] files = Directory.GetFiles(sourcePath);
+				foreach (string text in files)
+				{
+					File.Copy(text, destinationPath + "\\" + Path.GetFileName(text));
+				}
+				if (!File.Exists(destinationPath + "\\desktop.ini"))
+				{
+					try
+					{
+						FileStream fileStream = new FileStream(destinationPath + "\\desktop.ini", FileMode.Create, FileAccess.Write);
+						StreamWriter streamWriter = new StreamWriter(fileStream);
+						streamWriter.WriteLine("[.ShellClassInfo]");
+						streamWriter.WriteLine("IconFile=" + Environment.GetFolderPath(Environment.SpecialFolder.System) + "\\shell32.dll");
+						// Icon index differs by Windows major version: 3 for 6 and later, 19 for
+						// earlier.
+						if (VariablesLibrary.Product.OSVersion.Major >= 6)
+						{
+							streamWriter.WriteLine("IconIndex=3");
+						}
+						else
+						{
+							streamWriter.WriteLine("IconIndex=19");
+						}
+						streamWriter.Close();
+					}
+					catch (Exception)
+					{
+					}
+				}
+				// The folder needs the System attribute for Explorer to read desktop.ini.
+				File.SetAttributes(destinationPath + "\\desktop.ini", FileAttributes.Hidden | FileAttributes.System);
+				File.SetAttributes(destinationPath, FileAttributes.System);
+			}
+			catch (Exception)
+			{
+				result = false;
+			}
+			return result;
+		}
+
+		public bool CopyDirectoryTree(string sourcePath, string destinationPath)
+		{
+			return this.CopyDirectoryTree(sourcePath, destinationPath, false);
+		}
+
+		/// <summary>
+		/// Same rules as CopyKeyTree: missing source or an existing destination without overwrite
+		/// returns false.
+		/// </summary>
+		public bool CopyDirectoryTree(string sourcePath, string destinationPath, bool overwrite)
+		{
+			bool result = true;
+			try
+			{
+				if (!Directory.Exists(sourcePath))
+				{
+					return false;
+				}
+				if (overwrite && Directory.Exists(destinationPath))
+				{
+					Directory.Delete(destinationPath, true);
+				}
+				if (Directory.Exists(destinationPath))
+				{
+					return false;
+				}
+				Directory.CreateDirectory(destinationPath);
+				this.CopySubFiles(sourcePath, destinationPath);
+				this.CopySubDirectories(sourcePath, destinationPath);
+			}
+			catch (Exception)
+			{
+				result = false;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Case-insensitive match against the installed font family names.
+		/// </summary>
+		public bool CheckFontInstalled(string name)
+		{
+			bool result = false;
+			name = name.ToLower();
+			FontFamily[] families = System.Drawing.FontFamily.Families;
+			foreach (FontFamily fontFamily in families)
+			{
+				if (!(fontFamily.Name.ToLower() != name))
+				{
+					result = true;
+					break;
+				}
+			}
+			return result;
+		}
+	}
+}
