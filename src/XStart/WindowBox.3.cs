@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.IO;
 using System.Diagnostics;
-using met;
 using Lordero.Components.ImageListEx;
 using Lordero.Components.IconListEx;
 
@@ -304,7 +303,7 @@ namespace XStart
 
             foreach (string item in Directory.GetFiles(path))
             {
-                if (Utility.IsLink(item)) counter++;
+                if (met.Utility.IsLink(item)) counter++;
             }
 
             // The result is the largest count of directories plus links found in any single folder
@@ -487,7 +486,7 @@ namespace XStart
                     {
                         foreach (string item in Directory.GetFiles(path))
                         {
-                            if (Utility.IsLink(item)) lnks++;
+                            if (met.Utility.IsLink(item)) lnks++;
                         }
                     }
 
@@ -505,7 +504,7 @@ namespace XStart
                     {
                         foreach (string item in Directory.GetFiles(path))
                         {
-                            if (Utility.IsLink(item))
+                            if (met.Utility.IsLink(item))
                             {
                                 items[counter] = Path.GetFileName(item);
                                 counter++;
@@ -827,7 +826,7 @@ namespace XStart
 
                     // Names the file system would reject are refused and the prompt repeats until
                     // a valid name or cancel.
-                    if (!Utility.IsValidSystemName(output))
+                    if (!met.Utility.IsValidSystemName(output))
                     {
                         error = true;
                         msgBox = new MsgBox(lang.Text("InvalidCharacter"), lang.Text("Error"), MessageBoxButtons.OK, MessageBoxIcon.Warning, this.Visible);
@@ -861,15 +860,15 @@ namespace XStart
                 {
                     path1 = iconList.RootPath;
                     path2 = var.Path.ProgramPath + "\\Default";
-                    status = Utility.CopyKeyTree(Registry.CurrentUser, Registry.LocalMachine, var.Path.ProgramKey, var.Path.ProgramKey + "\\Default", true);
+                    status = met.Utility.CopyKeyTree(Registry.CurrentUser, Registry.LocalMachine, var.Path.ProgramKey, var.Path.ProgramKey + "\\Default", true);
                 }
                 else
                 {
                     path1 = var.Path.ProgramPath + "\\Default";
                     path2 = iconList.RootPath;
-                    status = Utility.CopyKeyTree(Registry.LocalMachine, Registry.CurrentUser, var.Path.ProgramKey + "\\Default", var.Path.ProgramKey, true);
+                    status = met.Utility.CopyKeyTree(Registry.LocalMachine, Registry.CurrentUser, var.Path.ProgramKey + "\\Default", var.Path.ProgramKey, true);
                 }
-                Utility.CopyDirectoryTree(path1, path2, true);
+                met.Utility.CopyDirectoryTree(path1, path2, true);
             }
             catch (Exception)
             {
@@ -889,7 +888,7 @@ namespace XStart
                 // An Order value is removed when the folder has no links and no subfolders left.
                 foreach (string item in Directory.GetFiles(iconList.RootPath + groupPath))
                 {
-                    if (Utility.IsLink(item))
+                    if (met.Utility.IsLink(item))
                     {
                         ok = true;
                         break;

@@ -8,7 +8,6 @@ using System.Management;
 
 using XStart;
 using XStart.Libraries;
-using XshellDll;
 
 namespace XStart
 {	

@@ -12,10 +12,8 @@ using Lordero.Components.PanelEx;
 using Lordero.Components.IconListEx;
 using Lordero.Components.ContextMenuStripEx;
 
-using XStart.Libraries.Locale;
 using XStart.Libraries.Variables;
 using XStart.Libraries.Methods;
-using XStart.Libraries.Playlist;
 
 namespace XStart
 {

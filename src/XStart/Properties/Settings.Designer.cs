@@ -12,5 +12,21 @@ namespace XStart.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://www.lordero.com/")]
+        public string LorderoUrl {
+            get {
+                return ((string)(this["LorderoUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://www.lordero.com/update.php")]
+        public string LorderoUpdateUrl {
+            get {
+                return ((string)(this["LorderoUpdateUrl"]));
+            }
+        }
     }
 }
