@@ -795,7 +795,7 @@ namespace XStart
                         else
                             tempSepPl.Dock = DockStyle.Right;
                         tempSepPl.Location = new Point(tempW, 0);
-                        tempSepPl.Name = "titlePl";
+                        tempSepPl.Name = "sepPl";
                         tempSepPl.Size = new Size(var.Theme.TitleBar_SepItems[tempSep], topExtPl.Height);
                         tempSepPl.TabIndex = 0;
                         tempSepPl.MouseUp += new MouseEventHandler(window_MouseUp);

@@ -877,28 +877,7 @@ namespace XStart
 		/// </summary>
 		private void SetDefaultVarTheme()
 		{
-			var.Theme.Window_BackgroundColor = Color.FromArgb(236, 242, 249);
-			var.Theme.TitleBar_Items = new char[5] {'H', 'T', 'U', 'P', 'N'};
-			var.Theme.TitleBar_SepItems = new int[6] {4, 0, 5, 2, 2, 10};
-			var.Theme.TitleBar_ButtonsOffset = 0;
-			var.Theme.TitleBar_TitleOffset = 0;
-			var.Theme.TitleBar_HideIconOffset = new Point(0, 0);
-			var.Theme.Title_TextColor = Color.FromArgb(0, 0, 0);
-			var.Theme.Title_ShadowColor = Color.Empty;
-			var.Theme.Title_AntiAliasing = false;
-			var.Theme.Title_Alignment = "Left";
-			var.Theme.Icons_TextColor = Color.FromArgb(0, 0, 0);
-			
-			// Segoe UI is preferred when installed, otherwise Tahoma is used. Both use the same
-			// point sizes, so the layout stays close.
-			if (met.Utility.CheckFontInstalled("Segoe UI")) {
-				var.Theme.Title_Font = new Font("Segoe UI", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
-				var.Theme.Icons_Font = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
-			}
-			else {
-				var.Theme.Title_Font = new Font("Tahoma", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
-				var.Theme.Icons_Font = new Font("Tahoma", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
-			}
+			var.ResetThemeVariables();
 		}
 		
 		/// <summary>

@@ -753,7 +753,7 @@ namespace XStart
             /// <summary>
             /// Field layout matches the Win32 COPYDATASTRUCT used with WM_COPYDATA messages.
             /// </summary>
-            public Int32 dwData;
+            public IntPtr dwData;
             public Int32 cbData;
             public IntPtr lpData;
         }

@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using ICSharpCode.SharpZipLib.Zip;
+using Microsoft.Win32;
+using Xunit;
+using XStart.Libraries.Methods;
+
+namespace XStart.Tests
+{
+	public class LibrariesTests : FreshProfile
+	{
+		[Fact]
+		public void FreshProfileIsInTrialAndExpiresAfterThirtyDays()
+		{
+			int[] status = new trial_struct().GetTrialStatus();
+			Assert.Equal(new[] { 1, 30 }, status);
+
+			DateTime start = DateTime.Today.AddDays(-31);
+			RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Lib7");
+			key.SetValue("sdg", start.Day + 1059);
+			key.SetValue("sdm", start.Month + 1042);
+			key.SetValue("sda", start.Year + 1948);
+			Assert.Equal(new[] { 2, 0 }, new trial_struct().GetTrialStatus());
+			Assert.True(File.Exists(Var.Path.ApplicationPath + "/xvar.dat"));
+		}
+
+		[Fact]
+		public void RegistrationRefusesWrongCodeAndStoresNothing()
+		{
+			Assert.False(new trial_struct().DoRegistration("Somebody", 123456789012L));
+			Assert.Null(Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey));
+			Assert.False(File.Exists(Var.Path.ApplicationPath + "/zvar.dat"));
+		}
+
+		[Fact]
+		public void UpdatePageGivesVersionStateAndBannedLists()
+		{
+			string page = "[general]\nenabled = true\nlatest_version = 2.1.0\ncode_banned = 11*22\nname_banned = Bad Name\nbanned_version = 3\n";
+			update_struct update = Serve(page, u => { u.ReadUpdatePage(); return u; });
+			Assert.True(update.Readed);
+			Assert.True(update.IsEnabled);
+			Assert.Equal("2.1.0", update.LatestVersion);
+			Assert.False(update.IsAvailable());
+			Assert.Equal(new[] { "x11*22", "zBad Name" }, File.ReadAllLines(Var.Path.ApplicationPath + "/cvar.dat"));
+
+			update.LatestVersion = "2.2";
+			Assert.True(update.IsAvailable());
+			update = Serve("[general]\nenabled = false\n", u => { u.ReadUpdatePage(); return u; });
+			Assert.False(update.IsEnabled);
+		}
+
+		[Fact]
+		public void ThemeUnpacksIntoItsOwnFolderAndSkipsEntriesClimbingOut()
+		{
+			string zip = Path.Combine(Path.GetTempPath(), "Blue.rxt");
+			using (ZipOutputStream output = new ZipOutputStream(File.Create(zip)))
+			{
+				foreach (string name in new[] { "theme.ini", "../escaped.ini" })
+				{
+					output.PutNextEntry(new ZipEntry(name));
+					byte[] data = Encoding.ASCII.GetBytes("[theme]");
+					output.Write(data, 0, data.Length);
+				}
+			}
+
+			Assert.True(new theme_struct().ImportThemeFile(zip));
+			Assert.True(File.Exists(Var.Path.ThemesPath + "/Blue/theme.ini"));
+			Assert.False(File.Exists(Var.Path.ThemesPath + "/escaped.ini"));
+		}
+
+		[Fact]
+		public void SystemNamesRefuseReservedCharacters()
+		{
+			utility_struct utility = new utility_struct();
+			Assert.True(utility.IsValidSystemName("Games 2"));
+			foreach (string name in new[] { "a\\b", "a/b", "a:b", "a*b", "a?b", "a\"b", "a<b", "a>b", "a|b" })
+				Assert.False(utility.IsValidSystemName(name));
+		}
+
+		[Fact]
+		public void CopyKeyTreeCopiesValuesAndSubKeys()
+		{
+			RegistryKey source = Registry.CurrentUser.CreateSubKey(Var.Path.RootKey + "\\A\\B");
+			source.SetValue("Order", "x*y");
+			Assert.True(new utility_struct().CopyKeyTree(Registry.CurrentUser, Registry.CurrentUser, Var.Path.RootKey + "\\A", Var.Path.RootKey + "\\C", true));
+			Assert.Equal("x*y", Registry.CurrentUser.OpenSubKey(Var.Path.RootKey + "\\C\\B").GetValue("Order"));
+		}
+
+		/// <summary>
+		/// Serves one update page on the address the test configuration gives the program.
+		/// </summary>
+		internal static T Serve<T>(string page, Func<update_struct, T> read)
+		{
+			HttpListener listener = new HttpListener();
+			listener.Prefixes.Add("http://127.0.0.1:18731/");
+			listener.Start();
+			try
+			{
+				Thread server = new Thread(() =>
+				{
+					HttpListenerContext context = listener.GetContext();
+					byte[] data = Encoding.ASCII.GetBytes(page);
+					context.Response.OutputStream.Write(data, 0, data.Length);
+					context.Response.Close();
+				});
+				server.Start();
+				T result = read(new update_struct());
+				server.Join(5000);
+				return result;
+			}
+			finally
+			{
+				listener.Close();
+			}
+		}
+	}
+}
