@@ -25,3 +25,37 @@ namespace XStart.Tests
 		}
 	}
 }
+
+namespace XStart.Tests
+{
+	/// <summary>
+	/// Starts WindowBox as Program.Main does and reaches its private handlers and fields, the way
+	/// the menus and events call them.
+	/// </summary>
+	public static class Program
+	{
+		public static WindowBox Start(string arg)
+		{
+			return new WindowBox(arg);
+		}
+
+		public static object Call(object target, string method, params object[] args)
+		{
+			System.Reflection.MethodInfo info = null;
+			foreach (System.Reflection.MethodInfo m in target.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
+				if (m.Name == method && m.GetParameters().Length == args.Length)
+					info = m;
+			return info.Invoke(target, args);
+		}
+
+		public static object Click(object target, string handler)
+		{
+			return Call(target, handler, target, EventArgs.Empty);
+		}
+
+		public static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
+		}
+	}
+}
