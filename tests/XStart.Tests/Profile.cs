@@ -39,6 +39,37 @@ namespace XStart.Tests
 			return new WindowBox(arg);
 		}
 
+		/// <summary>
+		/// Starts the program and continues the trial in the trial dialog, as a tray click does.
+		/// </summary>
+		public static WindowBox StartInTrial(string arg)
+		{
+			WindowBox window = Start(arg);
+			OnDialog<Lordero.Dialogs.RegistrationBoxEx.RegistrationBox>(box => Click(box, "ContinueLabel_Click"));
+			Call(window, "TrialDialogShow");
+			return window;
+		}
+
+		/// <summary>
+		/// Runs the action on the next open form of type T, from inside the modal loop that shows it.
+		/// </summary>
+		public static void OnDialog<T>(Action<T> action) where T : System.Windows.Forms.Form
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 100;
+			timer.Tick += (s, e) =>
+			{
+				foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+					if (form is T && form.Visible)
+					{
+						timer.Dispose();
+						action((T)form);
+						return;
+					}
+			};
+			timer.Start();
+		}
+
 		public static object Call(object target, string method, params object[] args)
 		{
 			System.Reflection.MethodInfo info = null;
