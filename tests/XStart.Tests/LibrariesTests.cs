@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Text;
-using System.Threading;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Win32;
 using Xunit;
@@ -99,17 +98,14 @@ namespace XStart.Tests
 			listener.Start();
 			try
 			{
-				Thread server = new Thread(() =>
+				listener.BeginGetContext(asyncResult =>
 				{
-					HttpListenerContext context = listener.GetContext();
+					HttpListenerContext context = listener.EndGetContext(asyncResult);
 					byte[] data = Encoding.ASCII.GetBytes(page);
 					context.Response.OutputStream.Write(data, 0, data.Length);
 					context.Response.Close();
-				});
-				server.Start();
-				T result = read(new update_struct());
-				server.Join(5000);
-				return result;
+				}, null);
+				return read(new update_struct());
 			}
 			finally
 			{

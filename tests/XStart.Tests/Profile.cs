@@ -15,6 +15,14 @@ namespace XStart.Tests
 	{
 		protected readonly VariablesLib Var = new VariablesLib();
 
+		static FreshProfile()
+		{
+			// The program's web addresses point at the tests' own server on this machine.
+			System.Configuration.ApplicationSettingsBase settings = (System.Configuration.ApplicationSettingsBase)typeof(WindowBox).Assembly.GetType("XStart.Properties.Settings").GetProperty("Default").GetValue(null);
+			settings["LorderoUrl"] = "http://127.0.0.1:18731/";
+			settings["LorderoUpdateUrl"] = "http://127.0.0.1:18731/update.php";
+		}
+
 		protected FreshProfile()
 		{
 			Registry.CurrentUser.DeleteSubKeyTree("Software\\Lordero", false);
