@@ -839,7 +839,11 @@ namespace XStart
 						if (msgBox.ShowDialog(this) == DialogResult.Yes)
 						{
 							WindowHide();
-							Process.Start(met.Url.GenerateWebLink("download"));
+							try
+							{
+								Process.Start(met.Url.GenerateWebLink("download"));
+							}
+							catch (Exception) {  }
 						}
 						msgBox.Close();
 					}
@@ -864,7 +868,11 @@ namespace XStart
 				DialogPrep(true);
 				
 				WindowHide();
-				Process.Start(met.Url.GenerateWebLink("download"));
+				try
+				{
+					Process.Start(met.Url.GenerateWebLink("download"));
+				}
+				catch (Exception) {  }
 				
 				DialogPrep(false);
 			}
