@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -94,6 +95,10 @@ namespace XStart.Tests
 		/// </summary>
 		internal static T Serve<T>(string page, Func<update_struct, T> read)
 		{
+			// Mono reads the program's settings from the entry assembly's .config, which the test domain
+			// has none of, so the test configuration's values are given to them here.
+			foreach (SettingElement setting in ((ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/XStart.Properties.Settings")).Settings)
+				ProgramSettings()[setting.Name] = setting.Value.ValueXml.InnerText;
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:18731/");
 			listener.Start();
@@ -115,6 +120,14 @@ namespace XStart.Tests
 			{
 				listener.Close();
 			}
+		}
+
+		/// <summary>
+		/// XStart.Properties.Settings.Default, which is internal to the program.
+		/// </summary>
+		internal static SettingsBase ProgramSettings()
+		{
+			return (SettingsBase)typeof(WindowBox).Assembly.GetType("XStart.Properties.Settings").GetProperty("Default").GetValue(null);
 		}
 	}
 }

@@ -1,0 +1,83 @@
+using System.Configuration;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Lordero.Dialogs.MsgBoxEx;
+using Microsoft.Win32;
+using Xunit;
+using XStart.Libraries.Languages;
+using XStart.Libraries.Methods;
+
+namespace XStart.Tests
+{
+	public class UpdateTests : FreshProfile
+	{
+		[Fact]
+		public void ManualCheckTellsLatestVersionOrOffersTheNewOne()
+		{
+			LanguagesLib lang = new LanguagesLib();
+			WindowBox window = Program.StartInTrial(null);
+
+			Assert.Equal(lang.Text("LatestVersion"), Check(window, Var.Product.ProgramVersion, "okButton"));
+			Assert.Equal(lang.Text("NewVersionAvailable"), Check(window, "99.0", "yesButton"));
+			// Yes hides the window and hands over the download link.
+			Assert.False(window.Visible);
+			window.Dispose();
+		}
+
+		[Fact]
+		public async Task UpdateRequestGoesThroughTheProxyAddress()
+		{
+			RegistryKey key = Registry.CurrentUser.CreateSubKey(Var.Path.ProgramKey);
+			key.SetValue("Proxy Settings", 2);
+			key.SetValue("Proxy Address", "127.0.0.1:18731");
+			// No proxy is used for an address of this machine, so the page is asked of a host only the proxy answers.
+			SettingsBase settings = LibrariesTests.ProgramSettings();
+			settings["LorderoUpdateUrl"] = "http://update.invalid/update.php";
+			TcpListener proxy = new TcpListener(IPAddress.Loopback, 18731);
+			proxy.Start();
+			try
+			{
+				Task<update_struct> check = Task.Run(() => { update_struct u = new update_struct(); u.ReadUpdatePage(); return u; });
+				Task<TcpClient> accept = proxy.AcceptTcpClientAsync();
+				Assert.Same(accept, await Task.WhenAny(accept, Task.Delay(5000)));
+				using (TcpClient client = await accept)
+				{
+					StreamReader reader = new StreamReader(client.GetStream());
+					Assert.StartsWith("GET http://update.invalid/update.php?version=", reader.ReadLine());
+					while (reader.ReadLine() != "") { }
+					byte[] data = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\n\r\n[general]\nlatest_version = 9.0\n");
+					client.GetStream().Write(data, 0, data.Length);
+				}
+				Assert.Equal("9.0", (await check).LatestVersion);
+			}
+			finally
+			{
+				proxy.Stop();
+				settings["LorderoUpdateUrl"] = Var.Path.LorderoUpdateUrl;
+			}
+		}
+
+		/// <summary>
+		/// Runs the menu's update check against a page naming the version, answers the message
+		/// with the given button and returns its text.
+		/// </summary>
+		private static string Check(WindowBox window, string version, string button)
+		{
+			string text = null;
+			return LibrariesTests.Serve("[general]\nenabled = true\nlatest_version = " + version + "\n", u =>
+			{
+				Program.OnDialog<MsgBox>(box =>
+				{
+					text = box.Controls["textLabel"].Text;
+					((Button)box.Controls[button]).PerformClick();
+				});
+				Program.Click(window, "setUpdate_Click");
+				return text;
+			});
+		}
+	}
+}
