@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -90,14 +89,10 @@ namespace XStart.Tests
 		}
 
 		/// <summary>
-		/// Serves one update page on the address the test configuration gives the program.
+		/// Serves one update page on the address the tests give the program.
 		/// </summary>
 		internal static T Serve<T>(string page, Func<update_struct, T> read)
 		{
-			// Mono reads the program's settings from the entry assembly's .config, which the test domain
-			// has none of, so the test configuration's values are given to them here.
-			foreach (SettingElement setting in ((ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/XStart.Properties.Settings")).Settings)
-				ProgramSettings()[setting.Name] = setting.Value.ValueXml.InnerText;
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:18731/");
 			listener.Start();
@@ -121,9 +116,5 @@ namespace XStart.Tests
 		/// <summary>
 		/// XStart.Properties.Settings.Default, which is internal to the program.
 		/// </summary>
-		internal static SettingsBase ProgramSettings()
-		{
-			return (SettingsBase)typeof(WindowBox).Assembly.GetType("XStart.Properties.Settings").GetProperty("Default").GetValue(null);
-		}
 	}
 }

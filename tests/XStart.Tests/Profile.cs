@@ -15,16 +15,11 @@ namespace XStart.Tests
 	{
 		protected readonly VariablesLib Var = new VariablesLib();
 
-		static FreshProfile()
-		{
-			// The program's web addresses point at the tests' own server on this machine.
-			System.Configuration.ApplicationSettingsBase settings = (System.Configuration.ApplicationSettingsBase)typeof(WindowBox).Assembly.GetType("XStart.Properties.Settings").GetProperty("Default").GetValue(null);
-			settings["LorderoUrl"] = "http://127.0.0.1:18731/";
-			settings["LorderoUpdateUrl"] = "http://127.0.0.1:18731/update.php";
-		}
-
 		protected FreshProfile()
 		{
+			// The program's web addresses point at the tests' own server on this machine.
+			Program.Settings()["LorderoUrl"] = "http://127.0.0.1:18731/";
+			Program.Settings()["LorderoUpdateUrl"] = "http://127.0.0.1:18731/update.php";
 			Registry.CurrentUser.DeleteSubKeyTree("Software\\Lordero", false);
 			Registry.CurrentUser.DeleteSubKeyTree("Software\\Lib7", false);
 			if (Directory.Exists(Var.Path.ApplicationPath))
@@ -90,6 +85,11 @@ namespace XStart.Tests
 		public static object Click(object target, string handler)
 		{
 			return Call(target, handler, target, EventArgs.Empty);
+		}
+
+		public static System.Configuration.SettingsBase Settings()
+		{
+			return (System.Configuration.SettingsBase)typeof(WindowBox).Assembly.GetType("XStart.Properties.Settings").GetProperty("Default").GetValue(null);
 		}
 
 		public static T Field<T>(object target, string name)

@@ -35,7 +35,7 @@ namespace XStart.Tests
 			key.SetValue("Proxy Settings", 2);
 			key.SetValue("Proxy Address", "127.0.0.1:18731");
 			// No proxy is used for an address of this machine, so the page is asked of a host only the proxy answers.
-			SettingsBase settings = LibrariesTests.ProgramSettings();
+			SettingsBase settings = Program.Settings();
 			settings["LorderoUpdateUrl"] = "http://update.invalid/update.php";
 			TcpListener proxy = new TcpListener(IPAddress.Loopback, 18731);
 			proxy.Start();
