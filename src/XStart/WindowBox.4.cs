@@ -901,7 +901,7 @@ namespace XStart
             string groupName;
             bool reAnswer;
             string[] getPath;
-            if(inName != "")
+            if(inName != null && inName != "")
             {
                 // Drops a trailing browser name from a window title, checked in this fixed order.
                 // Example: "News - Mozilla Firefox" becomes "News".
