@@ -911,13 +911,16 @@ namespace XStart
             if (subKeysCount > 0)
             {
                 string[] subKeys = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath).GetSubKeyNames();
+                string[] dirs = Directory.GetDirectories(iconList.RootPath + groupPath);
 
                 // Subkeys with a matching folder are cleaned recursively. Subkeys without one are
-                // deleted with their whole tree.
+                // deleted with their whole tree. A key matches its folder without regard to case,
+                // as on Windows (Mono's registry gives key names in lower case).
                 for (int i = 0; i < subKeysCount; i++)
                 {
-                    if (Directory.Exists(iconList.RootPath + groupPath + "\\" + subKeys[i]) == true)
-                        CleanSubKeys("\\" + groupPath + "\\" + subKeys[i]);
+                    string dir = Array.Find(dirs, d => string.Equals(Path.GetFileName(d), subKeys[i], StringComparison.OrdinalIgnoreCase));
+                    if (dir != null)
+                        CleanSubKeys("\\" + groupPath + "\\" + Path.GetFileName(dir));
                     else
                         Registry.CurrentUser.DeleteSubKeyTree(var.Path.RootKey + groupPath + "\\" + subKeys[i]);
                 }
