@@ -499,6 +499,7 @@ namespace XStart
                         items[counter] = Path.GetFileName(item);
                         counter++;
                     }
+                    int groups = counter;
 
                     if (onlyGroups == false)
                     {
@@ -511,6 +512,11 @@ namespace XStart
                             }
                         }
                     }
+
+                    // NTFS lists names in order, other file systems do not, so the groups and the
+                    // links are each put in name order here.
+                    Array.Sort(items, 0, groups, StringComparer.OrdinalIgnoreCase);
+                    Array.Sort(items, groups, counter - groups, StringComparer.OrdinalIgnoreCase);
                 }
             }
             catch (Exception)
