@@ -1016,12 +1016,12 @@ namespace XStart {
                     RegistryKey subKey = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + oldParent);
                     if (subKey.GetValue("Order") != null)
                     {
-                        // The parent's Order value is a single string, and the old name is
-                        // replaced in it by text. This keeps the group in its place in the custom
-                        // order.
+                        // The parent's Order value is a single string, and the old name's entry
+                        // (between '>' separators) is replaced in it by text. This keeps the group
+                        // in its place in the custom order.
                         string oldOrder = (string)subKey.GetValue("Order");
                         subKey = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + oldParent, true);
-                        subKey.SetValue("Order", oldOrder.Replace(oldName, newName));
+                        subKey.SetValue("Order", (">" + oldOrder).Replace(">" + oldName + ">", ">" + newName + ">").Substring(1));
                     }
                     iconList.CalcolateNowCel();
                     UpdateWindowTitle();
