@@ -641,11 +641,12 @@ namespace XStart
                     try
                     {
                         if (var.Product.OSVersion.Major > 4)
-                            autoRunKey = Registry.CurrentUser.OpenSubKey(@"software\microsoft\windows\currentversion\run", true);
+                            autoRunKey = Registry.CurrentUser.CreateSubKey(@"software\microsoft\windows\currentversion\run");
                         else
                             autoRunKey = Registry.LocalMachine.OpenSubKey(@"software\microsoft\windows\currentversion\run", true);
 
-                        // If the Run key is missing, OpenSubKey returns null and the resulting
+                        // A missing per-user Run key (a new profile under Mono) is created. A
+                        // missing machine-wide key makes OpenSubKey return null, and the resulting
                         // exception is reported like any other failure.
                         autoRunKey.SetValue("xstart", var.Path.ProgramFilePath);
 
@@ -667,7 +668,7 @@ namespace XStart
                     try
                     {
                         if (var.Product.OSVersion.Major > 4)
-                            autoRunKey = Registry.CurrentUser.OpenSubKey(@"software\microsoft\windows\currentversion\run", true);
+                            autoRunKey = Registry.CurrentUser.CreateSubKey(@"software\microsoft\windows\currentversion\run");
                         else
                             autoRunKey = Registry.LocalMachine.OpenSubKey(@"software\microsoft\windows\currentversion\run", true);
 
