@@ -475,10 +475,14 @@ namespace XStart
         private void WindowBox_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			//Show/Hide, Up, Next, Previous
-			met.Explorer.UnregisterShortcutKey(this.Handle, 100);
-            met.Explorer.UnregisterShortcutKey(this.Handle, 101);
-            met.Explorer.UnregisterShortcutKey(this.Handle, 102);
-            met.Explorer.UnregisterShortcutKey(this.Handle, 103);
+			// Under Mono, Application.Exit in the Closed event has already destroyed the handle.
+			if (IsHandleCreated)
+			{
+				met.Explorer.UnregisterShortcutKey(this.Handle, 100);
+				met.Explorer.UnregisterShortcutKey(this.Handle, 101);
+				met.Explorer.UnregisterShortcutKey(this.Handle, 102);
+				met.Explorer.UnregisterShortcutKey(this.Handle, 103);
+			}
 
             // msgBox must have been created before this line, or closing throws an error.
             msgBox.Close();

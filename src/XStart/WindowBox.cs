@@ -147,6 +147,9 @@ namespace XStart
 			// A null container is skipped rather than failing, so disposal also works when no
 			// components were registered.
 			if (disposing && components != null) {
+				// Mono's NotifyIcon(IContainer) does not join the container, so the tray icon is
+				// disposed here, or its finalizer reaches for the display after exit.
+				notifyIcon.Dispose();
 				components.Dispose();
 			}
 			// Runs on both paths so the Form base class still releases its window handle and child
