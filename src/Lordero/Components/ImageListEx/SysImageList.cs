@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Lordero.Components.ShortcutEx;
 
 namespace Lordero.Components.ImageListEx
 {
@@ -10,27 +11,12 @@ namespace Lordero.Components.ImageListEx
 	/// </summary>
 	public class SysImageList : IDisposable
 	{
-		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-		private struct SHFILEINFO
-		{
-			public IntPtr hIcon;
-			public int iIcon;
-			public uint dwAttributes;
-			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
-			public string szDisplayName;
-			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
-			public string szTypeName;
-		}
-
 		private const uint SHGFI_USEFILEATTRIBUTES = 0x10;
 		private const uint SHGFI_SYSICONINDEX = 0x4000;
 		private const uint FILE_ATTRIBUTE_NORMAL = 0x80;
 
 		[DllImport("shell32.dll")]
 		private static extern int SHGetImageList(int iImageList, ref Guid riid, out IntPtr ppv);
-
-		[DllImport("shell32.dll", CharSet = CharSet.Auto)]
-		private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags);
 
 		private IntPtr handle;
 
@@ -55,10 +41,10 @@ namespace Lordero.Components.ImageListEx
 		/// </summary>
 		public int IconIndex(string path, bool forceLoadFromDisk)
 		{
-			SHFILEINFO shfi = new SHFILEINFO();
+			FileIcon.SHFILEINFO shfi = new FileIcon.SHFILEINFO();
 			uint flags = SHGFI_SYSICONINDEX;
 			if (!forceLoadFromDisk) flags |= SHGFI_USEFILEATTRIBUTES;
-			SHGetFileInfo(path, FILE_ATTRIBUTE_NORMAL, ref shfi, (uint)Marshal.SizeOf(shfi), flags);
+			FileIcon.SHGetFileInfo(path, FILE_ATTRIBUTE_NORMAL, ref shfi, (uint)Marshal.SizeOf(shfi), flags);
 			return shfi.iIcon;
 		}
 

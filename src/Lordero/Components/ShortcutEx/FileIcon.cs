@@ -5,12 +5,13 @@ namespace Lordero.Components.ShortcutEx
 {
 	/// <summary>
 	/// Small (menu size) icon handle given by the shell, either for a file or folder or for an
-	/// icon of the system's shell32.dll or url.dll. Dispose destroys the handle.
+	/// icon of the system's shell32.dll or url.dll. Dispose destroys the handle. Its shell calls
+	/// serve the library's other icon classes too.
 	/// </summary>
 	public class FileIcon : IDisposable
 	{
 		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-		private struct SHFILEINFO
+		internal struct SHFILEINFO
 		{
 			public IntPtr hIcon;
 			public int iIcon;
@@ -21,17 +22,17 @@ namespace Lordero.Components.ShortcutEx
 			public string szTypeName;
 		}
 
-		private const uint SHGFI_SMALLICON = 0x1;
-		private const uint SHGFI_ICON = 0x100;
+		internal const uint SHGFI_SMALLICON = 0x1;
+		internal const uint SHGFI_ICON = 0x100;
 
 		[DllImport("shell32.dll", CharSet = CharSet.Auto)]
-		private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags);
+		internal static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags);
 
 		[DllImport("shell32.dll", CharSet = CharSet.Auto)]
-		private static extern uint ExtractIconEx(string lpszFile, int nIconIndex, IntPtr[] phiconLarge, IntPtr[] phiconSmall, uint nIcons);
+		internal static extern uint ExtractIconEx(string lpszFile, int nIconIndex, IntPtr[] phiconLarge, IntPtr[] phiconSmall, uint nIcons);
 
 		[DllImport("user32.dll")]
-		private static extern bool DestroyIcon(IntPtr hIcon);
+		internal static extern bool DestroyIcon(IntPtr hIcon);
 
 		private IntPtr iconHandle = IntPtr.Zero;
 

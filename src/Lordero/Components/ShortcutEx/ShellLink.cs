@@ -10,30 +10,6 @@ namespace Lordero.Components.ShortcutEx
 	/// </summary>
 	public class ShellLink : IDisposable
 	{
-		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-		private struct SHFILEINFO
-		{
-			public IntPtr hIcon;
-			public int iIcon;
-			public uint dwAttributes;
-			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
-			public string szDisplayName;
-			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
-			public string szTypeName;
-		}
-
-		[DllImport("shell32.dll", CharSet = CharSet.Auto)]
-		private static extern uint ExtractIconEx(string lpszFile, int nIconIndex, IntPtr[] phiconLarge, IntPtr[] phiconSmall, uint nIcons);
-
-		[DllImport("shell32.dll", CharSet = CharSet.Auto)]
-		private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags);
-
-		[DllImport("user32.dll")]
-		private static extern bool DestroyIcon(IntPtr hIcon);
-
-		private const uint SHGFI_ICON = 0x100;
-		private const uint SHGFI_SMALLICON = 0x1;
-
 		// LinkFlags of the header. HasName << i is the flag of the i-th string of StringData.
 		private const int HasLinkTargetIDList = 0x1;
 		private const int HasLinkInfo = 0x2;
@@ -132,13 +108,13 @@ namespace Lordero.Components.ShortcutEx
 					if (strings[IconLocation].Length > 0)
 					{
 						IntPtr[] small = new IntPtr[1];
-						ExtractIconEx(Environment.ExpandEnvironmentVariables(strings[IconLocation]), iconIndex, null, small, 1);
+						FileIcon.ExtractIconEx(Environment.ExpandEnvironmentVariables(strings[IconLocation]), iconIndex, null, small, 1);
 						smallIcon = small[0];
 					}
 					else if (target.Length > 0)
 					{
-						SHFILEINFO info = new SHFILEINFO();
-						if (SHGetFileInfo(target, 0, ref info, (uint)Marshal.SizeOf(info), SHGFI_ICON | SHGFI_SMALLICON) != IntPtr.Zero)
+						FileIcon.SHFILEINFO info = new FileIcon.SHFILEINFO();
+						if (FileIcon.SHGetFileInfo(target, 0, ref info, (uint)Marshal.SizeOf(info), FileIcon.SHGFI_ICON | FileIcon.SHGFI_SMALLICON) != IntPtr.Zero)
 							smallIcon = info.hIcon;
 					}
 				}
@@ -261,7 +237,7 @@ namespace Lordero.Components.ShortcutEx
 		{
 			if (smallIcon != IntPtr.Zero)
 			{
-				DestroyIcon(smallIcon);
+				FileIcon.DestroyIcon(smallIcon);
 				smallIcon = IntPtr.Zero;
 			}
 		}

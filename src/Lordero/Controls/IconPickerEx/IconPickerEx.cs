@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using System.Runtime.InteropServices;
+using Lordero.Components.ShortcutEx;
 using System.Windows.Forms;
 
 namespace Lordero.Controls.IconPickerEx
@@ -19,12 +19,6 @@ namespace Lordero.Controls.IconPickerEx
             small,
             large
         }
-
-        [DllImport("shell32.dll", CharSet = CharSet.Auto)]
-        private static extern uint ExtractIconEx(string lpszFile, int nIconIndex, IntPtr[] phiconLarge, IntPtr[] phiconSmall, uint nIcons);
-
-        [DllImport("user32.dll")]
-        private static extern bool DestroyIcon(IntPtr hIcon);
 
         private IconPickerIconSize iconSize = IconPickerIconSize.large;
 
@@ -50,12 +44,12 @@ namespace Lordero.Controls.IconPickerEx
         {
             Items.Clear();
 
-            int count = (int)ExtractIconEx(file, -1, null, null, 0);
+            int count = (int)FileIcon.ExtractIconEx(file, -1, null, null, 0);
             if (count <= 0) return;
 
             IntPtr[] icons = new IntPtr[count];
-            if (iconSize == IconPickerIconSize.large) ExtractIconEx(file, 0, icons, null, (uint)count);
-            else ExtractIconEx(file, 0, null, icons, (uint)count);
+            if (iconSize == IconPickerIconSize.large) FileIcon.ExtractIconEx(file, 0, icons, null, (uint)count);
+            else FileIcon.ExtractIconEx(file, 0, null, icons, (uint)count);
 
             BeginUpdate();
             for (int i = 0; i < count; i++)
@@ -67,7 +61,7 @@ namespace Lordero.Controls.IconPickerEx
                 }
                 // The bitmap is a copy, so the handle can be destroyed at once.
                 Items.Add(Icon.FromHandle(icons[i]).ToBitmap());
-                DestroyIcon(icons[i]);
+                FileIcon.DestroyIcon(icons[i]);
             }
             EndUpdate();
         }
