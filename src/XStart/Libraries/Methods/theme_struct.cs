@@ -28,7 +28,7 @@ namespace XStart.Libraries.Methods
 			{
 				// Trailing separator makes the prefix check below reject sibling folders such as
 				// "Blue Sky2".
-				string themeFolder = Path.GetFullPath(text).TrimEnd(new char[]{'\\'}) + "\\";
+				string themeFolder = Path.GetFullPath(text + @"\");
 				zipInputStream = new ZipInputStream(File.OpenRead(filePath));
 				while ((zipEntry = zipInputStream.GetNextEntry()) != null)
 				{
