@@ -376,7 +376,7 @@ namespace XStart
 		/// </summary>
 		private void SetCustomTheme()
 		{
-			string _paththeme = @var.Path.ThemesPath + "\\" + @var.Theme.Name + "\\";
+			string _paththeme = Path.GetFullPath(@var.Path.ThemesPath + "\\" + @var.Theme.Name + "\\");
 			
 			@var.ResetThemeVariables();
 			

@@ -243,7 +243,7 @@ namespace Lordero.Dialogs.ThemeBoxEx
 
                         // The preview is copied and the file-backed bitmap is disposed, so
                         // screenshot.png is not kept locked and the folder can still be deleted.
-                        Bitmap rstImage = new Bitmap(filename + @"\" + "screenshot.png");
+                        Bitmap rstImage = new Bitmap(Path.GetFullPath(filename + @"\" + "screenshot.png"));
                         pictureBoxCustom.Image = new Bitmap(rstImage);
                         rstImage.Dispose();
                     }
