@@ -148,6 +148,8 @@ namespace XStart
 			// components were registered.
 			if (disposing && components != null) {
 				components.Dispose();
+				// Mono's NotifyIcon(IContainer) does not add the icon to the container.
+				notifyIcon.Dispose();
 			}
 			// Runs on both paths so the Form base class still releases its window handle and child
 			// controls.
