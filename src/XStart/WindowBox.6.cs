@@ -474,6 +474,8 @@ namespace XStart
 
         private void WindowBox_FormClosed(object sender, FormClosedEventArgs e)
 		{
+			// Under Mono, Application.Exit in Window_Closed has already disposed the form.
+			if (IsDisposed) return;
 			//Show/Hide, Up, Next, Previous
 			met.Explorer.UnregisterShortcutKey(this.Handle, 100);
             met.Explorer.UnregisterShortcutKey(this.Handle, 101);
