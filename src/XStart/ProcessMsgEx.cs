@@ -11,7 +11,7 @@ namespace XStart
 	{
 		private const int WM_COPYDATA = 0x4A;
 
-		[DllImport("user32.dll", CharSet = CharSet.Unicode)]
+		[DllImport("user32.dll", CharSet = CharSet.Auto)]
 		private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
 
 		[DllImport("user32.dll")]

@@ -21,7 +21,7 @@ namespace XStart.Libraries.Variables
         public string ProgramKey;
 
         /// <summary>
-        /// the path where the program resides 
+        /// the registry key of the Root group (see also <see cref="ProgramKey"/>)
         /// </summary>
         public string RootKey;
         
@@ -31,17 +31,17 @@ namespace XStart.Libraries.Variables
         public string LanguageKey;
 
         /// <summary>
-        /// path to the XStart executable (see <see cref="System.Windows.Forms.Application.ExecutablePath"/>)
+        /// the user's data folder, holding Root, Themes and the dat files
         /// </summary>
         public string ApplicationPath;
         
         /// <summary>
-        /// path where configuration is stored (see also <see cref="ProgramKey"/>)
+        /// the folder of the XStart executable, holding the Default profile
         /// </summary>
         public string ProgramPath;
 
         /// <summary>
-        /// the path to the currently selected style (see also <see cref="theme_struct.Name"/>
+        /// path to the XStart executable (see <see cref="System.Windows.Forms.Application.ExecutablePath"/>)
         /// </summary>
         public string ProgramFilePath;
 
