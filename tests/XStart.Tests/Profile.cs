@@ -87,6 +87,25 @@ namespace XStart.Tests
 			return Call(target, handler, target, EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// Exit ends in Application.Exit, which here posts a quit message for each window it closes
+		/// (those of earlier tests too); each would end the next modal loop. Empty modal loops take
+		/// them until one lasts to its timer.
+		/// </summary>
+		public static void TakeQuitMessages()
+		{
+			bool lasted = false;
+			while (!lasted)
+				using (System.Windows.Forms.Form empty = new System.Windows.Forms.Form())
+				using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+				{
+					timer.Interval = 10;
+					timer.Tick += (s, e) => { lasted = true; empty.Close(); };
+					timer.Start();
+					empty.ShowDialog();
+				}
+		}
+
 		public static System.Configuration.SettingsBase Settings()
 		{
 			return (System.Configuration.SettingsBase)typeof(WindowBox).Assembly.GetType("XStart.Properties.Settings").GetProperty("Default").GetValue(null);

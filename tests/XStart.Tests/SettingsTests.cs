@@ -245,9 +245,7 @@ namespace XStart.Tests
 
 			MsgBox asked = Program.Field<MsgBox>(window, "msgBox");
 			Program.Click(window, "setExit_Click");
-			// The quit message of Application.Exit comes back through the X server; it is taken off
-			// the queue here, or it ends the next test's dialog.
-			for (int i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(10); }
+			Program.TakeQuitMessages();
 			Assert.True(window.IsDisposed);
 			Assert.True(asked.IsDisposed);
 			Assert.Null(tray.Icon);

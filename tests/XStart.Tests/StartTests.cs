@@ -25,7 +25,7 @@ namespace XStart.Tests
 			Application.ThreadException += caught;
 			Program.OnDialog<MsgBox>(box => ((Button)box.Controls["yesButton"]).PerformClick());
 			Program.Click(window, "setExit_Click");
-			TakeQuitMessage();
+			Program.TakeQuitMessages();
 			Application.ThreadException -= caught;
 
 			Assert.Null(error);
@@ -60,7 +60,7 @@ namespace XStart.Tests
 		public void ExitArgumentWithNoRunningCopyOpensNoWindow()
 		{
 			typeof(WindowBox).Assembly.EntryPoint.Invoke(null, new object[] { new string[] { "-exit" } });
-			TakeQuitMessage();
+			Program.TakeQuitMessages();
 
 			Assert.Empty(Application.OpenForms);
 			Assert.False(Directory.Exists(Var.Path.ApplicationPath + "/Root"));
@@ -86,28 +86,13 @@ namespace XStart.Tests
 				Program.Click(box, "ExitLabel_Click");
 			});
 			Program.Call(window, "TrialDialogShow");
-			TakeQuitMessage();
+			Program.TakeQuitMessages();
 
 			Assert.Equal("Registration - Lordero XStart (30 days remaining)", title);
 			Assert.Equal(new LanguagesLib().Text("RegistrationNotOk"), message);
 			Assert.Null(Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey).GetValue("RegName"));
 			Assert.False(File.Exists(Var.Path.ApplicationPath + "/zvar.dat"));
 			Assert.True(window.IsDisposed);
-		}
-
-		/// <summary>
-		/// Application.Exit posts a quit message (the trial's Exit two); the next modal loop of the test process would take it and end at once.
-		/// </summary>
-		static void TakeQuitMessage()
-		{
-			bool taken = false;
-			Timer timer = new Timer();
-			timer.Interval = 200;
-			timer.Tick += (s, e) => { timer.Stop(); taken = true; Application.ExitThread(); };
-			timer.Start();
-			while (!taken)
-				Application.Run();
-			timer.Dispose();
 		}
 	}
 }

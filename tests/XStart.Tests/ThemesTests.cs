@@ -200,7 +200,7 @@ namespace XStart.Tests
 			Assert.True(Until(() => window.Visible));
 			Send(window, "-exit");
 			Assert.True(Until(() => window.IsDisposed));
-			TakeQuitMessages();
+			Program.TakeQuitMessages();
 		}
 
 		[Fact]
@@ -315,25 +315,6 @@ namespace XStart.Tests
 			typeof(WindowBox).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { message });
 			Marshal.FreeHGlobal(lParam);
 			Marshal.FreeHGlobal(data.lpData);
-		}
-
-		/// <summary>
-		/// Exit ends in Application.Exit, which here posts a quit message for each window it closes
-		/// (those of earlier tests too); each would end the next modal loop. Empty modal loops take
-		/// them until one lasts to its timer.
-		/// </summary>
-		private static void TakeQuitMessages()
-		{
-			bool lasted = false;
-			while (!lasted)
-				using (Form empty = new Form())
-				using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
-				{
-					timer.Interval = 10;
-					timer.Tick += (s, e) => { lasted = true; empty.Close(); };
-					timer.Start();
-					empty.ShowDialog();
-				}
 		}
 
 		private static bool Until(Func<bool> done)
