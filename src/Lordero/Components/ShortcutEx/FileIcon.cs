@@ -22,8 +22,8 @@ namespace Lordero.Components.ShortcutEx
 			public string szTypeName;
 		}
 
-		internal const uint SHGFI_SMALLICON = 0x1;
-		internal const uint SHGFI_ICON = 0x100;
+		private const uint SHGFI_SMALLICON = 0x1;
+		private const uint SHGFI_ICON = 0x100;
 
 		[DllImport("shell32.dll", CharSet = CharSet.Auto)]
 		internal static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags);

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using System.Runtime.InteropServices;
 
 namespace Lordero.Components.ShortcutEx
 {
@@ -113,9 +112,8 @@ namespace Lordero.Components.ShortcutEx
 					}
 					else if (target.Length > 0)
 					{
-						FileIcon.SHFILEINFO info = new FileIcon.SHFILEINFO();
-						if (FileIcon.SHGetFileInfo(target, 0, ref info, (uint)Marshal.SizeOf(info), FileIcon.SHGFI_ICON | FileIcon.SHGFI_SMALLICON) != IntPtr.Zero)
-							smallIcon = info.hIcon;
+						// The handle is kept here and destroyed by DisposeIconHandle.
+						smallIcon = new FileIcon(target).GetIconHandle;
 					}
 				}
 				return smallIcon;
