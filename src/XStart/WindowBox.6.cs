@@ -574,7 +574,8 @@ namespace XStart
 			if(iconList.SelectedItems.Count != 0)
 			{
 				// The empty string marks this drag as an internal icon move for DragDrop to
-				// recognise.
+				// recognise. A drag in progress starts no second one.
+				iconList.DragDisable = true;
 				iconList.DoDragDrop("", DragDropEffects.All);
 			}
 			
