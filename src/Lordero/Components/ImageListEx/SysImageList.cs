@@ -11,7 +11,6 @@ namespace Lordero.Components.ImageListEx
 	/// </summary>
 	public class SysImageList : IDisposable
 	{
-		private const uint SHGFI_USEFILEATTRIBUTES = 0x10;
 		private const uint SHGFI_SYSICONINDEX = 0x4000;
 		private const uint FILE_ATTRIBUTE_NORMAL = 0x80;
 
@@ -36,15 +35,12 @@ namespace Lordero.Components.ImageListEx
 		}
 
 		/// <summary>
-		/// Index of the path's icon in the system image list. With forceLoadFromDisk false the
-		/// icon is chosen from the name alone, without reading the file.
+		/// Index of the path's icon in the system image list, read from the file.
 		/// </summary>
 		public int IconIndex(string path, bool forceLoadFromDisk)
 		{
 			FileIcon.SHFILEINFO shfi = new FileIcon.SHFILEINFO();
-			uint flags = SHGFI_SYSICONINDEX;
-			if (!forceLoadFromDisk) flags |= SHGFI_USEFILEATTRIBUTES;
-			FileIcon.SHGetFileInfo(path, FILE_ATTRIBUTE_NORMAL, ref shfi, (uint)Marshal.SizeOf(shfi), flags);
+			FileIcon.SHGetFileInfo(path, FILE_ATTRIBUTE_NORMAL, ref shfi, (uint)Marshal.SizeOf(shfi), SHGFI_SYSICONINDEX);
 			return shfi.iIcon;
 		}
 
@@ -65,18 +61,16 @@ namespace Lordero.Components.ImageListEx
 	{
 		private const int LVM_SETIMAGELIST = 0x1000 + 3;
 		private const int LVSIL_NORMAL = 0;
-		private const int LVSIL_SMALL = 1;
 
 		[DllImport("user32.dll")]
 		private static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
 
 		/// <summary>
-		/// Sets the list as the view's small icon list when smallIcons is true, else as its
-		/// normal (large icon) list.
+		/// Sets the list as the view's normal (large icon) list.
 		/// </summary>
 		public static void SetListViewImageList(ListView listView, SysImageList sysImageList, bool smallIcons)
 		{
-			SendMessage(listView.Handle, LVM_SETIMAGELIST, (IntPtr)(smallIcons ? LVSIL_SMALL : LVSIL_NORMAL), sysImageList.Handle);
+			SendMessage(listView.Handle, LVM_SETIMAGELIST, (IntPtr)LVSIL_NORMAL, sysImageList.Handle);
 		}
 	}
 }

@@ -12,18 +12,17 @@ namespace Lordero.Controls.IconPickerEx
     public class IconPickerEx : ListBox
     {
         /// <summary>
-        /// small is the 16 pixel icon of the file, large the 32 pixel one.
+        /// large is the 32 pixel icon of the file.
         /// </summary>
         public enum IconPickerIconSize
         {
-            small,
             large
         }
 
         private IconPickerIconSize iconSize = IconPickerIconSize.large;
 
         /// <summary>
-        /// Applies to the next LoadIcons.
+        /// Size of the icons LoadIcons gives.
         /// </summary>
         public IconPickerIconSize IconSize
         {
@@ -48,8 +47,7 @@ namespace Lordero.Controls.IconPickerEx
             if (count <= 0) return;
 
             IntPtr[] icons = new IntPtr[count];
-            if (iconSize == IconPickerIconSize.large) FileIcon.ExtractIconEx(file, 0, icons, null, (uint)count);
-            else FileIcon.ExtractIconEx(file, 0, null, icons, (uint)count);
+            FileIcon.ExtractIconEx(file, 0, icons, null, (uint)count);
 
             BeginUpdate();
             for (int i = 0; i < count; i++)
