@@ -924,7 +924,12 @@ namespace XStart
                 // as on Windows (Mono's registry gives key names in lower case).
                 for (int i = 0; i < subKeysCount; i++)
                 {
-                    string dir = Array.Find(dirs, d => string.Equals(Path.GetFileName(d), subKeys[i], StringComparison.OrdinalIgnoreCase));
+                    string dir = null;
+                    foreach (string item in dirs)
+                    {
+                        if (string.Equals(Path.GetFileName(item), subKeys[i], StringComparison.OrdinalIgnoreCase))
+                            dir = item;
+                    }
                     if (dir != null)
                         CleanSubKeys("\\" + groupPath + "\\" + Path.GetFileName(dir));
                     else

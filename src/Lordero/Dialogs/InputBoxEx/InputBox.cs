@@ -10,14 +10,28 @@ namespace Lordero.Dialogs.InputBoxEx
 	/// </summary>
 	public class InputBoxResult
 	{
-		public bool OK { get; }
+		private bool ok;
+		private string text;
 
-		public string Text { get; }
+		public bool OK
+		{
+			get
+			{
+				return ok;
+			}
+		}
+		public string Text
+		{
+			get
+			{
+				return text;
+			}
+		}
 
 		internal InputBoxResult(bool ok, string text)
 		{
-			OK = ok;
-			Text = text;
+			this.ok = ok;
+			this.text = text;
 		}
 	}
 
