@@ -5,8 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Lordero.Components.IconListEx;
 using Lordero.Components.ShortcutEx;
-using Lordero.Dialogs.ChangeIconBoxEx;
-using Lordero.Dialogs.InputBoxEx;
 using Lordero.Dialogs.MsgBoxEx;
 using Microsoft.Win32;
 using XStart.Libraries.Languages;
@@ -85,35 +83,18 @@ namespace XStart.Tests
 		static readonly Action<Form> Cancel = f => f.DialogResult = DialogResult.Cancel;
 
 		/// <summary>
-		/// Answers the program's dialogs in turn from inside their modal loops; the text of each message
-		/// goes to said. A dialog beyond the steps is cancelled and counted in said as "extra".
+		/// Answers the program's dialogs in turn; the text of each message goes to said.
 		/// </summary>
-		Timer Answer(params Action<Form>[] steps)
+		void Answer(params Action<Form>[] steps)
 		{
-			List<Form> seen = new List<Form>();
-			int next = 0;
-			Timer timer = new Timer();
-			timer.Interval = 100;
-			timer.Tick += (s, e) =>
+			Program.OnDialog<Form>(form =>
 			{
-				foreach (Form form in Application.OpenForms)
-					if ((form is MsgBox || form is InputBox || form is ChangeIconBox) && form.Visible && !seen.Contains(form))
-					{
-						seen.Add(form);
-						if (form is MsgBox)
-							said.Add(form.Controls["textLabel"].Text);
-						if (next < steps.Length)
-							steps[next++](form);
-						else
-						{
-							said.Add("extra");
-							Cancel(form);
-						}
-						return;
-					}
-			};
-			timer.Start();
-			return timer;
+				if (form is MsgBox)
+					said.Add(form.Controls["textLabel"].Text);
+				if (steps.Length > 1)
+					Answer(steps.Skip(1).ToArray());
+				steps[0](form);
+			});
 		}
 
 		[Fact]
@@ -160,17 +141,15 @@ namespace XStart.Tests
 			Url("/Home.url");
 			Program.Call(window, "UpdateAll");
 
-			using (Answer(Ok, Ok))
-			{
-				Select(window, "Home.url");
-				Program.Call(window, "IconListClick");
-				Select(window, "G");
-				Program.Call(window, "CreateOpenMenu");
-				ToolStripItemCollection open = Program.Field<ToolStripMenuItem>(window, "iconOpen").DropDownItems;
-				Assert.Equal(new[] { "Sub", "Site" }, open.Cast<ToolStripItem>().Select(i => i.Text));
-				Program.Call(window, "openSubMenu_Click", open[1], EventArgs.Empty);
-				Program.Call(window, "openSubMenu_Click", open[0], EventArgs.Empty);
-			}
+			Answer(Ok, Ok);
+			Select(window, "Home.url");
+			Program.Call(window, "IconListClick");
+			Select(window, "G");
+			Program.Call(window, "CreateOpenMenu");
+			ToolStripItemCollection open = Program.Field<ToolStripMenuItem>(window, "iconOpen").DropDownItems;
+			Assert.Equal(new[] { "Sub", "Site" }, open.Cast<ToolStripItem>().Select(i => i.Text));
+			Program.Call(window, "openSubMenu_Click", open[1], EventArgs.Empty);
+			Program.Call(window, "openSubMenu_Click", open[0], EventArgs.Empty);
 
 			Assert.Equal(new[] { lang.Text("RunError"), lang.Text("RunError") }, said);
 			Assert.Equal("\\G\\Sub", List(window).GroupPath);
@@ -190,7 +169,7 @@ namespace XStart.Tests
 			Program.Call(window, "UpdateAll");
 
 			Drop(window, DataFormats.FileDrop, new[] { files + "/notes.txt", files + "/Docs", files + "/Site.url" });
-			using (Answer(Type("Mono")))
+			Answer(Type("Mono"));
 				Drop(window, DataFormats.Text, "http://www.mono-project.com/");
 			ShellLink link = new ShellLink();
 			link.Open(Root + "/notes.lnk");
@@ -204,7 +183,7 @@ namespace XStart.Tests
 			// Both links exist: one question, "apply to all", both rewritten.
 			File.WriteAllText(Root + "/notes.lnk", "old");
 			File.WriteAllText(Root + "/Docs.lnk", "old");
-			using (Answer(YesToAll))
+			Answer(YesToAll);
 				Drop(window, DataFormats.FileDrop, new[] { files + "/notes.txt", files + "/Docs" });
 			Assert.Single(said);
 			Assert.NotEqual("old", File.ReadAllText(Root + "/notes.lnk"));
@@ -244,7 +223,7 @@ namespace XStart.Tests
 			Drop(window, DataFormats.Text, "");
 			Assert.Equal("c.url>a.url>app.lnk>b.url>", Order("\\G"));
 			Select(window, "c.url");
-			using (Answer(Type("z")))
+			Answer(Type("z"));
 				Program.Click(window, "iconRename_Click");
 			Assert.True(File.Exists(Root + "/G/z.url"));
 			Assert.Equal("z.url>a.url>app.lnk>b.url>", Order("\\G"));
@@ -253,7 +232,7 @@ namespace XStart.Tests
 			Assert.Equal(new[] { "a.url", "app.lnk", "b.url", "z.url" }, Names(window));
 
 			Select(window, "app.lnk");
-			using (Answer(f => { ((ListBox)f.Controls.Find("listBox", true)[0]).SelectedIndex = 5; ((Button)f.Controls.Find("okButton", true)[0]).PerformClick(); }))
+			Answer(f => { ((ListBox)f.Controls.Find("listBox", true)[0]).SelectedIndex = 5; ((Button)f.Controls.Find("okButton", true)[0]).PerformClick(); });
 				Program.Click(window, "iconChangeIcon_Click");
 			link = new ShellLink();
 			link.Open(Root + "/G/app.lnk");
@@ -265,7 +244,7 @@ namespace XStart.Tests
 			Program.Click(window, "iconCopy_Click");
 			Assert.EndsWith("b.url", ((string[])Clipboard.GetDataObject().GetData(DataFormats.FileDrop))[0]);
 			Select(window, "a.url");
-			using (Answer(Yes))
+			Answer(Yes);
 				Program.Click(window, "iconDelete_Click");
 			Assert.False(File.Exists(Root + "/G/a.url"));
 			window.Dispose();
@@ -275,7 +254,7 @@ namespace XStart.Tests
 		public void GroupsAreMadeRenamedRepairedListedAndDeleted()
 		{
 			WindowBox window = Program.StartInTrial(null);
-			using (Answer(Type("Net")))
+			Answer(Type("Net"));
 				Program.Click(window, "groupNew_Click");
 			Assert.True(File.Exists(Root + "/Net/desktop.ini"));
 			Group("/Network");
@@ -286,7 +265,7 @@ namespace XStart.Tests
 
 			Select(window, "Net");
 			Program.Call(window, "IconListClick");
-			using (Answer(Type("Web")))
+			Answer(Type("Web"));
 				Program.Click(window, "groupRename_Click");
 			Assert.True(Directory.Exists(Root + "/Web"));
 			Assert.Equal("Network>Web>", Order(""));
@@ -305,7 +284,7 @@ namespace XStart.Tests
 			ToolStripItemCollection buttons = Program.Field<ContextMenuStrip>(window, "buttonsMenu").Items;
 			Assert.Equal(new[] { List(window).RootName, "", "Network", "Web" }, buttons.Cast<ToolStripItem>().Select(i => i.Text));
 
-			using (Answer(Yes))
+			Answer(Yes);
 				Program.Click(window, "groupDelete_Click");
 			Assert.False(Directory.Exists(Root + "/Web"));
 			Assert.Equal("", List(window).GroupPath);
@@ -321,11 +300,11 @@ namespace XStart.Tests
 			Program.Call(window, "UpdateAll");
 
 			Select(window, "x.url");
-			using (Answer(Type("a/b"), Ok, Cancel))
+			Answer(Type("a/b"), Ok, Cancel);
 				Program.Click(window, "iconRename_Click");
-			using (Answer(Cancel))
+			Answer(Cancel);
 				Program.Click(window, "groupNew_Click");
-			using (Answer(Type("A"), Ok, Cancel))
+			Answer(Type("A"), Ok, Cancel);
 				Program.Click(window, "groupNew_Click");
 
 			Assert.Equal(new[] { lang.Text("InvalidCharacter"), lang.Text("NameUsed") }, said);

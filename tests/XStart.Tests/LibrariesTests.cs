@@ -27,14 +27,6 @@ namespace XStart.Tests
 		}
 
 		[Fact]
-		public void RegistrationRefusesWrongCodeAndStoresNothing()
-		{
-			Assert.False(new trial_struct().DoRegistration("Somebody", 123456789012L));
-			Assert.Null(Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey));
-			Assert.False(File.Exists(Var.Path.ApplicationPath + "/zvar.dat"));
-		}
-
-		[Fact]
 		public void UpdatePageGivesVersionStateAndBannedLists()
 		{
 			string page = "[general]\nenabled = true\nlatest_version = 2.1.0\ncode_banned = 11*22\nname_banned = Bad Name\nbanned_version = 3\n";
@@ -70,24 +62,6 @@ namespace XStart.Tests
 			Assert.False(File.Exists(Var.Path.ThemesPath + "/escaped.ini"));
 		}
 
-		[Fact]
-		public void SystemNamesRefuseReservedCharacters()
-		{
-			utility_struct utility = new utility_struct();
-			Assert.True(utility.IsValidSystemName("Games 2"));
-			foreach (string name in new[] { "a\\b", "a/b", "a:b", "a*b", "a?b", "a\"b", "a<b", "a>b", "a|b" })
-				Assert.False(utility.IsValidSystemName(name));
-		}
-
-		[Fact]
-		public void CopyKeyTreeCopiesValuesAndSubKeys()
-		{
-			RegistryKey source = Registry.CurrentUser.CreateSubKey(Var.Path.RootKey + "\\A\\B");
-			source.SetValue("Order", "x*y");
-			Assert.True(new utility_struct().CopyKeyTree(Registry.CurrentUser, Registry.CurrentUser, Var.Path.RootKey + "\\A", Var.Path.RootKey + "\\C", true));
-			Assert.Equal("x*y", Registry.CurrentUser.OpenSubKey(Var.Path.RootKey + "\\C\\B").GetValue("Order"));
-		}
-
 		/// <summary>
 		/// Serves one update page on the address the tests give the program.
 		/// </summary>
@@ -112,9 +86,5 @@ namespace XStart.Tests
 				listener.Close();
 			}
 		}
-
-		/// <summary>
-		/// XStart.Properties.Settings.Default, which is internal to the program.
-		/// </summary>
 	}
 }

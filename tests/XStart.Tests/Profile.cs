@@ -17,6 +17,11 @@ namespace XStart.Tests
 
 		protected FreshProfile()
 		{
+			NewProfile();
+		}
+
+		protected void NewProfile()
+		{
 			// The program's web addresses point at the tests' own server on this machine.
 			Program.Settings()["LorderoUrl"] = "http://127.0.0.1:18731/";
 			Program.Settings()["LorderoUpdateUrl"] = "http://127.0.0.1:18731/update.php";
@@ -53,8 +58,13 @@ namespace XStart.Tests
 			return window;
 		}
 
+		static readonly System.Collections.Generic.List<System.Windows.Forms.Form> answering = new System.Collections.Generic.List<System.Windows.Forms.Form>();
+
 		/// <summary>
-		/// Runs the action on the next open form of type T, from inside the modal loop that shows it.
+		/// Runs the action on the next form of type T shown, other than the program's window and the
+		/// dialogs whose actions still run, from inside the modal loop that shows it. The tests' one
+		/// answerer of dialogs: a dialog that the action opens is answered by an OnDialog the action
+		/// calls first.
 		/// </summary>
 		public static void OnDialog<T>(Action<T> action) where T : System.Windows.Forms.Form
 		{
@@ -63,10 +73,12 @@ namespace XStart.Tests
 			timer.Tick += (s, e) =>
 			{
 				foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
-					if (form is T && form.Visible)
+					if (form is T && !(form is WindowBox) && form.Visible && !answering.Contains(form))
 					{
 						timer.Dispose();
+						answering.Add(form);
 						action((T)form);
+						answering.Remove(form);
 						return;
 					}
 			};

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -35,24 +36,15 @@ namespace XStart.Tests
 		}
 
 		/// <summary>
-		/// Answers the next dialog other than the window (the colour dialog) with the colour and OK.
+		/// Answers the colour dialog that opens next with the colour and OK.
 		/// </summary>
 		static void OnColorDialog(WindowBox window, Color color)
 		{
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 100;
-			timer.Tick += (s, e) =>
+			Program.OnDialog<Form>(form =>
 			{
-				foreach (Form form in Application.OpenForms)
-					if (form != window && form.Visible)
-					{
-						timer.Dispose();
-						Program.Field<ColorDialog>(window, "colorDialog").Color = color;
-						form.DialogResult = DialogResult.OK;
-						return;
-					}
-			};
-			timer.Start();
+				Program.Field<ColorDialog>(window, "colorDialog").Color = color;
+				form.DialogResult = DialogResult.OK;
+			});
 		}
 
 		[Fact]
@@ -225,6 +217,28 @@ namespace XStart.Tests
 			Assert.Equal(new Point(cells.X + 1, cells.Y), Program.Field<IconListEx>(window, "iconList").NowCel);
 			Assert.Equal(new Point(area.Left, 100), window.Location);
 			window.Dispose();
+		}
+
+		[Fact]
+		public void ShellCommandsHandTheirFolderOrDialogToTheHostPrograms()
+		{
+			WindowBox window = Program.StartInTrial(null);
+			string log = Path.GetTempFileName();
+			Environment.SetEnvironmentVariable("XSTART_STUB_LOG", log);
+			StringWriter shell = new StringWriter();
+			TextWriter error = Console.Error;
+			Console.SetError(shell);
+			foreach (string item in new[] { "setControlPanel", "setMyDocuments", "setMyComputer", "setSearch", "setRun", "setShutDown" })
+				Program.Click(window, item + "_Click");
+			Console.SetError(error);
+			window.Dispose();
+
+			for (int i = 0; i < 500 && File.ReadAllLines(log).Length < 3; i++)
+				Thread.Sleep(10);
+			string[] folders = Array.ConvertAll(File.ReadAllLines(log), line => line.Trim());
+			Array.Sort(folders);
+			Assert.Equal(new[] { "control.exe", "explorer.exe ::{20D04FE0-3AEA-1069-A2D8-08002B30309D}", "explorer.exe ::{450D8FBA-AD25-11D0-98A8-0800361B1103}" }, folders);
+			Assert.Equal("[xshell] FindFiles()\n[xshell] FileRun()\n[xshell] ShutdownWindows()\n", shell.ToString().Replace("\r", ""));
 		}
 
 		[Fact]

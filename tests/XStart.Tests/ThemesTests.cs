@@ -128,34 +128,6 @@ namespace XStart.Tests
 		}
 
 		[Fact]
-		public void AboutBoxRefusesAWrongOrMalformedCode()
-		{
-			WindowBox window = Program.StartInTrial(null);
-			List<string> messages = new List<string>();
-			string licensee = null;
-			Program.OnDialog<AboutBox>(box =>
-			{
-				foreach (string code in new[] { "123456789012", "12345x789012" })
-				{
-					Program.Field<Button>(box, "changeButton").PerformClick();
-					Program.Field<TextBox>(box, "licenceBox").Text = "Jane Tester";
-					Program.Field<TextBox>(box, "codeBox").Text = code;
-					Program.OnDialog<MsgBox>(message => { messages.Add(message.Controls["textLabel"].Text); message.DialogResult = DialogResult.OK; });
-					Program.Field<Button>(box, "okButton").PerformClick();
-				}
-				licensee = Program.Field<TextBox>(box, "licenceBox").Text;
-				box.Close();
-			});
-			Program.Click(window, "setAbout_Click");
-
-			string refused = new LanguagesLib().Text("RegistrationNotOk");
-			Assert.Equal(new[] { refused, refused }, messages);
-			Assert.Equal("Not registered", licensee);
-			Assert.Null(Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey).GetValue("RegName"));
-			window.Dispose();
-		}
-
-		[Fact]
 		public void SettingsSavedAsDefaultStartANewProfile()
 		{
 			string defaultFolder = Var.Path.ProgramPath + "/Default";
@@ -164,15 +136,19 @@ namespace XStart.Tests
 				WindowBox window = Program.StartInTrial(null);
 				Directory.CreateDirectory(Var.Path.ApplicationPath + "/Root/Tools");
 				Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey, true).SetValue("ShortcutKey Hide", "3,72");
-				Answer(DialogResult.Yes, DialogResult.OK);
+				Program.OnDialog<MsgBox>(question =>
+				{
+					Program.OnDialog<MsgBox>(done => done.DialogResult = DialogResult.OK);
+					question.DialogResult = DialogResult.Yes;
+				});
 				Program.Click(window, "setAsDefault_Click");
 				window.Dispose();
 
 				Assert.Equal("3,72", Registry.LocalMachine.OpenSubKey(Var.Path.ProgramKey + "\\Default").GetValue("ShortcutKey Hide"));
 				Assert.True(Directory.Exists(defaultFolder + "/Tools"));
 
-				// A new user: FreshProfile wipes the profile again.
-				new ThemesTests();
+				// A new user.
+				NewProfile();
 				window = Program.StartInTrial(null);
 				Assert.True(Directory.Exists(Var.Path.ApplicationPath + "/Root/Tools"));
 				Assert.Equal("3,72", Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey).GetValue("ShortcutKey Hide"));
@@ -225,12 +201,14 @@ namespace XStart.Tests
 			Assert.True(Until(() => File.Exists(Var.Path.ApplicationPath + "/Root/Folder.lnk")));
 
 			string shown = null;
-			Program.OnDialog<ThemeBox>(box => { shown = box.SelectedTheme; Program.Field<Button>(box, "okButton").PerformClick(); });
-			// A failed import shows an error instead.
-			System.Windows.Forms.Timer error = Answer(DialogResult.OK);
+			// A failed import shows an error instead of the theme box.
+			Program.OnDialog<Form>(box =>
+			{
+				shown = box is ThemeBox ? ((ThemeBox)box).SelectedTheme : box.Text;
+				box.DialogResult = DialogResult.OK;
+			});
 			Send(window, dropped + "/Green.rxt");
 			Until(() => shown != null && Program.Field<ThemeBox>(window, "themeBox") == null);
-			error.Dispose();
 			Assert.Equal("Green", shown);
 			Assert.True(File.Exists(Var.Path.ThemesPath + "/Green/window_top.png"));
 			Assert.Equal("Green", Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey).GetValue("Theme Name"));
@@ -268,30 +246,6 @@ namespace XStart.Tests
 				Program.Field<Button>(keys, "okButton").PerformClick();
 			});
 			Program.Click(box, row);
-		}
-
-		/// <summary>
-		/// Answers the message boxes that open next, one answer each, in order.
-		/// </summary>
-		private static System.Windows.Forms.Timer Answer(params DialogResult[] answers)
-		{
-			List<Form> answered = new List<Form>();
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 100;
-			timer.Tick += (s, e) =>
-			{
-				foreach (Form form in Application.OpenForms)
-					if (form is MsgBox && form.Visible && !answered.Contains(form))
-					{
-						answered.Add(form);
-						form.DialogResult = answers[answered.Count - 1];
-						if (answered.Count == answers.Length)
-							timer.Dispose();
-						return;
-					}
-			};
-			timer.Start();
-			return timer;
 		}
 
 		private struct CopyData

@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Lordero.Dialogs.MsgBoxEx;
+using Lordero.Dialogs.ProxyBoxEx;
 using Microsoft.Win32;
 using Xunit;
 using XStart.Libraries.Languages;
@@ -29,11 +30,29 @@ namespace XStart.Tests
 		}
 
 		[Fact]
-		public async Task UpdateRequestGoesThroughTheProxyAddress()
+		public void NoConnectionOffersTheProxySettingsAndTheNextRequestGoesThroughTheProxy()
 		{
-			RegistryKey key = Registry.CurrentUser.CreateSubKey(Var.Path.ProgramKey);
-			key.SetValue("Proxy Settings", 2);
-			key.SetValue("Proxy Address", "127.0.0.1:18731");
+			// Nothing answers the update address: the message's proxy button opens the proxy settings.
+			WindowBox window = Program.StartInTrial(null);
+			string message = null;
+			Program.OnDialog<MsgBox>(box =>
+			{
+				message = box.Controls["textLabel"].Text;
+				Program.OnDialog<ProxyBox>(proxyBox =>
+				{
+					Program.Field<CheckBox>(proxyBox, "enableProxy").Checked = true;
+					Program.Field<RadioButton>(proxyBox, "httpProxy").Checked = true;
+					Program.Field<TextBox>(proxyBox, "addressProxy").Text = "127.0.0.1";
+					Program.Field<TextBox>(proxyBox, "portProxy").Text = "18731";
+					Program.Field<Button>(proxyBox, "okButton").PerformClick();
+				});
+				((Button)box.Controls["proxyButton"]).PerformClick();
+			});
+			Program.Click(window, "setUpdate_Click");
+			window.Dispose();
+			Assert.Equal(new LanguagesLib().Text("NoInternetConnection"), message);
+			Assert.Equal(2, Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey).GetValue("Proxy Settings"));
+
 			// No proxy is used for an address of this machine, so the page is asked of a host only the proxy answers.
 			SettingsBase settings = Program.Settings();
 			settings["LorderoUpdateUrl"] = "http://update.invalid/update.php";
@@ -43,8 +62,9 @@ namespace XStart.Tests
 			{
 				Task<update_struct> check = Task.Run(() => { update_struct u = new update_struct(); u.ReadUpdatePage(); return u; });
 				Task<TcpClient> accept = proxy.AcceptTcpClientAsync();
-				Assert.Same(accept, await Task.WhenAny(accept, Task.Delay(5000)));
-				using (TcpClient client = await accept)
+				// The program's window made this thread's context a message loop's: the test waits instead of awaiting.
+				Assert.True(accept.Wait(5000));
+				using (TcpClient client = accept.Result)
 				{
 					StreamReader reader = new StreamReader(client.GetStream());
 					Assert.StartsWith("GET http://update.invalid/update.php?version=", reader.ReadLine());
@@ -52,7 +72,7 @@ namespace XStart.Tests
 					byte[] data = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\n\r\n[general]\nlatest_version = 9.0\n");
 					client.GetStream().Write(data, 0, data.Length);
 				}
-				Assert.Equal("9.0", (await check).LatestVersion);
+				Assert.Equal("9.0", check.Result.LatestVersion);
 			}
 			finally
 			{
