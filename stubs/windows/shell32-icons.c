@@ -1,16 +1,16 @@
 /*
  * Stand-in for the icon part of the Windows shell32.dll: SHGetFileInfo, ExtractIconEx and SHGetImageList.
- * The icons are plain placeholders (a page for a file, a folder shape for a folder, a coloured tile for each
- * icon of an icon file), made as HICONs the way Mono's System.Drawing makes them on Linux: an HICON is a
+ * ExtractIconEx counts the icons the named file holds: an icon file's images (the count of its ICONDIR header), a
+ * program's or library's (a PE file's) icon groups (the RT_GROUP_ICON entries of its resource directory); a
+ * missing file or any other file holds none. Every icon, of a file, a folder or an icon file, is a placeholder,
+ * one blank square, made as an HICON the way Mono's System.Drawing makes them on Linux: an HICON is a
  * libgdiplus bitmap (GdipCreateHICONFromBitmap), so Icon.FromHandle accepts it and DestroyIcon disposes it.
  * The system image list is a dummy object with an IUnknown table; it holds no images.
  */
-#include <ctype.h>
 #include <dlfcn.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <string.h>
-#include <strings.h>
 #include <sys/stat.h>
 
 #define SHGFI_SMALLICON 0x1
@@ -42,33 +42,8 @@ static void *gdiplus(const char *name)
 	return lib ? dlsym(lib, name) : NULL;
 }
 
-/* An ARGB colour of the placeholder at (x, y): kind 0 is a file, 1 a folder, 2 icon number index of a file. */
-static uint32_t pixel(int kind, int index, int size, int x, int y)
-{
-	static const uint32_t tiles[] = { 0xFF3C78D8, 0xFF6AA84F, 0xFFE69138, 0xFFCC0000, 0xFF8E7CC3, 0xFF45818E, 0xFFBF9000, 0xFF999999 };
-	int m = size / 8;
-	if (kind == 1)
-	{
-		if (y >= m && y < 2 * m && x >= m && x < size / 2)
-			return 0xFFC89B2A;
-		if (y < 2 * m || y >= size - m || x < m / 2 || x >= size - m / 2)
-			return 0;
-		return (y == 2 * m || y == size - m - 1) ? 0xFFC89B2A : 0xFFF2CC5A;
-	}
-	if (kind == 0)
-	{
-		if (x < m || x >= size - m || y < m / 2 || y >= size - m / 2)
-			return 0;
-		if (x == m || x == size - m - 1 || y == m / 2 || y == size - m / 2 - 1)
-			return 0xFF808080;
-		return 0xFFFFFFFF;
-	}
-	if (x < m / 2 || x >= size - m / 2 || y < m / 2 || y >= size - m / 2)
-		return 0;
-	return tiles[index % 8];
-}
-
-static void *make_icon(int kind, int index, int size)
+/* A blank (plain grey) square of size pixels, in a clear border of size / 16 that lets a list's selection show. */
+static void *make_icon(int size)
 {
 	CreateBitmapFn create = (CreateBitmapFn)gdiplus("GdipCreateBitmapFromScan0");
 	SetPixelFn set = (SetPixelFn)gdiplus("GdipBitmapSetPixel");
@@ -76,7 +51,7 @@ static void *make_icon(int kind, int index, int size)
 	DisposeFn dispose = (DisposeFn)gdiplus("GdipDisposeImage");
 	StartupFn startup = (StartupFn)gdiplus("GdiplusStartup");
 	void *bitmap = NULL, *hicon = NULL;
-	int x, y;
+	int x, y, m = size / 16;
 	if (!create || !set || !tohicon || !dispose)
 		return NULL;
 	if (create(size, size, 0, 0x0026200A, NULL, &bitmap) == 18 && startup)
@@ -91,7 +66,7 @@ static void *make_icon(int kind, int index, int size)
 		return NULL;
 	for (y = 0; y < size; y++)
 		for (x = 0; x < size; x++)
-			set(bitmap, x, y, pixel(kind, index, size, x, y));
+			set(bitmap, x, y, x < m || y < m || x >= size - m || y >= size - m ? 0 : 0xFFC0C0C0);
 	tohicon(bitmap, &hicon);
 	dispose(bitmap);
 	return hicon;
@@ -108,23 +83,63 @@ static void unix_path(const char *path, char *out, size_t n)
 	out[i] = 0;
 }
 
-/* How many icons a file holds: the system folder's shell32.dll and url.dll (every Windows has them, whatever
-   folder the caller names) hold 24 and 2; any other .ico, .exe or .dll that exists holds 1; the rest none. */
+/* Reads n bytes at offset of the file into b; 0 when the file holds fewer. */
+static int read_at(FILE *f, unsigned long offset, unsigned char *b, size_t n)
+{
+	return fseek(f, (long)offset, SEEK_SET) == 0 && fread(b, 1, n, f) == n;
+}
+
+static unsigned le16(const unsigned char *b)
+{
+	return b[0] | b[1] << 8;
+}
+
+static unsigned long le32(const unsigned char *b)
+{
+	return le16(b) | (unsigned long)le16(b + 2) << 16;
+}
+
+/* How many icons a file holds: an icon file (ICONDIR: reserved 0, type 1) the idCount of its header; a PE file
+   (DOS header "MZ", at its e_lfanew "PE\0\0") the entries of the RT_GROUP_ICON (14) directory under the root of
+   its resources (data directory 2 of the optional header, an RVA mapped to the file through the section table);
+   any other file none. */
 static unsigned icon_count(const char *path)
 {
 	char p[4096];
-	const char *name, *dot;
-	struct stat st;
+	unsigned char b[40];
+	unsigned long pe, table, rva = 0, va, size, root = 0, i, n;
+	unsigned count = 0;
+	FILE *f;
 	unix_path(path, p, sizeof p);
-	name = strrchr(p, '/') ? strrchr(p, '/') + 1 : p;
-	if (strcasecmp(name, "shell32.dll") == 0)
-		return 24;
-	if (strcasecmp(name, "url.dll") == 0)
-		return 2;
-	dot = strrchr(name, '.');
-	if (!dot || (strcasecmp(dot, ".ico") && strcasecmp(dot, ".exe") && strcasecmp(dot, ".dll")))
+	if (!(f = fopen(p, "rb")))
 		return 0;
-	return stat(p, &st) == 0 && S_ISREG(st.st_mode) ? 1 : 0;
+	if (read_at(f, 0, b, 6) && le16(b) == 0 && le16(b + 2) == 1)
+		count = le16(b + 4);
+	else if (read_at(f, 0, b, 2) && b[0] == 'M' && b[1] == 'Z' && read_at(f, 0x3C, b, 4) &&
+		read_at(f, pe = le32(b), b, 24) && memcmp(b, "PE\0\0", 4) == 0)
+	{
+		/* The COFF header gives the sections and the optional header's size; the optional header's data
+		   directories follow its first 96 bytes (PE32, magic 0x10b) or 112 (PE32+, 0x20b), 8 bytes each. */
+		n = le16(b + 6);
+		table = pe + 24 + le16(b + 20);
+		if (read_at(f, pe + 24, b, 2) && read_at(f, pe + 24 + (le16(b) == 0x20b ? 112 : 96) + 2 * 8, b, 4))
+			rva = le32(b);
+		for (i = 0; rva && i < n && read_at(f, table + 40 * i, b, 40); i++)
+		{
+			va = le32(b + 12);
+			size = le32(b + 8) > le32(b + 16) ? le32(b + 8) : le32(b + 16);
+			if (rva >= va && rva < va + size)
+				root = rva - va + le32(b + 20);
+		}
+		/* A resource directory: 16 bytes ending in its counts of named and id entries, then 8 bytes an entry
+		   (name or id; offset from the root, with the high bit set for a subdirectory). */
+		n = root && read_at(f, root, b, 16) ? le16(b + 12) + le16(b + 14) : 0;
+		for (i = 0; i < n && read_at(f, root + 16 + 8 * i, b, 8); i++)
+			if (le32(b) == 14 && (le32(b + 4) & 0x80000000) && read_at(f, root + (le32(b + 4) & 0x7FFFFFFF), b, 16))
+				count = le16(b + 12) + le16(b + 14);
+	}
+	fclose(f);
+	return count;
 }
 
 /* ---- the system image list: an object with an IUnknown table, as SHGetImageList hands out ---- */
@@ -170,11 +185,10 @@ uintptr_t SHGetFileInfo(const char *pszPath, uint32_t dwFileAttributes, SHFILEIN
 {
 	char p[4096];
 	struct stat st;
-	int exists, folder;
+	int exists;
 	uintptr_t result = 0;
 	unix_path(pszPath, p, sizeof p);
 	exists = stat(p, &st) == 0;
-	folder = exists ? S_ISDIR(st.st_mode) : (dwFileAttributes & 0x10) != 0;
 	if (psfi)
 	{
 		psfi->hIcon = NULL;
@@ -184,7 +198,7 @@ uintptr_t SHGetFileInfo(const char *pszPath, uint32_t dwFileAttributes, SHFILEIN
 	{
 		result = 1;
 		if ((uFlags & SHGFI_ICON) && psfi)
-			psfi->hIcon = make_icon(folder ? 1 : 0, 0, (uFlags & SHGFI_SMALLICON) ? 16 : 32);
+			psfi->hIcon = make_icon((uFlags & SHGFI_SMALLICON) ? 16 : 32);
 		if (uFlags & SHGFI_SYSICONINDEX)
 			result = (uintptr_t)&system_list;
 	}
@@ -203,9 +217,9 @@ unsigned ExtractIconEx(const char *lpszFile, int nIconIndex, void **phiconLarge,
 		for (; nIconIndex >= 0 && done < nIcons && (unsigned)nIconIndex + done < count; done++)
 		{
 			if (phiconLarge)
-				phiconLarge[done] = make_icon(2, nIconIndex + done, 32);
+				phiconLarge[done] = make_icon(32);
 			if (phiconSmall)
-				phiconSmall[done] = make_icon(2, nIconIndex + done, 16);
+				phiconSmall[done] = make_icon(16);
 		}
 	fprintf(stderr, "[shell32] ExtractIconEx(file=\"%s\", index=%d, large=%s, small=%s, n=%u) -> %u\n",
 		lpszFile ? lpszFile : "(null)", nIconIndex, phiconLarge ? "yes" : "no", phiconSmall ? "yes" : "no", nIcons, done);

@@ -226,7 +226,7 @@ namespace XStart.Tests
 		public void ShortcutsAreReorderedRenamedSortedGivenAnIconCopiedAndDeleted()
 		{
 			WindowBox window = Program.StartInTrial(null);
-			File.WriteAllText(Var.Path.ApplicationPath + "/shell32.dll", "");
+			string ico = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "three.ico");
 			Group("/G");
 			Url("/G/a.url");
 			Url("/G/b.url");
@@ -234,7 +234,7 @@ namespace XStart.Tests
 			ShellLink link = new ShellLink();
 			link.ShortCutFile = Root + "/G/app.lnk";
 			link.Target = Var.Path.ApplicationPath + "/app.exe";
-			link.IconPath = Var.Path.ApplicationPath + "/shell32.dll";
+			link.IconPath = ico;
 			link.Save();
 			Program.Call(window, "UpdateAll");
 			Select(window, "G");
@@ -253,12 +253,13 @@ namespace XStart.Tests
 			Assert.Equal(new[] { "a.url", "app.lnk", "b.url", "z.url" }, Names(window));
 
 			Select(window, "app.lnk");
-			using (Answer(f => { ((ListBox)f.Controls.Find("listBox", true)[0]).SelectedIndex = 5; ((Button)f.Controls.Find("okButton", true)[0]).PerformClick(); }))
+			// Data/three.ico holds three images: the last icon listed is number 2.
+			using (Answer(f => { ListBox icons = (ListBox)f.Controls.Find("listBox", true)[0]; icons.SelectedIndex = icons.Items.Count - 1; ((Button)f.Controls.Find("okButton", true)[0]).PerformClick(); }))
 				Program.Click(window, "iconChangeIcon_Click");
 			link = new ShellLink();
 			link.Open(Root + "/G/app.lnk");
-			Assert.Equal(Var.Path.ApplicationPath + "/shell32.dll", link.IconPath);
-			Assert.Equal(5, link.IconIndex);
+			Assert.Equal(ico, link.IconPath);
+			Assert.Equal(2, link.IconIndex);
 			link.Dispose();
 
 			Select(window, "b.url");
