@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-# Stand-in for the vendor's web server (LorderoUrl, http://www.lordero.com/): answers every path and query
+# Stand-in for the vendor's web server (the program's LorderoUrl): answers every path and query
 # with the update page, an INI text read from update.ini beside this file (or the file given as the second
 # argument), and "link.php" with a plain page naming the id. Logs each request on stderr.
 # Usage: server.py PORT [DATAFILE]

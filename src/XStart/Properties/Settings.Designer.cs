@@ -14,7 +14,7 @@ namespace XStart.Properties {
         }
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://www.lordero.com/")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://www.vendor.example/")]
         public string LorderoUrl {
             get {
                 return ((string)(this["LorderoUrl"]));
@@ -22,7 +22,7 @@ namespace XStart.Properties {
         }
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://www.lordero.com/update.php")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://www.vendor.example/update.php")]
         public string LorderoUpdateUrl {
             get {
                 return ((string)(this["LorderoUpdateUrl"]));
