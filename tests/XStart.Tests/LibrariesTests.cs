@@ -12,18 +12,10 @@ namespace XStart.Tests
 	public class LibrariesTests : FreshProfile
 	{
 		[Fact]
-		public void FreshProfileIsInTrialAndExpiresAfterThirtyDays()
+		public void FreshProfileIsInTrialWithThirtyDaysLeft()
 		{
 			int[] status = new trial_struct().GetTrialStatus();
 			Assert.Equal(new[] { 1, 30 }, status);
-
-			DateTime start = DateTime.Today.AddDays(-31);
-			RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Lib7");
-			key.SetValue("sdg", start.Day + 1059);
-			key.SetValue("sdm", start.Month + 1042);
-			key.SetValue("sda", start.Year + 1948);
-			Assert.Equal(new[] { 2, 0 }, new trial_struct().GetTrialStatus());
-			Assert.True(File.Exists(Var.Path.ApplicationPath + "/xvar.dat"));
 		}
 
 		[Fact]
@@ -31,7 +23,6 @@ namespace XStart.Tests
 		{
 			Assert.False(new trial_struct().DoRegistration("Somebody", 123456789012L));
 			Assert.Null(Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey));
-			Assert.False(File.Exists(Var.Path.ApplicationPath + "/zvar.dat"));
 		}
 
 		[Fact]

@@ -9,7 +9,8 @@ using XStart.Libraries.Variables;
 namespace XStart.Tests
 {
 	/// <summary>
-	/// Each test starts from a fresh profile: no XStart or trial keys, no data folder.
+	/// Each test starts from a fresh profile: no XStart keys, no data folder. The trial, kept by the
+	/// program's code alone, runs from the first test of the run (tests/run gives each run a new profile).
 	/// </summary>
 	public abstract class FreshProfile
 	{
@@ -21,7 +22,6 @@ namespace XStart.Tests
 			Program.Settings()["LorderoUrl"] = "http://127.0.0.1:18731/";
 			Program.Settings()["LorderoUpdateUrl"] = "http://127.0.0.1:18731/update.php";
 			Registry.CurrentUser.DeleteSubKeyTree("Software\\Lordero", false);
-			Registry.CurrentUser.DeleteSubKeyTree("Software\\Lib7", false);
 			if (Directory.Exists(Var.Path.ApplicationPath))
 				Directory.Delete(Var.Path.ApplicationPath, true);
 			Directory.CreateDirectory(Var.Path.ApplicationPath);

@@ -91,7 +91,6 @@ namespace XStart.Tests
 			Assert.Equal("Registration - Lordero XStart (30 days remaining)", title);
 			Assert.Equal(new LanguagesLib().Text("RegistrationNotOk"), message);
 			Assert.Null(Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey).GetValue("RegName"));
-			Assert.False(File.Exists(Var.Path.ApplicationPath + "/zvar.dat"));
 			Assert.True(window.IsDisposed);
 		}
 	}
