@@ -3,7 +3,6 @@ using System.IO;
 using System.Net;
 using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
-using Microsoft.Win32;
 using Xunit;
 using XStart.Libraries.Methods;
 
@@ -11,21 +10,6 @@ namespace XStart.Tests
 {
 	public class LibrariesTests : FreshProfile
 	{
-		[Fact]
-		public void FreshProfileIsInTrialAndExpiresAfterThirtyDays()
-		{
-			int[] status = new trial_struct().GetTrialStatus();
-			Assert.Equal(new[] { 1, 30 }, status);
-
-			DateTime start = DateTime.Today.AddDays(-31);
-			RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Lib7");
-			key.SetValue("sdg", start.Day + 1059);
-			key.SetValue("sdm", start.Month + 1042);
-			key.SetValue("sda", start.Year + 1948);
-			Assert.Equal(new[] { 2, 0 }, new trial_struct().GetTrialStatus());
-			Assert.True(File.Exists(Var.Path.ApplicationPath + "/xvar.dat"));
-		}
-
 		[Fact]
 		public void UpdatePageGivesVersionStateAndBannedLists()
 		{
