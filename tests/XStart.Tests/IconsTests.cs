@@ -144,7 +144,7 @@ namespace XStart.Tests
 			Program.Call(window, "defaultWindowMenu_Click", groupA, EventArgs.Empty);
 			window.Dispose();
 
-			window = Program.StartInTrial(null);
+			window = Program.StartInTrial("-show");
 			Assert.Equal("\\A", List(window).GroupPath);
 			window.Dispose();
 		}

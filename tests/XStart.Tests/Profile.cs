@@ -43,13 +43,17 @@ namespace XStart.Tests
 		}
 
 		/// <summary>
-		/// Starts the program and continues the trial in the trial dialog, as a tray click does.
+		/// Starts the program and continues the trial in the trial dialog that opens by itself (at
+		/// the first start, or with -show).
 		/// </summary>
 		public static WindowBox StartInTrial(string arg)
 		{
+			bool answered = false;
 			WindowBox window = Start(arg);
-			OnDialog<Lordero.Dialogs.RegistrationBoxEx.RegistrationBox>(box => Click(box, "ContinueLabel_Click"));
-			Call(window, "TrialDialogShow");
+			OnDialog<Lordero.Dialogs.RegistrationBoxEx.RegistrationBox>(box => { answered = true; Click(box, "ContinueLabel_Click"); });
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (!answered && DateTime.Now < end)
+				System.Windows.Forms.Application.DoEvents();
 			return window;
 		}
 

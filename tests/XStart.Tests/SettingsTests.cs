@@ -137,7 +137,7 @@ namespace XStart.Tests
 			Program.Click(window, "setLgGerman_Click");
 			window.Dispose();
 
-			window = Program.StartInTrial(null);
+			window = Program.StartInTrial("-show");
 			list = Program.Field<IconListEx>(window, "iconList");
 			Assert.Equal(Color.FromArgb(255, 255, 128), list.BackColor);
 			Assert.True(Program.Field<ToolStripMenuItem>(window, "setBackCustom").Checked);
@@ -181,7 +181,7 @@ namespace XStart.Tests
 			}
 			window.Dispose();
 
-			window = Program.StartInTrial(null);
+			window = Program.StartInTrial("-show");
 			Assert.False(Program.Field<ToolStripMenuItem>(window, "setAutoRun").Checked);
 			foreach (string item in items)
 				Assert.False(Program.Field<ToolStripMenuItem>(window, item).Checked);
@@ -221,7 +221,7 @@ namespace XStart.Tests
 			Assert.Equal((area.Left + window.Width / 2) + "," + (100 + window.Height / 2) + ",1,0,False", Settings().GetValue("Window Location"));
 			window.Dispose();
 
-			window = Program.StartInTrial(null);
+			window = Program.StartInTrial("-show");
 			Assert.Equal(new Point(cells.X + 1, cells.Y), Program.Field<IconListEx>(window, "iconList").NowCel);
 			Assert.Equal(new Point(area.Left, 100), window.Location);
 			window.Dispose();

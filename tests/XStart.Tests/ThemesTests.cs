@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
@@ -190,15 +188,15 @@ namespace XStart.Tests
 		public void RunningCopyFollowsWindowCommands()
 		{
 			WindowBox window = Program.StartInTrial(null);
-			Send(window, "-show/hide");
+			new ProcessMsgEx().SendMessage("-show/hide");
 			Assert.True(Until(() => !window.Visible));
-			Send(window, "-show");
+			new ProcessMsgEx().SendMessage("-show");
 			Assert.True(Until(() => window.Visible));
-			Send(window, "-hide");
+			new ProcessMsgEx().SendMessage("-hide");
 			Assert.True(Until(() => !window.Visible));
-			Send(window, "-show/hide");
+			new ProcessMsgEx().SendMessage("-show/hide");
 			Assert.True(Until(() => window.Visible));
-			Send(window, "-exit");
+			new ProcessMsgEx().SendMessage("-exit");
 			Assert.True(Until(() => window.IsDisposed));
 			Program.TakeQuitMessages();
 		}
@@ -219,16 +217,16 @@ namespace XStart.Tests
 				}
 			WindowBox window = Program.StartInTrial(null);
 
-			Send(window, dropped + "/notes.txt");
+			new ProcessMsgEx().SendMessage(dropped + "/notes.txt");
 			Assert.True(Until(() => File.Exists(Var.Path.ApplicationPath + "/Root/notes.lnk")));
-			Send(window, dropped + "/Folder");
+			new ProcessMsgEx().SendMessage(dropped + "/Folder");
 			Assert.True(Until(() => File.Exists(Var.Path.ApplicationPath + "/Root/Folder.lnk")));
 
 			string shown = null;
 			Program.OnDialog<ThemeBox>(box => { shown = box.SelectedTheme; Program.Field<Button>(box, "okButton").PerformClick(); });
 			// A failed import shows an error instead.
 			System.Windows.Forms.Timer error = Answer(DialogResult.OK);
-			Send(window, dropped + "/Green.rxt");
+			new ProcessMsgEx().SendMessage(dropped + "/Green.rxt");
 			Until(() => shown != null && Program.Field<ThemeBox>(window, "themeBox") == null);
 			error.Dispose();
 			Assert.Equal("Green", shown);
@@ -292,29 +290,6 @@ namespace XStart.Tests
 			};
 			timer.Start();
 			return timer;
-		}
-
-		private struct CopyData
-		{
-			public IntPtr dwData;
-			public int cbData;
-			public IntPtr lpData;
-		}
-
-		/// <summary>
-		/// Hands the window the WM_COPYDATA that ProcessMsgEx sends: "xstart" and the command, as
-		/// UTF-16.
-		/// </summary>
-		private static void Send(WindowBox window, string command)
-		{
-			string text = "xstart" + command;
-			CopyData data = new CopyData { cbData = (text.Length + 1) * 2, lpData = Marshal.StringToHGlobalUni(text) };
-			IntPtr lParam = Marshal.AllocHGlobal(Marshal.SizeOf(data));
-			Marshal.StructureToPtr(data, lParam, false);
-			Message message = Message.Create(window.Handle, 0x4A, IntPtr.Zero, lParam);
-			typeof(WindowBox).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { message });
-			Marshal.FreeHGlobal(lParam);
-			Marshal.FreeHGlobal(data.lpData);
 		}
 
 		private static bool Until(Func<bool> done)
