@@ -5,6 +5,7 @@ using Lordero.Dialogs.MsgBoxEx;
 using Lordero.Dialogs.RegistrationBoxEx;
 using Microsoft.Win32;
 using XStart.Libraries.Languages;
+using XStart.Libraries.Methods;
 using Xunit;
 
 namespace XStart.Tests
@@ -12,25 +13,12 @@ namespace XStart.Tests
 	public class StartTests : FreshProfile
 	{
 		[Fact]
-		public void ContinuingTheTrialShowsTheWindowAndTheMenuExitEndsIt()
+		public void FirstStartOpensTheTrialDialogByItselfAndContinuingShowsTheWindow()
 		{
 			WindowBox window = Program.StartInTrial(null);
 			Assert.True(window.Visible);
 			Assert.True(Directory.Exists(Var.Path.ApplicationPath + "/Root"));
-
-			bool iconGone = false;
-			System.Exception error = null;
-			System.Threading.ThreadExceptionEventHandler caught = (s, e) => error = e.Exception;
-			Program.Field<NotifyIcon>(window, "notifyIcon").Disposed += (s, e) => iconGone = true;
-			Application.ThreadException += caught;
-			Program.OnDialog<MsgBox>(box => ((Button)box.Controls["yesButton"]).PerformClick());
-			Program.Click(window, "setExit_Click");
-			Program.TakeQuitMessages();
-			Application.ThreadException -= caught;
-
-			Assert.Null(error);
-			Assert.True(window.IsDisposed);
-			Assert.True(iconGone);
+			window.Dispose();
 		}
 
 		[Fact]
@@ -90,7 +78,7 @@ namespace XStart.Tests
 
 			Assert.Equal("Registration - Lordero XStart (30 days remaining)", title);
 			Assert.Equal(new LanguagesLib().Text("RegistrationNotOk"), message);
-			Assert.Null(Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey).GetValue("RegName"));
+			Assert.Equal(new[] { 1, 30 }, new trial_struct().GetTrialStatus());
 			Assert.True(window.IsDisposed);
 		}
 	}

@@ -1,11 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
@@ -15,7 +12,6 @@ using Lordero.Dialogs.ShortcutKeyBoxEx;
 using Lordero.Dialogs.ThemeBoxEx;
 using Microsoft.Win32;
 using Xunit;
-using XStart.Libraries.Languages;
 
 namespace XStart.Tests
 {
@@ -166,15 +162,15 @@ namespace XStart.Tests
 		public void RunningCopyFollowsWindowCommands()
 		{
 			WindowBox window = Program.StartInTrial(null);
-			Send(window, "-show/hide");
+			new ProcessMsgEx().SendMessage("-show/hide");
 			Assert.True(Until(() => !window.Visible));
-			Send(window, "-show");
+			new ProcessMsgEx().SendMessage("-show");
 			Assert.True(Until(() => window.Visible));
-			Send(window, "-hide");
+			new ProcessMsgEx().SendMessage("-hide");
 			Assert.True(Until(() => !window.Visible));
-			Send(window, "-show/hide");
+			new ProcessMsgEx().SendMessage("-show/hide");
 			Assert.True(Until(() => window.Visible));
-			Send(window, "-exit");
+			new ProcessMsgEx().SendMessage("-exit");
 			Assert.True(Until(() => window.IsDisposed));
 			Program.TakeQuitMessages();
 		}
@@ -195,9 +191,9 @@ namespace XStart.Tests
 				}
 			WindowBox window = Program.StartInTrial(null);
 
-			Send(window, dropped + "/notes.txt");
+			new ProcessMsgEx().SendMessage(dropped + "/notes.txt");
 			Assert.True(Until(() => File.Exists(Var.Path.ApplicationPath + "/Root/notes.lnk")));
-			Send(window, dropped + "/Folder");
+			new ProcessMsgEx().SendMessage(dropped + "/Folder");
 			Assert.True(Until(() => File.Exists(Var.Path.ApplicationPath + "/Root/Folder.lnk")));
 
 			string shown = null;
@@ -207,7 +203,7 @@ namespace XStart.Tests
 				shown = box is ThemeBox ? ((ThemeBox)box).SelectedTheme : box.Text;
 				box.DialogResult = DialogResult.OK;
 			});
-			Send(window, dropped + "/Green.rxt");
+			new ProcessMsgEx().SendMessage(dropped + "/Green.rxt");
 			Until(() => shown != null && Program.Field<ThemeBox>(window, "themeBox") == null);
 			Assert.Equal("Green", shown);
 			Assert.True(File.Exists(Var.Path.ThemesPath + "/Green/window_top.png"));
@@ -246,29 +242,6 @@ namespace XStart.Tests
 				Program.Field<Button>(keys, "okButton").PerformClick();
 			});
 			Program.Click(box, row);
-		}
-
-		private struct CopyData
-		{
-			public IntPtr dwData;
-			public int cbData;
-			public IntPtr lpData;
-		}
-
-		/// <summary>
-		/// Hands the window the WM_COPYDATA that ProcessMsgEx sends: "xstart" and the command, as
-		/// UTF-16.
-		/// </summary>
-		private static void Send(WindowBox window, string command)
-		{
-			string text = "xstart" + command;
-			CopyData data = new CopyData { cbData = (text.Length + 1) * 2, lpData = Marshal.StringToHGlobalUni(text) };
-			IntPtr lParam = Marshal.AllocHGlobal(Marshal.SizeOf(data));
-			Marshal.StructureToPtr(data, lParam, false);
-			Message message = Message.Create(window.Handle, 0x4A, IntPtr.Zero, lParam);
-			typeof(WindowBox).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { message });
-			Marshal.FreeHGlobal(lParam);
-			Marshal.FreeHGlobal(data.lpData);
 		}
 
 		private static bool Until(Func<bool> done)
