@@ -170,7 +170,7 @@ namespace XStart.Tests
 
 			Drop(window, DataFormats.FileDrop, new[] { files + "/notes.txt", files + "/Docs", files + "/Site.url" });
 			Answer(Type("Mono"));
-				Drop(window, DataFormats.Text, "http://www.mono-project.com/");
+			Drop(window, DataFormats.Text, "http://www.mono-project.com/");
 			ShellLink link = new ShellLink();
 			link.Open(Root + "/notes.lnk");
 			Assert.Equal(files + "/notes.txt", link.Target);
@@ -184,7 +184,7 @@ namespace XStart.Tests
 			File.WriteAllText(Root + "/notes.lnk", "old");
 			File.WriteAllText(Root + "/Docs.lnk", "old");
 			Answer(YesToAll);
-				Drop(window, DataFormats.FileDrop, new[] { files + "/notes.txt", files + "/Docs" });
+			Drop(window, DataFormats.FileDrop, new[] { files + "/notes.txt", files + "/Docs" });
 			Assert.Single(said);
 			Assert.NotEqual("old", File.ReadAllText(Root + "/notes.lnk"));
 			Assert.NotEqual("old", File.ReadAllText(Root + "/Docs.lnk"));
@@ -224,7 +224,7 @@ namespace XStart.Tests
 			Assert.Equal("c.url>a.url>app.lnk>b.url>", Order("\\G"));
 			Select(window, "c.url");
 			Answer(Type("z"));
-				Program.Click(window, "iconRename_Click");
+			Program.Click(window, "iconRename_Click");
 			Assert.True(File.Exists(Root + "/G/z.url"));
 			Assert.Equal("z.url>a.url>app.lnk>b.url>", Order("\\G"));
 			Program.Click(window, "iconSort_Click");
@@ -246,7 +246,7 @@ namespace XStart.Tests
 			Assert.EndsWith("b.url", ((string[])Clipboard.GetDataObject().GetData(DataFormats.FileDrop))[0]);
 			Select(window, "a.url");
 			Answer(Yes);
-				Program.Click(window, "iconDelete_Click");
+			Program.Click(window, "iconDelete_Click");
 			Assert.False(File.Exists(Root + "/G/a.url"));
 			window.Dispose();
 		}
@@ -256,7 +256,7 @@ namespace XStart.Tests
 		{
 			WindowBox window = Program.StartInTrial(null);
 			Answer(Type("Net"));
-				Program.Click(window, "groupNew_Click");
+			Program.Click(window, "groupNew_Click");
 			Assert.True(File.Exists(Root + "/Net/desktop.ini"));
 			Group("/Network");
 			Program.Call(window, "UpdateAll");
@@ -267,7 +267,7 @@ namespace XStart.Tests
 			Select(window, "Net");
 			Program.Call(window, "IconListClick");
 			Answer(Type("Web"));
-				Program.Click(window, "groupRename_Click");
+			Program.Click(window, "groupRename_Click");
 			Assert.True(Directory.Exists(Root + "/Web"));
 			Assert.Equal("Network>Web>", Order(""));
 
@@ -286,7 +286,7 @@ namespace XStart.Tests
 			Assert.Equal(new[] { List(window).RootName, "", "Network", "Web" }, buttons.Cast<ToolStripItem>().Select(i => i.Text));
 
 			Answer(Yes);
-				Program.Click(window, "groupDelete_Click");
+			Program.Click(window, "groupDelete_Click");
 			Assert.False(Directory.Exists(Root + "/Web"));
 			Assert.Equal("", List(window).GroupPath);
 			window.Dispose();
@@ -302,11 +302,11 @@ namespace XStart.Tests
 
 			Select(window, "x.url");
 			Answer(Type("a/b"), Ok, Cancel);
-				Program.Click(window, "iconRename_Click");
+			Program.Click(window, "iconRename_Click");
 			Answer(Cancel);
-				Program.Click(window, "groupNew_Click");
+			Program.Click(window, "groupNew_Click");
 			Answer(Type("A"), Ok, Cancel);
-				Program.Click(window, "groupNew_Click");
+			Program.Click(window, "groupNew_Click");
 
 			Assert.Equal(new[] { lang.Text("InvalidCharacter"), lang.Text("NameUsed") }, said);
 			Assert.Equal(new[] { "A", "x.url" }, Directory.GetFileSystemEntries(Root).Select(Path.GetFileName).Where(n => n != "desktop.ini").OrderBy(n => n));

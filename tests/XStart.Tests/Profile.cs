@@ -56,10 +56,22 @@ namespace XStart.Tests
 			bool answered = false;
 			WindowBox window = Start(arg);
 			OnDialog<Lordero.Dialogs.RegistrationBoxEx.RegistrationBox>(box => { answered = true; Click(box, "ContinueLabel_Click"); });
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!answered && DateTime.Now < end)
-				System.Windows.Forms.Application.DoEvents();
+			Until(() => answered);
 			return window;
+		}
+
+		/// <summary>
+		/// Runs the window's messages until done holds, ten seconds at most; whether it holds.
+		/// </summary>
+		public static bool Until(Func<bool> done)
+		{
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (!done() && DateTime.Now < end)
+			{
+				System.Windows.Forms.Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+			return done();
 		}
 
 		static readonly System.Collections.Generic.List<System.Windows.Forms.Form> answering = new System.Collections.Generic.List<System.Windows.Forms.Form>();

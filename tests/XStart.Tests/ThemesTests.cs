@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
 using Lordero.Dialogs.HotKeyBoxEx;
@@ -163,15 +162,15 @@ namespace XStart.Tests
 		{
 			WindowBox window = Program.StartInTrial(null);
 			new ProcessMsgEx().SendMessage("-show/hide");
-			Assert.True(Until(() => !window.Visible));
+			Assert.True(Program.Until(() => !window.Visible));
 			new ProcessMsgEx().SendMessage("-show");
-			Assert.True(Until(() => window.Visible));
+			Assert.True(Program.Until(() => window.Visible));
 			new ProcessMsgEx().SendMessage("-hide");
-			Assert.True(Until(() => !window.Visible));
+			Assert.True(Program.Until(() => !window.Visible));
 			new ProcessMsgEx().SendMessage("-show/hide");
-			Assert.True(Until(() => window.Visible));
+			Assert.True(Program.Until(() => window.Visible));
 			new ProcessMsgEx().SendMessage("-exit");
-			Assert.True(Until(() => window.IsDisposed));
+			Assert.True(Program.Until(() => window.IsDisposed));
 			Program.TakeQuitMessages();
 		}
 
@@ -192,9 +191,9 @@ namespace XStart.Tests
 			WindowBox window = Program.StartInTrial(null);
 
 			new ProcessMsgEx().SendMessage(dropped + "/notes.txt");
-			Assert.True(Until(() => File.Exists(Var.Path.ApplicationPath + "/Root/notes.lnk")));
+			Assert.True(Program.Until(() => File.Exists(Var.Path.ApplicationPath + "/Root/notes.lnk")));
 			new ProcessMsgEx().SendMessage(dropped + "/Folder");
-			Assert.True(Until(() => File.Exists(Var.Path.ApplicationPath + "/Root/Folder.lnk")));
+			Assert.True(Program.Until(() => File.Exists(Var.Path.ApplicationPath + "/Root/Folder.lnk")));
 
 			string shown = null;
 			// A failed import shows an error instead of the theme box.
@@ -204,7 +203,7 @@ namespace XStart.Tests
 				box.DialogResult = DialogResult.OK;
 			});
 			new ProcessMsgEx().SendMessage(dropped + "/Green.rxt");
-			Until(() => shown != null && Program.Field<ThemeBox>(window, "themeBox") == null);
+			Program.Until(() => shown != null && Program.Field<ThemeBox>(window, "themeBox") == null);
 			Assert.Equal("Green", shown);
 			Assert.True(File.Exists(Var.Path.ThemesPath + "/Green/window_top.png"));
 			Assert.Equal("Green", Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey).GetValue("Theme Name"));
@@ -242,17 +241,6 @@ namespace XStart.Tests
 				Program.Field<Button>(keys, "okButton").PerformClick();
 			});
 			Program.Click(box, row);
-		}
-
-		private static bool Until(Func<bool> done)
-		{
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!done() && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
-			return done();
 		}
 	}
 }
