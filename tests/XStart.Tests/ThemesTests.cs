@@ -41,6 +41,12 @@ namespace XStart.Tests
 			Assert.Equal(30, Program.Field<Panel>(window, "topExtPl").Height);
 			Assert.Equal(new Size(24, 30), Program.Field<ImageList>(window, "hideImg").ImageSize);
 			Assert.Equal("Green", Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey).GetValue("Theme Name"));
+
+			// The theme in use gone from the themes folder, the box opens on Default.
+			Directory.Delete(Var.Path.ThemesPath + "/Green", true);
+			Program.OnDialog<ThemeBox>(box => Program.Field<Button>(box, "okButton").PerformClick());
+			Program.Click(window, "setTheme1_Click");
+			Assert.Equal("##default", Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey).GetValue("Theme Name"));
 			window.Dispose();
 		}
 

@@ -74,7 +74,7 @@ namespace Lordero.Dialogs.ThemeBoxEx
             UpdateGroupBox();
 
             // With a null showTheme, the selection made by UpdateGroupBox stays, which is the
-            // theme in use.
+            // theme in use (or Default when its folder is gone).
             if (showTheme != null)
             {
                 groupBox.SelectedIndex = GetGroupBoxId(showTheme);
@@ -155,6 +155,9 @@ namespace Lordero.Dialogs.ThemeBoxEx
                     id++;
                 }
             }
+
+            // A theme in use whose folder is gone is not listed, so Default is selected instead.
+            if (groupBox.SelectedIndex == -1) { groupBox.SelectedIndex = 0; }
 
             this.Cursor = Cursors.Default;
         }
