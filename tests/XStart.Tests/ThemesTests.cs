@@ -84,8 +84,13 @@ namespace XStart.Tests
 		public void ShortcutKeysAreStoredAndWinAloneTurnsAKeyOff()
 		{
 			WindowBox window = Program.StartInTrial(null);
+			// A stored key that the key list lacks (F20) stays when OK is pressed with no key chosen.
+			Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey, true).SetValue("ShortcutKey Hide", "2,131");
+			string kept = null;
 			Program.OnDialog<ShortcutKeyBox>(box =>
 			{
+				Choose(box, "hidePanel_Click", ctrl: true, alt: false, win: false, key: null);
+				kept = Program.Field<Label>(box, "hideKey").Text;
 				Choose(box, "hidePanel_Click", ctrl: true, alt: true, win: false, key: " H");
 				Choose(box, "upPanel_Click", ctrl: true, alt: false, win: true, key: " U");
 				Choose(box, "nextPanel_Click", ctrl: false, alt: true, win: false, key: " F5");
@@ -94,6 +99,7 @@ namespace XStart.Tests
 			});
 			Program.Click(window, "setShortcutKeys_Click");
 
+			Assert.Equal("CTRL + F20", kept);
 			RegistryKey key = Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey);
 			Assert.Equal("3,72", key.GetValue("ShortcutKey Hide"));
 			Assert.Equal("10,85", key.GetValue("ShortcutKey Up"));

@@ -365,7 +365,9 @@ namespace Lordero.Dialogs.HotKeyBoxEx
                         modKeyTemp++;
                     }
                     dialogReturn.ModKey = modKeyTemp;
-                    string text = (string)hotKeyBox.keyBox.SelectedItem;
+                    // With no entry chosen, such as for a key code the list lacks, the key the
+                    // dialog was opened with is kept.
+                    string text = (string)hotKeyBox.keyBox.SelectedItem ?? " " + ((Keys)key).ToString();
                     text = text.Substring(1);
                     // -1 marks text that is not a plain digit, such as "F1" or "None", because
                     // Int32.Parse throws on those and the value is left unchanged.
