@@ -44,6 +44,12 @@ namespace XStart.Tests
 			Assert.True(new theme_struct().ImportThemeFile(zip));
 			Assert.True(File.Exists(Var.Path.ThemesPath + "/Blue/theme.ini"));
 			Assert.False(File.Exists(Var.Path.ThemesPath + "/escaped.ini"));
+
+			// The library's own unzip makes the folder of an entry inside a subfolder.
+			using (ZipOutputStream output = new ZipOutputStream(File.Create(zip)))
+				output.PutNextEntry(new ZipEntry("Images/screenshot.png"));
+			new Lordero.Utilities.Zip.ZipObject().UnZip(zip, Var.Path.ApplicationPath + "/Unzipped");
+			Assert.True(File.Exists(Var.Path.ApplicationPath + "/Unzipped/Images/screenshot.png"));
 		}
 
 		/// <summary>

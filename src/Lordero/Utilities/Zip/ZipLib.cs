@@ -11,46 +11,52 @@ namespace Lordero.Utilities.Zip
 	{
 		public void UnZip(string inputPath, string outputPath)
 		{
-			ZipInputStream s = new ZipInputStream(File.OpenRead(inputPath));
-			ZipEntry theEntry;
-
-			while((theEntry = s.GetNextEntry()) != null)
+			using (ZipInputStream s = new ZipInputStream(File.OpenRead(inputPath)))
 			{
-				System.IO.Directory.CreateDirectory(outputPath);
+				ZipEntry theEntry;
 
-				// Entries with an empty file name are folders and get no file.
-				if(Path.GetFileName(theEntry.Name) != String.Empty)
+				while((theEntry = s.GetNextEntry()) != null)
 				{
-					string strNewFile = outputPath + @"\" + theEntry.Name;
-					// The trailing separator stops a sibling folder from passing the prefix test,
-					// for example "C:\output" against "C:\out".
-					string baseFolder = Path.GetFullPath(outputPath + @"\");
-					// Entries whose full path resolves outside the output folder, such as "..\x",
-					// are skipped.
-					if(!Path.GetFullPath(strNewFile).StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase))
-					{
-						continue;
-					}
-					FileStream streamWriter = File.Create(strNewFile);
+					System.IO.Directory.CreateDirectory(outputPath);
 
-					int size = 2048;
-					byte[] data = new byte[2048];
-				
-					while(true)
+					// Entries with an empty file name are folders and get no file.
+					if(Path.GetFileName(theEntry.Name) != String.Empty)
 					{
-						// Read returns 0 at the end of the current entry, not of the archive.
-						size = s.Read(data, 0, data.Length);
-						if(size > 0)
+						string strNewFile = outputPath + @"\" + theEntry.Name;
+						// The trailing separator stops a sibling folder from passing the prefix test,
+						// for example "C:\output" against "C:\out".
+						string baseFolder = Path.GetFullPath(outputPath + @"\");
+						// Entries whose full path resolves outside the output folder, such as "..\x",
+						// are skipped.
+						if(!Path.GetFullPath(strNewFile).StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase))
 						{
-							streamWriter.Write(data, 0, size);
+							continue;
 						}
-						else break;
-					}
+						// An entry inside a subfolder needs its folders made first.
+						Directory.CreateDirectory(Path.GetDirectoryName(strNewFile));
+						using (FileStream streamWriter = File.Create(strNewFile))
+						{
 
-					streamWriter.Close();
+							int size = 2048;
+							byte[] data = new byte[2048];
+				
+							while(true)
+							{
+								// Read returns 0 at the end of the current entry, not of the archive.
+								size = s.Read(data, 0, data.Length);
+								if(size > 0)
+								{
+									streamWriter.Write(data, 0, size);
+								}
+								else break;
+							}
+
+							streamWriter.Close();
+						}
+					}
 				}
+				s.Close();
 			}
-			s.Close();
 		}
 	}
 
