@@ -16,7 +16,7 @@ namespace Lordero.Utilities.Zip
 		Stored   = 0,
 		Deflated = 8,
 		Deflate64  = 9,
-		BZip2    = 11,
+		BZip2    = 12,
 		WinZipAES = 99,
 	}
 }
