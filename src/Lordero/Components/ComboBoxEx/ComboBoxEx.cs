@@ -34,8 +34,10 @@ namespace Lordero.Components.ComboBoxEx
 
             if (selected)
             {
-                ea.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(196, 225, 255)), bounds.X, bounds.Y, bounds.Width-1, bounds.Height);
-                ea.Graphics.DrawRectangle(new Pen(Color.FromArgb(51, 153, 255), 1), bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(196, 225, 255)))
+                    ea.Graphics.FillRectangle(brush, bounds.X, bounds.Y, bounds.Width-1, bounds.Height);
+                using (Pen pen = new Pen(Color.FromArgb(51, 153, 255), 1))
+                    ea.Graphics.DrawRectangle(pen, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
 
             }
             else

@@ -289,6 +289,7 @@ namespace Lordero.Dialogs.ChangeIconBoxEx
                 LoadIcons();
                 SelectIconIndex();
             }
+            openFileDialog.Dispose();
         } // Browse()
 
         private void BrowseButton_Click(object sender, EventArgs e)

@@ -64,6 +64,7 @@ namespace Lordero.Dialogs.ProxyBoxEx
 	            proxyPort = proxyString.Substring(proxyAddress.Length + 1);
 			}
 			catch {}
+			if (regKey != null) regKey.Close();
 			
 			// Initialize Proxy settings:
 			addressProxy.Text = proxyAddress;
@@ -354,6 +355,7 @@ namespace Lordero.Dialogs.ProxyBoxEx
 		        }
 		        else
 		            regKey.SetValue("Proxy Settings", 0);
+		        regKey.Close();
 	        }
 	        catch {}
 		        

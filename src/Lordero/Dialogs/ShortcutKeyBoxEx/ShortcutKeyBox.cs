@@ -445,6 +445,7 @@ namespace Lordero.Dialogs.ShortcutKeyBoxEx
                 shortcutKey[3, 0] = int.Parse(array[0]);
                 shortcutKey[3, 1] = int.Parse(array[1]);
             }
+            rk.Close();
         }
 
         /// <summary>
