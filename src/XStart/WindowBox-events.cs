@@ -670,28 +670,30 @@ namespace XStart {
                         {
                             FileStream fs;
                             StreamReader sr;
-                            fs = new FileStream(subPath + "\\desktop.ini", FileMode.Open, System.IO.FileAccess.Read);
-                            sr = new StreamReader(fs);
-                            string line = " ";
-                            do
+                            using (fs = new FileStream(subPath + "\\desktop.ini", FileMode.Open, System.IO.FileAccess.Read))
                             {
-                                line = sr.ReadLine();
-                                if (line != null)
+                                sr = new StreamReader(fs);
+                                string line = " ";
+                                do
                                 {
-                                    // Key names are compared without regard to case, and the value
-                                    // is taken after the '=' sign. For example, "IconIndex=5"
-                                    // gives 5.
-                                    if (line.Substring(0, 9).ToLower() == "iconindex")
+                                    line = sr.ReadLine();
+                                    if (line != null)
                                     {
-                                        iconIndex = int.Parse(line.Substring(10));
+                                        // Key names are compared without regard to case, and the value
+                                        // is taken after the '=' sign. For example, "IconIndex=5"
+                                        // gives 5.
+                                        if (line.ToLower().StartsWith("iconindex"))
+                                        {
+                                            iconIndex = int.Parse(line.Substring(10));
+                                        }
+                                        if (line.ToLower().StartsWith("iconfile"))
+                                        {
+                                            iconFile = line.Substring(9);
+                                        }
                                     }
-                                    if (line.Substring(0, 8).ToLower() == "iconfile")
-                                    {
-                                        iconFile = line.Substring(9);
-                                    }
-                                }
-                            } while (!(line == null));
-                            sr.Close();
+                                } while (!(line == null));
+                                sr.Close();
+                            }
                         }
                         catch (Exception)
                         {
@@ -818,30 +820,32 @@ namespace XStart {
                             StreamReader sr;
                             try
                             {
-                                fs = new FileStream(subPath, FileMode.Open, System.IO.FileAccess.Read);
-                                sr = new StreamReader(fs);
-
-                                string line = " ";
-                                do
+                                using (fs = new FileStream(subPath, FileMode.Open, System.IO.FileAccess.Read))
                                 {
-                                    line = sr.ReadLine();
-                                    if (line != null)
+                                    sr = new StreamReader(fs);
+
+                                    string line = " ";
+                                    do
                                     {
-                                        if (line.Substring(0, 3).ToLower() == "url")
+                                        line = sr.ReadLine();
+                                        if (line != null)
                                         {
-                                            url = line.Substring(4);
+                                            if (line.ToLower().StartsWith("url"))
+                                            {
+                                                url = line.Substring(4);
+                                            }
+                                            if (line.ToLower().StartsWith("iconindex"))
+                                            {
+                                                iconIndex = int.Parse(line.Substring(10));
+                                            }
+                                            if (line.ToLower().StartsWith("iconfile"))
+                                            {
+                                                iconFile = line.Substring(9);
+                                            }
                                         }
-                                        if (line.Substring(0, 9).ToLower() == "iconindex")
-                                        {
-                                            iconIndex = int.Parse(line.Substring(10));
-                                        }
-                                        if (line.Substring(0, 8).ToLower() == "iconfile")
-                                        {
-                                            iconFile = line.Substring(9);
-                                        }
-                                    }
-                                } while (!(line == null));
-                                sr.Close();
+                                    } while (!(line == null));
+                                    sr.Close();
+                                }
                             }
                             catch (Exception)
                             {

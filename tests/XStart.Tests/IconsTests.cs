@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Lordero.Components.IconListEx;
 using Lordero.Components.ShortcutEx;
+using Lordero.Dialogs.ChangeIconBoxEx;
 using Lordero.Dialogs.MsgBoxEx;
 using Microsoft.Win32;
 using XStart.Libraries.Languages;
@@ -241,6 +242,13 @@ namespace XStart.Tests
 			Assert.Equal(2, link.IconIndex);
 			link.Dispose();
 
+			// An internet shortcut as Windows writes it, with short lines (an empty IDList, HotKey=0).
+			File.WriteAllText(Root + "/G/b.url", "[InternetShortcut]\r\nIDList=\r\nURL=http://example.com/\r\nIconIndex=1\r\nHotKey=0\r\nIconFile=" + ico + "\r\n");
+			Select(window, "b.url");
+			Answer(Ok);
+			Program.Click(window, "iconChangeIcon_Click");
+			Assert.Equal(new[] { "[InternetShortcut]", "URL=http://example.com/", "IconIndex=1", "IconFile=" + ico }, File.ReadAllLines(Root + "/G/b.url"));
+
 			Select(window, "b.url");
 			Program.Click(window, "iconCopy_Click");
 			Assert.EndsWith("b.url", ((string[])Clipboard.GetDataObject().GetData(DataFormats.FileDrop))[0]);
@@ -263,6 +271,14 @@ namespace XStart.Tests
 			Select(window, "Network");
 			Drop(window, DataFormats.Text, "");
 			Assert.Equal("Network>Net>", Order(""));
+			// A desktop.ini with a blank line: the icon after it is the one the dialog opens on.
+			string ico = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "three.ico");
+			File.WriteAllText(Root + "/Network/desktop.ini", "[.ShellClassInfo]\r\n\r\nIconFile=" + ico + "\r\nIconIndex=1\r\n");
+			Select(window, "Network");
+			ChangeIconBox box = null;
+			Answer(f => { box = (ChangeIconBox)f; Cancel(f); });
+			Program.Click(window, "iconChangeIcon_Click");
+			Assert.Equal(ico + ",1", box.IconFile + "," + box.IconIndex);
 
 			Select(window, "Net");
 			Program.Call(window, "IconListClick");
