@@ -393,24 +393,26 @@ namespace XStart {
                     // The group's registry key is renamed with the folder, so settings stored
                     // under the old name are kept.
                     met.Utility.RenameKey(Registry.CurrentUser, var.Path.RootKey + iconList.GroupPath + "\\" + oldName, var.Path.RootKey + iconList.GroupPath + "\\" + newName);
-                    Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(var.Path.RootKey + iconList.GroupPath);
-                    if (subKey != null)
+                    using (Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(var.Path.RootKey + iconList.GroupPath))
                     {
-                        // With a stored custom order the items are reordered. Without one, the
-                        // list is simply reloaded in name order.
-                        if (subKey.GetValue("Order") != null)
+                        if (subKey != null)
                         {
-                            SetOrderItems();
+                            // With a stored custom order the items are reordered. Without one, the
+                            // list is simply reloaded in name order.
+                            if (subKey.GetValue("Order") != null)
+                            {
+                                SetOrderItems();
+                            }
+                            else
+                            {
+                                UpdateList();
+                            }
                         }
                         else
                         {
-                            UpdateList();
+                            // If the group has no registry key, everything is rebuilt from disk.
+                            UpdateAll();
                         }
-                    }
-                    else
-                    {
-                        // If the group has no registry key, everything is rebuilt from disk.
-                        UpdateAll();
                     }
                 }
                 else
@@ -450,14 +452,16 @@ namespace XStart {
                     // The item Name holds the file name with its extension, unlike Text, which
                     // shows the bare name.
                     iconList.SelectedItems[0].Name = newName + oldExt;
-                    RegistryKey subKey = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + iconList.GroupPath);
-                    if (subKey != null)
+                    using (RegistryKey subKey = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + iconList.GroupPath))
                     {
-                        SetOrderItems();
-                    }
-                    else
-                    {
-                        UpdateList();
+                        if (subKey != null)
+                        {
+                            SetOrderItems();
+                        }
+                        else
+                        {
+                            UpdateList();
+                        }
                     }
                 }
             }
@@ -729,15 +733,17 @@ namespace XStart {
                         {
                             FileStream fs;
                             StreamWriter sw;
-                            fs = new FileStream(subPath + "\\desktop.ini", FileMode.Create, System.IO.FileAccess.Write);
-                            sw = new StreamWriter(fs);
-                            // The file is rewritten with only the icon entries. Any other lines
-                            // the old desktop.ini held are not kept.
-                            sw.WriteLine("[.ShellClassInfo]");
-                            sw.WriteLine("IconFile=" + iconFile);
-                            sw.WriteLine("IconIndex=" + iconIndex);
-                            sw.Close();
-                            fs.Close();
+                            using (fs = new FileStream(subPath + "\\desktop.ini", FileMode.Create, System.IO.FileAccess.Write))
+                            {
+                                sw = new StreamWriter(fs);
+                                // The file is rewritten with only the icon entries. Any other lines
+                                // the old desktop.ini held are not kept.
+                                sw.WriteLine("[.ShellClassInfo]");
+                                sw.WriteLine("IconFile=" + iconFile);
+                                sw.WriteLine("IconIndex=" + iconIndex);
+                                sw.Close();
+                                fs.Close();
+                            }
                         }
                         catch (Exception)
                         {
@@ -868,19 +874,21 @@ namespace XStart {
                                 try
                                 {
                                     StreamWriter sw;
-                                    fs = new FileStream(subPath, FileMode.Create, System.IO.FileAccess.Write);
-                                    sw = new StreamWriter(fs);
-                                    sw.WriteLine("[InternetShortcut]");
-                                    sw.WriteLine("URL=" + url);
-                                    // The icon entries are written only when they differ from the
-                                    // default, url.dll at index 0. The comparison uses the
-                                    // expanded System folder path.
-                                    if (iconIndex != 0 || iconFile != System.Environment.GetFolderPath(System.Environment.SpecialFolder.System) + "\\url.dll")
+                                    using (fs = new FileStream(subPath, FileMode.Create, System.IO.FileAccess.Write))
                                     {
-                                        sw.WriteLine("IconIndex=" + iconIndex);
-                                        sw.WriteLine("IconFile=" + iconFile);
+                                        sw = new StreamWriter(fs);
+                                        sw.WriteLine("[InternetShortcut]");
+                                        sw.WriteLine("URL=" + url);
+                                        // The icon entries are written only when they differ from the
+                                        // default, url.dll at index 0. The comparison uses the
+                                        // %SystemRoot% form the path was given above.
+                                        if (iconIndex != 0 || iconFile != "%SystemRoot%\\system32\\URL.dll")
+                                        {
+                                            sw.WriteLine("IconIndex=" + iconIndex);
+                                            sw.WriteLine("IconFile=" + iconFile);
+                                        }
+                                        sw.Close();
                                     }
-                                    sw.Close();
                                 }
                                 catch (Exception)
                                 {
@@ -1018,14 +1026,19 @@ namespace XStart {
                     iconList.GroupPath = oldParent + "\\" + newName;
                     iconList.GroupName = newName;
                     RegistryKey subKey = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + oldParent);
-                    if (subKey.GetValue("Order") != null)
+                    if (subKey != null && subKey.GetValue("Order") != null)
                     {
                         // The parent's Order value is a single string, and the old name's entry
                         // (between '>' separators) is replaced in it by text. This keeps the group
                         // in its place in the custom order.
                         string oldOrder = (string)subKey.GetValue("Order");
+                        subKey.Close();
                         subKey = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + oldParent, true);
                         subKey.SetValue("Order", (">" + oldOrder).Replace(">" + oldName + ">", ">" + newName + ">").Substring(1));
+                    }
+                    if (subKey != null)
+                    {
+                        subKey.Close();
                     }
                     iconList.CalcolateNowCel();
                     UpdateWindowTitle();
