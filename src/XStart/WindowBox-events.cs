@@ -454,7 +454,9 @@ namespace XStart {
                     iconList.SelectedItems[0].Name = newName + oldExt;
                     using (RegistryKey subKey = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + iconList.GroupPath))
                     {
-                        if (subKey != null)
+                        // Only a stored custom order is rewritten with the new name; a group sorted
+                        // by name is reloaded in name order.
+                        if (subKey != null && subKey.GetValue("Order") != null)
                         {
                             SetOrderItems();
                         }
