@@ -1,3 +1,4 @@
+using System;
 using System.Configuration;
 using System.IO;
 using System.Net;
@@ -56,28 +57,36 @@ namespace XStart.Tests
 			// No proxy is used for an address of this machine, so the page is asked of a host only the proxy answers.
 			SettingsBase settings = Program.Settings();
 			settings["LorderoUpdateUrl"] = "http://update.invalid/update.php";
+			// The system's proxy (setting 1) is that proxy too, handed over as Windows does: as no WebProxy.
+			IWebProxy system = WebRequest.DefaultWebProxy;
+			WebRequest.DefaultWebProxy = new SystemProxy();
 			TcpListener proxy = new TcpListener(IPAddress.Loopback, 18731);
 			proxy.Start();
 			try
 			{
-				Task<update_struct> check = Task.Run(() => { update_struct u = new update_struct(); u.ReadUpdatePage(); return u; });
-				Task<TcpClient> accept = proxy.AcceptTcpClientAsync();
-				// The program's window made this thread's context a message loop's: the test waits instead of awaiting.
-				Assert.True(accept.Wait(5000));
-				using (TcpClient client = accept.Result)
+				foreach (int setting in new[] { 2, 1 })
 				{
-					StreamReader reader = new StreamReader(client.GetStream());
-					Assert.StartsWith("GET http://update.invalid/update.php?version=", reader.ReadLine());
-					while (reader.ReadLine() != "") { }
-					byte[] data = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\n\r\n[general]\nlatest_version = 9.0\n");
-					client.GetStream().Write(data, 0, data.Length);
+					Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey, true).SetValue("Proxy Settings", setting);
+					Task<update_struct> check = Task.Run(() => { update_struct u = new update_struct(); u.ReadUpdatePage(); return u; });
+					Task<TcpClient> accept = proxy.AcceptTcpClientAsync();
+					// The program's window made this thread's context a message loop's: the test waits instead of awaiting.
+					Assert.True(accept.Wait(5000));
+					using (TcpClient client = accept.Result)
+					{
+						StreamReader reader = new StreamReader(client.GetStream());
+						Assert.StartsWith("GET http://update.invalid/update.php?version=", reader.ReadLine());
+						while (reader.ReadLine() != "") { }
+						byte[] data = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\n\r\n[general]\nlatest_version = 9.0\n");
+						client.GetStream().Write(data, 0, data.Length);
+					}
+					Assert.Equal("9.0", check.Result.LatestVersion);
 				}
-				Assert.Equal("9.0", check.Result.LatestVersion);
 			}
 			finally
 			{
 				proxy.Stop();
 				settings["LorderoUpdateUrl"] = Var.Path.LorderoUpdateUrl;
+				WebRequest.DefaultWebProxy = system;
 			}
 		}
 
@@ -98,6 +107,13 @@ namespace XStart.Tests
 				Program.Click(window, "setUpdate_Click");
 				return text;
 			});
+		}
+
+		class SystemProxy : IWebProxy
+		{
+			public ICredentials Credentials { get; set; }
+			public Uri GetProxy(Uri destination) { return new Uri("http://127.0.0.1:18731/"); }
+			public bool IsBypassed(Uri host) { return false; }
 		}
 	}
 }

@@ -24,26 +24,28 @@ namespace XStart.Libraries.Methods
 
 		private string banned_version;
 
-		private WebProxy GetProxy(WebRequest webRequest)
+		private IWebProxy GetProxy(WebRequest webRequest)
 		{
 			XStart.Libraries.Variables.VariablesLib VariablesLibrary = new XStart.Libraries.Variables.VariablesLib();
-			WebProxy result = new WebProxy();
-			RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(VariablesLibrary.Path.ProgramKey);
-			try
+			IWebProxy result = new WebProxy();
+			using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(VariablesLibrary.Path.ProgramKey))
 			{
-				// A missing key or value throws on the unboxing cast and is swallowed, leaving the
-				// empty proxy.
-				if ((int)registryKey.GetValue("Proxy Settings") == 1)
+				try
 				{
-					result = (WebProxy)webRequest.Proxy;
+					// A missing key or value throws on the unboxing cast and is swallowed, leaving the
+					// empty proxy.
+					if ((int)registryKey.GetValue("Proxy Settings") == 1)
+					{
+						result = webRequest.Proxy;
+					}
+					else if ((int)registryKey.GetValue("Proxy Settings") == 2 && (string)registryKey.GetValue("Proxy Address") != null)
+					{
+						result = new WebProxy((string)registryKey.GetValue("Proxy Address"), true);
+					}
 				}
-				else if ((int)registryKey.GetValue("Proxy Settings") == 2 && (string)registryKey.GetValue("Proxy Address") != null)
+				catch
 				{
-					result = new WebProxy((string)registryKey.GetValue("Proxy Address"), true);
 				}
-			}
-			catch
-			{
 			}
 			return result;
 		}
