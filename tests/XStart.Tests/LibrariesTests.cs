@@ -33,7 +33,7 @@ namespace XStart.Tests
 			string zip = Path.Combine(Path.GetTempPath(), "Blue.rxt");
 			using (ZipOutputStream output = new ZipOutputStream(File.Create(zip)))
 			{
-				foreach (string name in new[] { "theme.ini", "../escaped.ini" })
+				foreach (string name in new[] { "theme.ini", "images/top.png", "../escaped.ini" })
 				{
 					output.PutNextEntry(new ZipEntry(name));
 					byte[] data = Encoding.ASCII.GetBytes("[theme]");
@@ -43,6 +43,7 @@ namespace XStart.Tests
 
 			Assert.True(new theme_struct().ImportThemeFile(zip));
 			Assert.True(File.Exists(Var.Path.ThemesPath + "/Blue/theme.ini"));
+			Assert.True(File.Exists(Var.Path.ThemesPath + "/Blue/images/top.png"));
 			Assert.False(File.Exists(Var.Path.ThemesPath + "/escaped.ini"));
 		}
 

@@ -32,8 +32,8 @@ namespace XStart.Libraries.Methods
 				zipInputStream = new ZipInputStream(File.OpenRead(filePath));
 				while ((zipEntry = zipInputStream.GetNextEntry()) != null)
 				{
-					// Directory entries have no file name and are skipped; their folders are not
-					// created here.
+					// Directory entries have no file name and are skipped; a file's folders are
+					// created before it is written.
 					if (!(Path.GetFileName(zipEntry.Name) != string.Empty))
 					{continue;}
 					string entryPath = Path.GetFullPath(text + "\\" + zipEntry.Name);
@@ -43,6 +43,7 @@ namespace XStart.Libraries.Methods
 					{continue;}
 					int num = 2048;
 					byte[] buffer = new byte[2048];
+					Directory.CreateDirectory(Path.GetDirectoryName(entryPath));
 					// An existing file of the same name is overwritten.
 					FileStream fileStream = File.Create(entryPath);
 					do
