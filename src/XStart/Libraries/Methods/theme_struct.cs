@@ -46,16 +46,22 @@ namespace XStart.Libraries.Methods
 					Directory.CreateDirectory(Path.GetDirectoryName(entryPath));
 					// An existing file of the same name is overwritten.
 					FileStream fileStream = File.Create(entryPath);
-					do
+					try
 					{
-						num = zipInputStream.Read(buffer, 0, buffer.Length);
-						if (num > 0)
+						do
 						{
-							fileStream.Write(buffer, 0, num);
+							num = zipInputStream.Read(buffer, 0, buffer.Length);
+							if (num > 0)
+							{
+								fileStream.Write(buffer, 0, num);
+							}
 						}
+						while (num > 0);
 					}
-					while (num > 0);
-					fileStream.Close();
+					finally
+					{
+						fileStream.Close();
+					}
 					fileStream = null;
 				}
 				zipEntry = null;
