@@ -281,6 +281,14 @@ namespace XStart.Tests
 			Assert.Equal("b.url>a.url>", Order("\\Web"));
 			Assert.Null(Registry.CurrentUser.OpenSubKey(Var.Path.RootKey + "\\Gone"));
 
+			// A rename onto the name of a key left by a group gone from disk keeps the group's own key.
+			Registry.CurrentUser.CreateSubKey(Var.Path.RootKey + "\\Old").Close();
+			Answer(Type("Old"));
+			Program.Click(window, "groupRename_Click");
+			Answer(Type("Web"));
+			Program.Click(window, "groupRename_Click");
+			Assert.Equal("b.url>a.url>", Order("\\Web"));
+
 			Program.Call(window, "buttonsMenu_Opening", null, new System.ComponentModel.CancelEventArgs());
 			ToolStripItemCollection buttons = Program.Field<ContextMenuStrip>(window, "buttonsMenu").Items;
 			Assert.Equal(new[] { List(window).RootName, "", "Network", "Web" }, buttons.Cast<ToolStripItem>().Select(i => i.Text));

@@ -176,10 +176,12 @@ namespace XStart.Libraries.Methods
 			bool result = true;
 			try
 			{
-				// The copy result is ignored, so the source is deleted even when the copy returned
-				// false.
-				this.CopyKeyTree(key, key, sourcePath, destinationPath);
-				key.DeleteSubKeyTree(sourcePath);
+				// The source is deleted only when the copy succeeded.
+				result = this.CopyKeyTree(key, key, sourcePath, destinationPath);
+				if (result)
+				{
+					key.DeleteSubKeyTree(sourcePath);
+				}
 			}
 			catch (Exception)
 			{
