@@ -203,15 +203,16 @@ namespace XStart.Libraries.Methods
 		{
 			try
 			{
-				RegistryKey registryKey2 = registryKey.OpenSubKey(registryPath, true);
-				if ((string)registryKey2.GetValue("Order") != null)
+				using (RegistryKey registryKey2 = registryKey.OpenSubKey(registryPath, true))
 				{
-					registryKey2.DeleteValue("Order");
-				}
-				if (registryKey2.SubKeyCount == 0 && registryKey2.ValueCount == 0)
-				{
-					registryKey2 = null;
-					registryKey.DeleteSubKeyTree(registryPath);
+					if ((string)registryKey2.GetValue("Order") != null)
+					{
+						registryKey2.DeleteValue("Order");
+					}
+					if (registryKey2.SubKeyCount == 0 && registryKey2.ValueCount == 0)
+					{
+						registryKey.DeleteSubKeyTree(registryPath);
+					}
 				}
 			}
 			catch (Exception)
