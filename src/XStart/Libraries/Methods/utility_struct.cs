@@ -82,9 +82,13 @@ namespace XStart.Libraries.Methods
 					string[] subKeyNames = sourceKey.GetSubKeyNames();
 					for (int i = 0; i < subKeyCount; i++)
 					{
-						destinationKey.CreateSubKey(subKeyNames[i]);
-						this.CopyKeyValues(sourceKey.OpenSubKey(subKeyNames[i]), destinationKey.OpenSubKey(subKeyNames[i], true));
-						this.CopySubKeys(sourceKey.OpenSubKey(subKeyNames[i]), destinationKey.OpenSubKey(subKeyNames[i], true));
+						destinationKey.CreateSubKey(subKeyNames[i]).Close();
+						using (RegistryKey sourceSubKey = sourceKey.OpenSubKey(subKeyNames[i]))
+						using (RegistryKey destinationSubKey = destinationKey.OpenSubKey(subKeyNames[i], true))
+						{
+							result &= this.CopyKeyValues(sourceSubKey, destinationSubKey);
+							result &= this.CopySubKeys(sourceSubKey, destinationSubKey);
+						}
 					}
 				}
 			}
@@ -155,9 +159,13 @@ namespace XStart.Libraries.Methods
 				{
 					return false;
 				}
-				destinationKey.CreateSubKey(destinationPath);
-				this.CopyKeyValues(sourceKey.OpenSubKey(sourcePath), destinationKey.OpenSubKey(destinationPath, true));
-				this.CopySubKeys(sourceKey.OpenSubKey(sourcePath), destinationKey.OpenSubKey(destinationPath, true));
+				destinationKey.CreateSubKey(destinationPath).Close();
+				using (RegistryKey sourceSubKey = sourceKey.OpenSubKey(sourcePath))
+				using (RegistryKey destinationSubKey = destinationKey.OpenSubKey(destinationPath, true))
+				{
+					result &= this.CopyKeyValues(sourceSubKey, destinationSubKey);
+					result &= this.CopySubKeys(sourceSubKey, destinationSubKey);
+				}
 			}
 			catch (Exception)
 			{
@@ -229,8 +237,8 @@ namespace XStart.Libraries.Methods
 				foreach (string path in directories)
 				{
 					Directory.CreateDirectory(destinationPath + "\\" + Path.GetFileName(path));
-					this.CopySubFiles(path, destinationPath + "\\" + Path.GetFileName(path));
-					this.CopySubDirectories(path, destinationPath + "\\" + Path.GetFileName(path));
+					result &= this.CopySubFiles(path, destinationPath + "\\" + Path.GetFileName(path));
+					result &= this.CopySubDirectories(path, destinationPath + "\\" + Path.GetFileName(path));
 				}
 			}
 			catch (Exception)
@@ -317,8 +325,8 @@ namespace XStart.Libraries.Methods
 					return false;
 				}
 				Directory.CreateDirectory(destinationPath);
-				this.CopySubFiles(sourcePath, destinationPath);
-				this.CopySubDirectories(sourcePath, destinationPath);
+				result &= this.CopySubFiles(sourcePath, destinationPath);
+				result &= this.CopySubDirectories(sourcePath, destinationPath);
 			}
 			catch (Exception)
 			{
