@@ -70,7 +70,7 @@ namespace XStart.Libraries.Methods
 
 		public void DeleteFile(string filePath)
 		{
-			// pFrom needs a double null terminator; this unmanaged block is never freed here.
+			// pFrom needs a double null terminator; the unmanaged block is freed after the call.
 			IntPtr intPtr = Marshal.StringToHGlobalUni(filePath + "\0\0");
 			SHFILEOPSTRUCT shfileopstruct = default(SHFILEOPSTRUCT);
 			shfileopstruct.wFunc = 3u;
@@ -79,6 +79,7 @@ namespace XStart.Libraries.Methods
 			// prompt.
 			shfileopstruct.fFlags = 80;
 			explorer_struct.SHFileOperation(ref shfileopstruct);
+			Marshal.FreeHGlobal(intPtr);
 		}
 
 		public void FilePropertiesDialog(string path)
