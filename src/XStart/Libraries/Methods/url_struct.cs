@@ -69,6 +69,8 @@ namespace XStart.Libraries.Methods
 				ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapterConfiguration");
 				ManagementObjectCollection managementObjectCollection = managementObjectSearcher.Get();
 				int count = managementObjectCollection.Count;
+				managementObjectCollection.Dispose();
+				managementObjectSearcher.Dispose();
 				if (count > 0)
 				{
 					// The query runs again because the first collection was consumed by Count.
@@ -113,6 +115,8 @@ namespace XStart.Libraries.Methods
 							'-'
 						});
 					}
+					managementObjectCollection.Dispose();
+					managementObjectSearcher.Dispose();
 				}
 			}
 			catch (Exception)
