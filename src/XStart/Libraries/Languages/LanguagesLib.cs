@@ -68,7 +68,7 @@ namespace XStart.Libraries.Languages
             // a first run.
             if (rk.OpenSubKey(@"Software\Lordero\XStart\Language", true) == null)
             {
-                Registry.CurrentUser.CreateSubKey(@"Software\Lordero\XStart\Language");
+                Registry.CurrentUser.CreateSubKey(@"Software\Lordero\XStart\Language").Close();
             }
             // Reopens XStart for writing so the id and the version marker can be stored before the
             // texts are rebuilt.
@@ -79,6 +79,7 @@ namespace XStart.Libraries.Languages
             // Stored as a string because CheckLanguage compares it with a string cast. Storing it
             // as a number would make that cast throw.
             rk.SetValue("Language Version", this.languageVersion);
+            rk.Close();
 
             rk = Registry.CurrentUser;
 
@@ -92,7 +93,7 @@ namespace XStart.Libraries.Languages
 
             // Recreated empty after the delete. The writable handle is taken on the next statement
             // because CreateSubKey's return value is not used.
-            rk.CreateSubKey(@"Software\Lordero\XStart\Language");
+            rk.CreateSubKey(@"Software\Lordero\XStart\Language").Close();
 
             rk = rk.OpenSubKey(@"Software\Lordero\XStart\Language", true);
 
@@ -859,6 +860,7 @@ namespace XStart.Libraries.Languages
                     rk.SetValue("PortI", @"Port:");
                     break;
             }
+            rk.Close();
         }
 
         /// <summary>
