@@ -119,7 +119,7 @@ namespace XStart
                             Application.EnableVisualStyles();
                             Application.SetCompatibleTextRenderingDefault(false);
 
-                            new WindowBox(null);
+                            new WindowBox(args[0]);
 
                             Application.Run();
                             return;
