@@ -668,13 +668,13 @@ namespace XStart
             if (var.Window.WindowCenterPos.X > (specifiedRect.Width + specifiedRect.Left) - this.Bounds.Width / 2 + 1
                 || var.Window.WindowCenterPos.X < (specifiedRect.X) + this.Bounds.Width / 2 - 1)
             {
-                var.Window.WindowCenterPos = new Point((int)(specifiedRect.Width + specifiedRect.Left) / 2, var.Window.WindowCenterPos.Y);
+                var.Window.WindowCenterPos = new Point((int)(specifiedRect.Width / 2) + specifiedRect.Left, var.Window.WindowCenterPos.Y);
             }
 
             if (var.Window.WindowCenterPos.Y > (specifiedRect.Height + specifiedRect.Top) - this.Bounds.Height / 2 + 1
                 || var.Window.WindowCenterPos.Y < (specifiedRect.Y) + this.Bounds.Height / 2 - 1)
             {
-                var.Window.WindowCenterPos = new Point(var.Window.WindowCenterPos.X, (int)(specifiedRect.Height + specifiedRect.Top) / 2);
+                var.Window.WindowCenterPos = new Point(var.Window.WindowCenterPos.X, (int)(specifiedRect.Height / 2) + specifiedRect.Top);
             }
 
             // Dock type per axis is 0 = centered on the saved point, 1 = left or top edge, 2 =
