@@ -413,7 +413,12 @@ namespace XStart
                     try
                     {
                         // Errors from the move or the registry copy are swallowed. The list is
-                        // still refreshed below.
+                        // still refreshed below. An existing sub-group of that name, which the user
+                        // agreed to overwrite, is deleted first.
+                        if(Directory.Exists(iconList.RootPath + iconList.GroupPath + @"\" + iconList.Items[outIndex].Name + @"\" + iconList.Items[inIndex].Name))
+                        {
+                            Directory.Delete(iconList.RootPath + iconList.GroupPath + @"\" + iconList.Items[outIndex].Name + @"\" + iconList.Items[inIndex].Name, true);
+                        }
                         Directory.Move(iconList.RootPath + iconList.GroupPath + @"\" + iconList.Items[inIndex].Name, iconList.RootPath + iconList.GroupPath + @"\" + iconList.Items[outIndex].Name + @"\" + iconList.Items[inIndex].Name);
                         if(Registry.CurrentUser.OpenSubKey(var.Path.RootKey + iconList.GroupPath + @"\" + iconList.Items[inIndex].Name) != null)
                         {

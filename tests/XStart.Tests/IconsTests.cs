@@ -63,10 +63,10 @@ namespace XStart.Tests
 		}
 
 		// A drop at a point of the list (2,10 is the gap before the first item).
-		static void Drop(WindowBox window, string format, object data)
+		static void Drop(WindowBox window, string format, object data, int x = 2, int y = 10)
 		{
 			IconListEx list = List(window);
-			System.Drawing.Point at = list.PointToScreen(new System.Drawing.Point(2, 10));
+			System.Drawing.Point at = list.PointToScreen(new System.Drawing.Point(x, y));
 			DragEventArgs e = new DragEventArgs(new DataObject(format, data), 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.None);
 			Program.Call(window, "iconList_DragEnter", list, e);
 			Program.Call(window, "iconList_DragDrop", list, e);
@@ -289,6 +289,17 @@ namespace XStart.Tests
 			Program.Click(window, "groupDelete_Click");
 			Assert.False(Directory.Exists(Root + "/Web"));
 			Assert.Equal("", List(window).GroupPath);
+
+			// A group dropped onto the first group, which holds one of its name, replaces that one.
+			Group("/Web");
+			Url("/Web/a.url");
+			Group("/Network/Web");
+			Program.Call(window, "UpdateAll");
+			Select(window, "Web");
+			Answer(Yes);
+			Drop(window, DataFormats.Text, "", List(window).CelSize.Width / 2, List(window).CelSize.Height / 2);
+			Assert.True(File.Exists(Root + "/Network/Web/a.url"));
+			Assert.False(Directory.Exists(Root + "/Web"));
 			window.Dispose();
 		}
 
