@@ -662,9 +662,8 @@ namespace XStart
 				{
 					if(iconList.Items.Count>0)
 					{
-						// FocusedItem is null when no item has focus, so this check would throw in
-						// that case.
-						if(iconList.FocusedItem.Index > -1)
+						// FocusedItem is null when no item has focus, and then nothing is opened.
+						if(iconList.FocusedItem != null && iconList.FocusedItem.Index > -1)
 						{
 							iconList.Items[iconList.FocusedItem.Index].Selected = true;
 							IconListClick();
