@@ -202,17 +202,20 @@ namespace XStart {
         private void AboutBox_Paint(object sender, PaintEventArgs e) {
             // The separators follow the warning labels: one is drawn 10 px above the first and one
             // 10 px below the last, so they move with them.
-            e.Graphics.DrawLine(new Pen(Color.FromArgb(167, 166, 170), 1), 0, warning1.Location.Y - 10, Bounds.Width,
-                                warning1.Location.Y - 10);
-            e.Graphics.DrawLine(new Pen(Color.FromArgb(167, 166, 170), 1), 0,
-                                warning3.Location.Y + warning3.Bounds.Height + 10, Bounds.Width,
-                                warning3.Location.Y + warning3.Bounds.Height + 10);
+            using (Pen pen = new Pen(Color.FromArgb(167, 166, 170), 1)) {
+                e.Graphics.DrawLine(pen, 0, warning1.Location.Y - 10, Bounds.Width,
+                                    warning1.Location.Y - 10);
+                e.Graphics.DrawLine(pen, 0,
+                                    warning3.Location.Y + warning3.Bounds.Height + 10, Bounds.Width,
+                                    warning3.Location.Y + warning3.Bounds.Height + 10);
+            }
         }
 
         private void headerPl_Paint(object sender, PaintEventArgs e) {
             // The line is drawn at Height - 1 so it stays inside the panel's client area.
-            e.Graphics.DrawLine(new Pen(Color.FromArgb(167, 166, 170), 1), 0, headerPl.Bounds.Height - 1,
-                                headerPl.Bounds.Width, headerPl.Bounds.Height - 1);
+            using (Pen pen = new Pen(Color.FromArgb(167, 166, 170), 1))
+                e.Graphics.DrawLine(pen, 0, headerPl.Bounds.Height - 1,
+                                    headerPl.Bounds.Width, headerPl.Bounds.Height - 1);
         }
 
         #endregion

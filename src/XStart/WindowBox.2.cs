@@ -860,10 +860,13 @@ namespace XStart
           {
           setAutoRun.Checked = true;
           }
+        runKey.Close();
         }
       catch (Exception err)
         {
         }
+      if (ProgramKey != null)
+        ProgramKey.Close();
       }
     #endregion
     }

@@ -55,10 +55,11 @@ namespace XStart
                     {
                         iconIndexFilled = false;
                         iconFileFilled = false;
+                        FileStream fileStream = null;
                         try {
                             // Any read or parse error is swallowed by the catch below. The flags
                             // and values set before the error still count.
-                            FileStream fileStream = new FileStream(iconList.RootPath + groupPath + pathZip + @"\desktop.ini", FileMode.Open, FileAccess.Read);
+                            fileStream = new FileStream(iconList.RootPath + groupPath + pathZip + @"\desktop.ini", FileMode.Open, FileAccess.Read);
                             streamReader = new StreamReader(fileStream);
 
                             text = " ";
@@ -91,7 +92,7 @@ namespace XStart
                             streamReader.Close();
                             
                         }
-                        catch(Exception){}
+                        catch(Exception){ if (fileStream != null) fileStream.Close(); }
                         
                         // Both values must have been read before the pair is compared with the
                         // shell32 entry below.
@@ -254,10 +255,12 @@ namespace XStart
         /// </summary>
         private bool IsSortByName(string groupPath)
         {
-            RegistryKey regKey = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath);
-            if(regKey == null) return true;
-            if(regKey.GetValue("Order") == null) return true;
-            return false;
+            using(RegistryKey regKey = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath))
+            {
+                if(regKey == null) return true;
+                if(regKey.GetValue("Order") == null) return true;
+                return false;
+            }
         }
         
         /// <summary>

@@ -62,9 +62,10 @@ namespace XStart
 				
 				// A failed write is ignored so the folder is still created. If desktop.ini was
 				// never written, the SetAttributes call below throws to the caller.
+				FileStream file = null;
 				try
 				{
-					FileStream file = new FileStream(iconList.RootPath + groupPath + @"\" + name + @"\desktop.ini", FileMode.Create, FileAccess.Write);
+					file = new FileStream(iconList.RootPath + groupPath + @"\" + name + @"\desktop.ini", FileMode.Create, FileAccess.Write);
 					StreamWriter sw = new StreamWriter(file);
 					sw.WriteLine("[.ShellClassInfo]");
 					sw.WriteLine(@"IconFile=%SystemRoot%\system32\SHELL32.dll");
@@ -76,7 +77,7 @@ namespace XStart
                         sw.WriteLine("IconIndex=19");
 					sw.Close();
 				}
-				catch (Exception) { }
+				catch (Exception) { if (file != null) file.Close(); }
 				
 				// The shell reads desktop.ini only when the folder carries the System attribute,
 				// and the file is hidden so it does not show up as an item in the group.
@@ -648,6 +649,7 @@ namespace XStart
                         // If the Run key is missing, OpenSubKey returns null and the resulting
                         // exception is reported like any other failure.
                         autoRunKey.SetValue("xstart", var.Path.ProgramFilePath);
+                        autoRunKey.Close();
 
                         setAutoRun.Checked = true;
                     }
@@ -675,6 +677,7 @@ namespace XStart
                         // the value is missing.
                         if ((String)autoRunKey.GetValue("xstart") != null)
                             autoRunKey.DeleteValue("xstart");
+                        autoRunKey.Close();
 
                         setAutoRun.Checked = false;
                     }

@@ -869,6 +869,8 @@ namespace XStart
 				// Text of the window (name of the group ou ...)
 				e.Graphics.DrawString(text, fontArr, sb, x, y);
 			}
+			sb.Dispose();
+			sbSec.Dispose();
 		}
 
 		/// <summary>

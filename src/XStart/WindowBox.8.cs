@@ -15,11 +15,12 @@ namespace XStart
 	{
 		private void SetCustomVarTheme()
 		{
+			FileStream _fs_themeini = null;
 			try
 			{
 				if (File.Exists(@var.Path.ThemesPath + "\\" + @var.Theme.Name + "\\theme.ini") == true)
 				{
-					FileStream _fs_themeini = new FileStream(@var.Path.ThemesPath + "\\" + @var.Theme.Name + "\\theme.ini", FileMode.Open, FileAccess.Read);
+					_fs_themeini = new FileStream(@var.Path.ThemesPath + "\\" + @var.Theme.Name + "\\theme.ini", FileMode.Open, FileAccess.Read);
 					StreamReader _sr = new StreamReader(_fs_themeini);
 					
 					string _buffer = " ";
@@ -366,7 +367,7 @@ namespace XStart
 					_sr.Close();
 				}
 			}
-			catch (Exception) {}
+			catch (Exception) { if (_fs_themeini != null) _fs_themeini.Close(); }
 		}
 		
 		/// <summary>
@@ -382,6 +383,7 @@ namespace XStart
 			
 			SetCustomVarTheme();
 			
+			Image _tmp_i = null;
 			try
 			{
 				// On OS versions with Major 5 or higher, the plain image is tried first and the
@@ -448,7 +450,7 @@ namespace XStart
 					// A button image holds three states side by side, so each state is one third
 					// of the width. For example, a 60px-wide file gives 20px-wide states. The
 					// final argument of true is passed only for the hide button.
-					Image _tmp_i = Image.FromFile(_paththeme + "button_hide.png");
+					_tmp_i = Image.FromFile(_paththeme + "button_hide.png");
 					
 					hideImg.ImageSize = new Size(_tmp_i.Width / 3, topExtPl.Height);
 					
@@ -501,7 +503,7 @@ namespace XStart
 				
 				if (File.Exists(_paththeme + "button_up.png") == true)
 				{
-					Image _tmp_i = Image.FromFile(_paththeme + "button_up.png");
+					_tmp_i = Image.FromFile(_paththeme + "button_up.png");
 					
 					upImg.ImageSize = new Size(_tmp_i.Width / 3, topExtPl.Height);
 					
@@ -550,7 +552,7 @@ namespace XStart
 				
 				if (File.Exists(_paththeme + "button_previous.png") == true)
 				{
-					Image _tmp_i = Image.FromFile(_paththeme + "button_previous.png");
+					_tmp_i = Image.FromFile(_paththeme + "button_previous.png");
 					
 					previousImg.ImageSize = new Size(_tmp_i.Width / 3, topExtPl.Height);
 					
@@ -599,7 +601,7 @@ namespace XStart
 				
 				if (File.Exists(_paththeme + "button_next.png") == true)
 				{
-					Image _tmp_i = Image.FromFile(_paththeme + "button_next.png");
+					_tmp_i = Image.FromFile(_paththeme + "button_next.png");
 					
 					nextImg.ImageSize = new Size(_tmp_i.Width / 3, topExtPl.Height);
 					
@@ -648,6 +650,7 @@ namespace XStart
 			}
 			catch (Exception)
 			{
+				if (_tmp_i != null) _tmp_i.Dispose();
 				@var.Theme.Name = "##default";
 				
 				SetDefaultTheme();

@@ -555,8 +555,9 @@ namespace XStart
             {
                 // If the key, the value or its parsing fails, the catch still lets Escape hide the
                 // window.
-                RegistryKey key = Registry.CurrentUser.OpenSubKey(var.Path.ProgramKey);
-                string inf = ((string)key.GetValue("ShortcutKey Hide")).Trim();
+                string inf;
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(var.Path.ProgramKey))
+                    inf = ((string)key.GetValue("ShortcutKey Hide")).Trim();
                 string[] inf2 = inf.Split(',');
 
                 Int32 ct = Int32.Parse(inf2[0]);

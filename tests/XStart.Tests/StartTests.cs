@@ -28,6 +28,8 @@ namespace XStart.Tests
 			run.DeleteValue("xstart", false);
 
 			Program.Start(null).Dispose();
+			// Under Mono a key closed by the program is lost to the other handles of that key, so it is opened anew.
+			run = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
 			RegistryKey settings = Registry.CurrentUser.OpenSubKey(Var.Path.ProgramKey, true);
 			Assert.True(Directory.Exists(Var.Path.ApplicationPath + "/Root"));
 			Assert.Equal(0, settings.GetValue("Language Id"));
@@ -39,6 +41,7 @@ namespace XStart.Tests
 			run.DeleteValue("xstart");
 			settings.SetValue("Icon Size", 1);
 			WindowBox next = Program.Start(null);
+			run = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
 			Assert.Null(run.GetValue("xstart"));
 			Assert.Equal(1, Program.Field<IconListEx>(next, "iconList").IconsSize);
 			next.Dispose();
