@@ -790,8 +790,7 @@ namespace XStart
                         }
                         else
                         {
-                            CopyLink(inItem, iconList.RootPath + iconList.GroupPath + @"\" + currentName);
-                            updateAfterMove = true;
+                            updateAfterMove = CopyLink(inItem, iconList.RootPath + iconList.GroupPath + @"\" + currentName);
                             // For a name-sorted group, the order is first recorded without the new
                             // item (it was just copied, but the list is not refreshed yet). The
                             // list is then refreshed and the order recorded again, so the new item
@@ -863,8 +862,7 @@ namespace XStart
                         }
                         else
                         {
-                            CreateLink(inItem, iconList.RootPath + iconList.GroupPath + @"\" + currentPath + ".lnk");
-                            updateAfterMove = true;
+                            updateAfterMove = CreateLink(inItem, iconList.RootPath + iconList.GroupPath + @"\" + currentPath + ".lnk");
                             if(isSortByName)
                             {
                                 SetOrderItems();

@@ -612,7 +612,6 @@ namespace XStart
 				try
 				{
 					Process.Start(path);
-					met.Explorer.AddToMyRecentDocuments(path);
 					WindowHide();
 				}
 				catch(Exception)
