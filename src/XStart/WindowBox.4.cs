@@ -55,10 +55,11 @@ namespace XStart
                     {
                         iconIndexFilled = false;
                         iconFileFilled = false;
+                        FileStream fileStream = null;
                         try {
                             // Any read or parse error is swallowed by the catch below. The flags
                             // and values set before the error still count.
-                            FileStream fileStream = new FileStream(iconList.RootPath + groupPath + pathZip + @"\desktop.ini", FileMode.Open, FileAccess.Read);
+                            fileStream = new FileStream(iconList.RootPath + groupPath + pathZip + @"\desktop.ini", FileMode.Open, FileAccess.Read);
                             streamReader = new StreamReader(fileStream);
 
                             text = " ";
@@ -91,7 +92,7 @@ namespace XStart
                             streamReader.Close();
                             
                         }
-                        catch(Exception){}
+                        catch(Exception){ if (fileStream != null) fileStream.Close(); }
                         
                         // Both values must have been read before the pair is compared with the
                         // shell32 entry below.
@@ -254,10 +255,12 @@ namespace XStart
         /// </summary>
         private bool IsSortByName(string groupPath)
         {
-            RegistryKey regKey = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath);
-            if(regKey == null) return true;
-            if(regKey.GetValue("Order") == null) return true;
-            return false;
+            using(RegistryKey regKey = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath))
+            {
+                if(regKey == null) return true;
+                if(regKey.GetValue("Order") == null) return true;
+                return false;
+            }
         }
         
         /// <summary>
@@ -413,7 +416,12 @@ namespace XStart
                     try
                     {
                         // Errors from the move or the registry copy are swallowed. The list is
-                        // still refreshed below.
+                        // still refreshed below. An existing sub-group of that name, which the user
+                        // agreed to overwrite, is deleted first.
+                        if(Directory.Exists(iconList.RootPath + iconList.GroupPath + @"\" + iconList.Items[outIndex].Name + @"\" + iconList.Items[inIndex].Name))
+                        {
+                            Directory.Delete(iconList.RootPath + iconList.GroupPath + @"\" + iconList.Items[outIndex].Name + @"\" + iconList.Items[inIndex].Name, true);
+                        }
                         Directory.Move(iconList.RootPath + iconList.GroupPath + @"\" + iconList.Items[inIndex].Name, iconList.RootPath + iconList.GroupPath + @"\" + iconList.Items[outIndex].Name + @"\" + iconList.Items[inIndex].Name);
                         if(Registry.CurrentUser.OpenSubKey(var.Path.RootKey + iconList.GroupPath + @"\" + iconList.Items[inIndex].Name) != null)
                         {
@@ -782,8 +790,7 @@ namespace XStart
                         }
                         else
                         {
-                            CopyLink(inItem, iconList.RootPath + iconList.GroupPath + @"\" + currentName);
-                            updateAfterMove = true;
+                            updateAfterMove = CopyLink(inItem, iconList.RootPath + iconList.GroupPath + @"\" + currentName);
                             // For a name-sorted group, the order is first recorded without the new
                             // item (it was just copied, but the list is not refreshed yet). The
                             // list is then refreshed and the order recorded again, so the new item
@@ -855,8 +862,7 @@ namespace XStart
                         }
                         else
                         {
-                            CreateLink(inItem, iconList.RootPath + iconList.GroupPath + @"\" + currentPath + ".lnk");
-                            updateAfterMove = true;
+                            updateAfterMove = CreateLink(inItem, iconList.RootPath + iconList.GroupPath + @"\" + currentPath + ".lnk");
                             if(isSortByName)
                             {
                                 SetOrderItems();
