@@ -612,6 +612,7 @@ namespace XStart
 				try
 				{
 					Process.Start(path);
+					met.Explorer.AddToMyRecentDocuments(path);
 					WindowHide();
 				}
 				catch(Exception)

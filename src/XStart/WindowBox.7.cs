@@ -828,15 +828,15 @@ namespace XStart
 				strSize = e.Graphics.MeasureString(text, fontArr);
 				
 				// Pour les noms de groupes trop long
-				if (strSize.Width > titlePl.Bounds.Width + 10) { // 10 : Espace pour la mise en forme
+				if (strSize.Width > titlePl.Bounds.Width - 10) { // 10 : Espace pour la mise en forme
 					SizeF addStrSize = e.Graphics.MeasureString("...", fontArr);
 					do
 					{
-						// The loop assumes some prefix fits. Each pass drops the last character
-						// and measures again.
+						// Each pass drops the last character and measures again, down to no
+						// character at all when even "..." does not fit.
 						text = text.Substring(0, text.Length - 1);
 						strSize = e.Graphics.MeasureString(text, fontArr);
-					} while ((strSize.Width + addStrSize.Width) > titlePl.Bounds.Width + 10); // 10 : Espace pour la mise en forme
+					} while (text.Length > 0 && (strSize.Width + addStrSize.Width) > titlePl.Bounds.Width - 10); // 10 : Espace pour la mise en forme
 					text += "...";
 				}
 
