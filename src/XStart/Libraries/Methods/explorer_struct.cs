@@ -59,7 +59,7 @@ namespace XStart.Libraries.Methods
 		{
 			explorer_struct.ReleaseCapture();
 			// Sends a caption click so the window moves as if its title bar were dragged.
-			explorer_struct.SendMessage(Handle, 161, 2, 0);
+			explorer_struct.SendMessage(Handle, WM_NCLBUTTONDOWN, HTCAPTION, 0);
 		}
 
 		public void AddToMyRecentDocuments(string filePath)
@@ -73,11 +73,10 @@ namespace XStart.Libraries.Methods
 			// pFrom needs a double null terminator; the unmanaged block is freed after the call.
 			IntPtr intPtr = Marshal.StringToHGlobalUni(filePath + "\0\0");
 			SHFILEOPSTRUCT shfileopstruct = default(SHFILEOPSTRUCT);
-			shfileopstruct.wFunc = 3u;
+			shfileopstruct.wFunc = FO_DELETE;
 			shfileopstruct.pFrom = intPtr;
-			// 80 is FOF_ALLOWUNDO | FOF_NOCONFIRMATION: the file goes to the Recycle Bin without a
-			// prompt.
-			shfileopstruct.fFlags = 80;
+			// The file goes to the Recycle Bin without a prompt.
+			shfileopstruct.fFlags = FOF_ALLOWUNDO | FOF_NOCONFIRMATION;
 			explorer_struct.SHFileOperation(ref shfileopstruct);
 			Marshal.FreeHGlobal(intPtr);
 		}
@@ -86,8 +85,8 @@ namespace XStart.Libraries.Methods
 		{
 			SHELLEXECUTEINFO shellexecuteinfo = new SHELLEXECUTEINFO();
 			shellexecuteinfo.cbSize = Marshal.SizeOf(typeof(SHELLEXECUTEINFO));
-			// 12 is SEE_MASK_INVOKEIDLIST, required for the Properties verb.
-			shellexecuteinfo.fMask = 12;
+			// SEE_MASK_INVOKEIDLIST is required for the Properties verb.
+			shellexecuteinfo.fMask = SEE_MASK_INVOKEIDLIST;
 			shellexecuteinfo.lpVerb = "Properties";
 			shellexecuteinfo.lpParameters = null;
 			shellexecuteinfo.lpDirectory = null;
