@@ -147,8 +147,8 @@ namespace XStart.Libraries.Methods
 								{
 									// Only the text after the last '=' is kept, so values cannot
 									// contain '='.
-									string text2 = text.Substring(text.LastIndexOf("=") + 1).TrimStart(new char[]{' '}).TrimEnd(new char[]{' '});
-									if (text2 == "true")
+									string value = text.Substring(text.LastIndexOf("=") + 1).TrimStart(new char[]{' '}).TrimEnd(new char[]{' '});
+									if (value == "true")
 									{
 										this.IsEnabled = true;
 									}
@@ -202,44 +202,44 @@ namespace XStart.Libraries.Methods
 			try
 			{
 				XStart.Libraries.Variables.VariablesLib VariablesLibrary = new XStart.Libraries.Variables.VariablesLib();
-				string[] array = new string[3];
-				int[] array2 = new int[3];
-				int[] array3 = new int[3];
-				array = this.LatestVersion.Split(new char[]{
+				string[] parts;
+				int[] latest = new int[3];
+				int[] current = new int[3];
+				parts = this.LatestVersion.Split(new char[]{
 					'.'
 				});
-				array2[0] = int.Parse(array[0]);
-				array2[1] = int.Parse(array[1]);
-				if (array.Length == 2)
+				latest[0] = int.Parse(parts[0]);
+				latest[1] = int.Parse(parts[1]);
+				if (parts.Length == 2)
 				{
-					array2[2] = 0;
+					latest[2] = 0;
 				}
 				else
 				{
-					array2[2] = int.Parse(array[2]);
+					latest[2] = int.Parse(parts[2]);
 				}
-				array = VariablesLibrary.Product.ProgramVersion.Split(new char[]{
+				parts = VariablesLibrary.Product.ProgramVersion.Split(new char[]{
 					'.'
 				});
-				array3[0] = int.Parse(array[0]);
-				array3[1] = int.Parse(array[1]);
-				if (array.Length == 2)
+				current[0] = int.Parse(parts[0]);
+				current[1] = int.Parse(parts[1]);
+				if (parts.Length == 2)
 				{
-					array3[2] = 0;
+					current[2] = 0;
 				}
 				else
 				{
-					array3[2] = int.Parse(array[2]);
+					current[2] = int.Parse(parts[2]);
 				}
-				if (array2[0] > array3[0])
+				if (latest[0] > current[0])
 				{result = true;
 				}
-				else if (array2[0] == array3[0])
+				else if (latest[0] == current[0])
 				{
-					if (array2[1] > array3[1])
+					if (latest[1] > current[1])
 					{result = true;
 					}
-					else if (array2[1] == array3[1] && array2[2] > array3[2])
+					else if (latest[1] == current[1] && latest[2] > current[2])
 					{result = true;}
 				}
 			}
