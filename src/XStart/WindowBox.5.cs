@@ -808,7 +808,7 @@ namespace XStart
 			/// </summary>
 			private void ReadUpdateComplete(bool isManualCheck)
 			{
-				if (met.Update.Readed == false)
+				if (met.Update.IsRead == false)
 				{
 					if (isManualCheck == true)
 					{

@@ -15,7 +15,7 @@ namespace XStart.Tests
 		{
 			string page = "[general]\nenabled = true\nlatest_version = 2.1.0\ncode_banned = 11*22\nname_banned = Bad Name\nbanned_version = 3\n";
 			update_struct update = Serve(page, u => { u.ReadUpdatePage(); return u; });
-			Assert.True(update.Readed);
+			Assert.True(update.IsRead);
 			Assert.True(update.IsEnabled);
 			Assert.Equal("2.1.0", update.LatestVersion);
 			Assert.False(update.IsAvailable());

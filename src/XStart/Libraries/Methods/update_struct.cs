@@ -13,7 +13,7 @@ namespace XStart.Libraries.Methods
 
 		public bool IsEnabled;
 
-		public bool Readed;
+		public bool IsRead;
 
 		public string LatestVersion;
 
@@ -112,7 +112,7 @@ namespace XStart.Libraries.Methods
 
 		/// <summary>
 		/// IsEnabled defaults to true so a failed or partial read never disables the feature;
-		/// Readed tells callers whether the page was parsed.
+		/// IsRead tells callers whether the page was parsed.
 		/// </summary>
 		public void ReadUpdatePage()
 		{
@@ -183,11 +183,11 @@ namespace XStart.Libraries.Methods
 				webResponse.Close();
 				// Runs only after a full successful read; any network or parse error skips it.
 				this.UpdateBanned();
-				this.Readed = true;
+				this.IsRead = true;
 			}
 			catch
 			{
-				this.Readed = false;
+				this.IsRead = false;
 			}
 		}
 
