@@ -27,26 +27,26 @@ namespace XStart.Libraries.Methods
 		/// </summary>
 		public bool IsValidSystemName(string input)
 		{
-			char[] array = input.ToCharArray();
-			for (int i = 0; i < array.Length; i++)
+			char[] chars = input.ToCharArray();
+			for (int i = 0; i < chars.Length; i++)
 			{
-				if (array[i] == '"')
+				if (chars[i] == '"')
 				{return false;}
-				if (array[i] == '*')
+				if (chars[i] == '*')
 				{return false;}
-				if (array[i] == '|')
+				if (chars[i] == '|')
 				{return false;}
-				if (array[i] == '?')
+				if (chars[i] == '?')
 				{return false;}
-				if (array[i] == ':')
+				if (chars[i] == ':')
 				{return false;}
-				if (array[i] == '\\')
+				if (chars[i] == '\\')
 				{return false;}
-				if (array[i] == '<')
+				if (chars[i] == '<')
 				{return false;}
-				if (array[i] == '>')
+				if (chars[i] == '>')
 				{return false;}
-				if (array[i] == '/')
+				if (chars[i] == '/')
 				{return false;}
 			}
 			return true;
@@ -57,14 +57,14 @@ namespace XStart.Libraries.Methods
 		/// </summary>
 		public string[] InvertString(string[] input)
 		{
-			string[] array = new string[input.Length];
-			int num = 0;
+			string[] inverted = new string[input.Length];
+			int j = 0;
 			for (int i = input.Length - 1; i >= 0; i--)
 			{
-				array[num] = input[i];
-				num++;
+				inverted[j] = input[i];
+				j++;
 			}
-			return array;
+			return inverted;
 		}
 
 		/// <summary>
@@ -211,13 +211,13 @@ namespace XStart.Libraries.Methods
 		{
 			try
 			{
-				using (RegistryKey registryKey2 = registryKey.OpenSubKey(registryPath, true))
+				using (RegistryKey groupKey = registryKey.OpenSubKey(registryPath, true))
 				{
-					if ((string)registryKey2.GetValue("Order") != null)
+					if ((string)groupKey.GetValue("Order") != null)
 					{
-						registryKey2.DeleteValue("Order");
+						groupKey.DeleteValue("Order");
 					}
-					if (registryKey2.SubKeyCount == 0 && registryKey2.ValueCount == 0)
+					if (groupKey.SubKeyCount == 0 && groupKey.ValueCount == 0)
 					{
 						registryKey.DeleteSubKeyTree(registryPath);
 					}
@@ -259,9 +259,9 @@ namespace XStart.Libraries.Methods
 			try
 			{
 				string[] files = Directory.GetFiles(sourcePath);
-				foreach (string text in files)
+				foreach (string file in files)
 				{
-					File.Copy(text, destinationPath + "\\" + Path.GetFileName(text));
+					File.Copy(file, destinationPath + "\\" + Path.GetFileName(file));
 				}
 				if (!File.Exists(destinationPath + "\\desktop.ini"))
 				{
@@ -342,10 +342,10 @@ namespace XStart.Libraries.Methods
 		{
 			bool result = false;
 			name = name.ToLower();
-			FontFamily[] families = System.Drawing.FontFamily.Families;
+			FontFamily[] families = FontFamily.Families;
 			foreach (FontFamily fontFamily in families)
 			{
-				if (!(fontFamily.Name.ToLower() != name))
+				if (fontFamily.Name.ToLower() == name)
 				{
 					result = true;
 					break;
