@@ -64,25 +64,25 @@ namespace XStart.Libraries.Methods
 		/// </summary>
 		public string[] GetValues(string line)
 		{
-			string[] array = null;
+			string[] values = null;
 			if (line.IndexOf("=") != -1)
 			{
 				if (line.IndexOf(";") == -1)
 				{
-					array = new string[]{line.Substring(line.IndexOf("=") + 1).TrimStart(new char[0]).TrimEnd(new char[0])};
+					values = new string[]{line.Substring(line.IndexOf("=") + 1).TrimStart(new char[0]).TrimEnd(new char[0])};
 				}
 				else
 				{
-					string text = line.Substring(line.IndexOf("=") + 1);
-					array = text.Split(new char[]{
+					string value = line.Substring(line.IndexOf("=") + 1);
+					values = value.Split(new char[]{
 						';'
 					});
-					for (int i = 0; i < array.Length; i++)
+					for (int i = 0; i < values.Length; i++)
 					{
-						array[i] = array[i].TrimStart(new char[0]).TrimEnd(new char[0]);
+						values[i] = values[i].TrimStart(new char[0]).TrimEnd(new char[0]);
 					}
 				}
-				return array;
+				return values;
 			}
 			return null;
 		}
