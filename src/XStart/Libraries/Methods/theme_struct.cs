@@ -16,11 +16,11 @@ namespace XStart.Libraries.Methods
 			XStart.Libraries.Variables.VariablesLib VariablesLibrary = new XStart.Libraries.Variables.VariablesLib();
 			// The extension is stripped twice, so "Blue%20Sky.theme.zip" becomes folder "Blue
 			// Sky".
-			string text = VariablesLibrary.Path.ThemesPath + "\\" + Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(filePath)).Replace("%20", " ").TrimStart(new char[0])
+			string themePath = VariablesLibrary.Path.ThemesPath + "\\" + Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(filePath)).Replace("%20", " ").TrimStart(new char[0])
 			                                                                                                                    .TrimEnd(new char[0]);
-			if (!Directory.Exists(text))
+			if (!Directory.Exists(themePath))
 			{
-				Directory.CreateDirectory(text);
+				Directory.CreateDirectory(themePath);
 			}
 			ZipInputStream zipInputStream = null;
 			ZipEntry zipEntry = null;
@@ -28,20 +28,20 @@ namespace XStart.Libraries.Methods
 			{
 				// Trailing separator makes the prefix check below reject sibling folders such as
 				// "Blue Sky2".
-				string themeFolder = Path.GetFullPath(text + @"\");
+				string themeFolder = Path.GetFullPath(themePath + @"\");
 				zipInputStream = new ZipInputStream(File.OpenRead(filePath));
 				while ((zipEntry = zipInputStream.GetNextEntry()) != null)
 				{
 					// Directory entries have no file name and are skipped; a file's folders are
 					// created before it is written.
-					if (!(Path.GetFileName(zipEntry.Name) != string.Empty))
+					if (Path.GetFileName(zipEntry.Name) == string.Empty)
 					{continue;}
-					string entryPath = Path.GetFullPath(text + "\\" + zipEntry.Name);
+					string entryPath = Path.GetFullPath(themePath + "\\" + zipEntry.Name);
 					// Entries that resolve outside the theme folder, for example via "..", are
 					// skipped.
 					if (!entryPath.StartsWith(themeFolder, StringComparison.OrdinalIgnoreCase))
 					{continue;}
-					int num = 2048;
+					int count = 2048;
 					byte[] buffer = new byte[2048];
 					Directory.CreateDirectory(Path.GetDirectoryName(entryPath));
 					// An existing file of the same name is overwritten.
@@ -50,13 +50,13 @@ namespace XStart.Libraries.Methods
 					{
 						do
 						{
-							num = zipInputStream.Read(buffer, 0, buffer.Length);
-							if (num > 0)
+							count = zipInputStream.Read(buffer, 0, buffer.Length);
+							if (count > 0)
 							{
-								fileStream.Write(buffer, 0, num);
+								fileStream.Write(buffer, 0, count);
 							}
 						}
-						while (num > 0);
+						while (count > 0);
 					}
 					finally
 					{
