@@ -3,7 +3,6 @@ using Lordero.Components.ImageListEx ;
 using Lordero.Components.IconListEx ;
 using System.Windows.Forms;
 using System.Drawing;
-using Xicon = System.Drawing.Icon;
 
 namespace XStart.Libraries.Variables
 {
