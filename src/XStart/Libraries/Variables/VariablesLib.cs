@@ -66,12 +66,12 @@ namespace XStart.Libraries.Variables
             // Segoe UI is preferred when installed, otherwise Tahoma is used. Both use the same
             // point sizes, so the layout stays close.
             if (new utility_struct().CheckFontInstalled("Segoe UI")) {
-                Theme.Title_Font = new Font("Segoe UI", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
-                Theme.Icons_Font = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
+                Theme.Title_Font = new Font("Segoe UI", 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
+                Theme.Icons_Font = new Font("Segoe UI", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
             }
             else {
-                Theme.Title_Font = new Font("Tahoma", 9f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
-                Theme.Icons_Font = new Font("Tahoma", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
+                Theme.Title_Font = new Font("Tahoma", 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
+                Theme.Icons_Font = new Font("Tahoma", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
             }
         }
     }
