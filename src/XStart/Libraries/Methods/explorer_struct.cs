@@ -71,14 +71,14 @@ namespace XStart.Libraries.Methods
 		public void DeleteFile(string filePath)
 		{
 			// pFrom needs a double null terminator; the unmanaged block is freed after the call.
-			IntPtr intPtr = Marshal.StringToHGlobalUni(filePath + "\0\0");
+			IntPtr pathBuffer = Marshal.StringToHGlobalUni(filePath + "\0\0");
 			SHFILEOPSTRUCT shfileopstruct = default(SHFILEOPSTRUCT);
 			shfileopstruct.wFunc = FO_DELETE;
-			shfileopstruct.pFrom = intPtr;
+			shfileopstruct.pFrom = pathBuffer;
 			// The file goes to the Recycle Bin without a prompt.
 			shfileopstruct.fFlags = FOF_ALLOWUNDO | FOF_NOCONFIRMATION;
 			explorer_struct.SHFileOperation(ref shfileopstruct);
-			Marshal.FreeHGlobal(intPtr);
+			Marshal.FreeHGlobal(pathBuffer);
 		}
 
 		public void FilePropertiesDialog(string path)
