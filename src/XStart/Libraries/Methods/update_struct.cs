@@ -117,8 +117,8 @@ namespace XStart.Libraries.Methods
 		public void ReadUpdatePage()
 		{
 			this.IsEnabled = true;
-			url_struct url_struct = default(url_struct);
-			WebRequest webRequest = WebRequest.Create(url_struct.GenerateWebUpdates());
+			url_struct url = default(url_struct);
+			WebRequest webRequest = WebRequest.Create(url.GenerateWebUpdates());
 			webRequest.Proxy = this.GetProxy(webRequest);
 			// Three seconds keeps startup from blocking on a slow server.
 			webRequest.Timeout = 3000;
