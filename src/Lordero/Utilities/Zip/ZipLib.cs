@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Security;
 using System.Security.Permissions;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace Lordero.Utilities.Zip
 {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Lordero.Utilities.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace XStart.Libraries.Methods
 {
