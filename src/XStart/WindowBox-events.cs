@@ -25,7 +25,7 @@ namespace XStart {
             // The icon cell is computed before the size changes. The window is then resized and
             // redrawn at the new size, and the choice is saved.
             this.Cursor = Cursors.WaitCursor;
-            iconList.CalcolateNowCel();
+            iconList.CalculateNowCel();
             iconList.IconsSize = 0;
             setSizeNormal.Checked = true;
             setSizeLarge.Checked = false;
@@ -41,7 +41,7 @@ namespace XStart {
         private void setSizeLarge_Click(System.Object sender, System.EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            iconList.CalcolateNowCel();
+            iconList.CalculateNowCel();
             iconList.IconsSize = 1;
             setSizeNormal.Checked = false;
             setSizeLarge.Checked = true;
@@ -989,7 +989,7 @@ namespace XStart {
                         return;
                     }
                     iconList.RootName = newName;
-                    iconList.CalcolateNowCel();
+                    iconList.CalculateNowCel();
                     UpdateWindowTitle();
                     WriteSettings("Root Name");
                 }
@@ -1042,7 +1042,7 @@ namespace XStart {
                     {
                         subKey.Close();
                     }
-                    iconList.CalcolateNowCel();
+                    iconList.CalculateNowCel();
                     UpdateWindowTitle();
                 }
             }

@@ -371,7 +371,7 @@ namespace XStart
             // Zero is raised to one so an empty tree still keeps a grid of at least one cell.
             if (iconList.MaxItemsOnWindow == 0) iconList.MaxItemsOnWindow = 1;
 
-            iconList.CalcolateNowCel();
+            iconList.CalculateNowCel();
 
             int oldWindowSize = 0;
 
@@ -395,7 +395,7 @@ namespace XStart
             Point lastWindowSize = new Point();
             Point newWindowSize = new Point();
 
-            iconList.CalcolateNowCel();
+            iconList.CalculateNowCel();
 
             newWindowSize = iconList.NowCel;
 

@@ -461,7 +461,7 @@ namespace XStart
                     Location = new Point(Location.X + locX, Location.Y + locY);
                     Size = new Size(Size.Width + x, Size.Height + y);
 
-                    iconList.CalcolateNowCel();
+                    iconList.CalculateNowCel();
 
                     UpdateAllBorder();
                     UpdateWindowTitle();
@@ -481,7 +481,7 @@ namespace XStart
             var.Window.WindowMousePos = MousePosition;
             var.Window.WindowDragDisable = true;
             
-            iconList.CalcolateNowCel();
+            iconList.CalculateNowCel();
             iconList.LastCel = iconList.NowCel;
         }
 

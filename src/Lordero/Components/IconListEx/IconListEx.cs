@@ -108,7 +108,7 @@ namespace Lordero.Components.IconListEx
             dragType = 0;
             dragDisable = false;
             toExternal = false;
-            // Starting grid of 2 by 1 cells until CalcolateNowCel is run against the real control
+            // Starting grid of 2 by 1 cells until CalculateNowCel is run against the real control
             // size.
             nowCel = new Point(2, 1);
             // -1 marks that no cell and no hovered item have been recorded yet.
@@ -347,7 +347,7 @@ namespace Lordero.Components.IconListEx
         /// Works out how many whole cells fit across and down the control, and keeps at least 1 in
         /// each direction.
         /// </summary>
-        public void CalcolateNowCel()
+        public void CalculateNowCel()
         {
             // The division is integer division and truncates before the cast and the Round, so
             // Round has no effect: a 200 pixel width with 74 pixel cells gives 2, not 2.7. A zero
