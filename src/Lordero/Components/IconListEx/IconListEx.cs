@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using XIcon = System.Drawing.Icon;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Lordero.Components.ImageListEx ;

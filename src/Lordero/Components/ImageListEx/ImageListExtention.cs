@@ -1,6 +1,5 @@
 using System;
 using Lordero.Components.IconListEx ;
-using Xicon = System.Drawing.Icon;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
