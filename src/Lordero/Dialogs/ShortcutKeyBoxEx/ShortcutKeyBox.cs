@@ -417,33 +417,33 @@ namespace Lordero.Dialogs.ShortcutKeyBoxEx
 
         private void GetCustomShortcutKeyRegistry()
         {
-            string[] array = new string[2];
+            string[] parts;
             // Each value is stored as "modifiers,key", for example "10,40"; an absent value leaves
             // the row as it is.
             RegistryKey rk = Registry.CurrentUser.OpenSubKey(var.Path.ProgramKey);
             if (rk.GetValue("ShortcutKey Hide") != null)
             {
-                array = ((string)rk.GetValue("ShortcutKey Hide")).Trim().Split(',');
-                shortcutKey[0, 0] = int.Parse(array[0]);
-                shortcutKey[0, 1] = int.Parse(array[1]);
+                parts = ((string)rk.GetValue("ShortcutKey Hide")).Trim().Split(',');
+                shortcutKey[0, 0] = int.Parse(parts[0]);
+                shortcutKey[0, 1] = int.Parse(parts[1]);
             }
             if (rk.GetValue("ShortcutKey Up") != null)
             {
-                array = ((string)rk.GetValue("ShortcutKey Up")).Trim().Split(',');
-                shortcutKey[1, 0] = int.Parse(array[0]);
-                shortcutKey[1, 1] = int.Parse(array[1]);
+                parts = ((string)rk.GetValue("ShortcutKey Up")).Trim().Split(',');
+                shortcutKey[1, 0] = int.Parse(parts[0]);
+                shortcutKey[1, 1] = int.Parse(parts[1]);
             }
             if (rk.GetValue("ShortcutKey Next") != null)
             {
-                array = ((string)rk.GetValue("ShortcutKey Next")).Trim().Split(',');
-                shortcutKey[2, 0] = int.Parse(array[0]);
-                shortcutKey[2, 1] = int.Parse(array[1]);
+                parts = ((string)rk.GetValue("ShortcutKey Next")).Trim().Split(',');
+                shortcutKey[2, 0] = int.Parse(parts[0]);
+                shortcutKey[2, 1] = int.Parse(parts[1]);
             }
             if (rk.GetValue("ShortcutKey Previous") != null)
             {
-                array = ((string)rk.GetValue("ShortcutKey Previous")).Trim().Split(',');
-                shortcutKey[3, 0] = int.Parse(array[0]);
-                shortcutKey[3, 1] = int.Parse(array[1]);
+                parts = ((string)rk.GetValue("ShortcutKey Previous")).Trim().Split(',');
+                shortcutKey[3, 0] = int.Parse(parts[0]);
+                shortcutKey[3, 1] = int.Parse(parts[1]);
             }
             rk.Close();
         }
