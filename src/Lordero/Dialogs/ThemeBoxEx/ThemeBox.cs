@@ -196,8 +196,8 @@ namespace Lordero.Dialogs.ThemeBoxEx
 
                 // These hold author, version, date and description. Any key missing from theme.ini
                 // stays "N/A".
-                string[] themeF = new String[4];
-                for (int l = 0; l < 4; l++) { themeF[l] = "N/A"; }
+                string[] themeInfo = new String[4];
+                for (int l = 0; l < 4; l++) { themeInfo[l] = "N/A"; }
 
                 pictureBoxCustom.Image = null;
 
@@ -227,10 +227,10 @@ namespace Lordero.Dialogs.ThemeBoxEx
 
                                 if (type == "[THEME]")
                                 {
-                                    if (met.Ini.GetProperty(line, "author")) { themeF[0] = met.Ini.GetValue(line); }
-                                    if (met.Ini.GetProperty(line, "version")) { themeF[1] = met.Ini.GetValue(line); }
-                                    if (met.Ini.GetProperty(line, "date")) { themeF[2] = met.Ini.GetValue(line); }
-                                    if (met.Ini.GetProperty(line, "description")) { themeF[3] = met.Ini.GetValue(line); }
+                                    if (met.Ini.GetProperty(line, "author")) { themeInfo[0] = met.Ini.GetValue(line); }
+                                    if (met.Ini.GetProperty(line, "version")) { themeInfo[1] = met.Ini.GetValue(line); }
+                                    if (met.Ini.GetProperty(line, "date")) { themeInfo[2] = met.Ini.GetValue(line); }
+                                    if (met.Ini.GetProperty(line, "description")) { themeInfo[3] = met.Ini.GetValue(line); }
                                 }
                             }
                         }
@@ -246,14 +246,14 @@ namespace Lordero.Dialogs.ThemeBoxEx
 
                         // The preview is copied and the file-backed bitmap is disposed, so
                         // screenshot.png is not kept locked and the folder can still be deleted.
-                        Bitmap rstImage = new Bitmap(Path.GetFullPath(filename + @"\" + "screenshot.png"));
-                        pictureBoxCustom.Image = new Bitmap(rstImage);
-                        rstImage.Dispose();
+                        Bitmap screenshot = new Bitmap(Path.GetFullPath(filename + @"\" + "screenshot.png"));
+                        pictureBoxCustom.Image = new Bitmap(screenshot);
+                        screenshot.Dispose();
                     }
                 }
                 catch (Exception) { }
 
-                infoLabel.Text = "Author: " + themeF[0] + "     Version: " + themeF[1] + "     Date: " + themeF[2] + "     Description: " + themeF[3];
+                infoLabel.Text = "Author: " + themeInfo[0] + "     Version: " + themeInfo[1] + "     Date: " + themeInfo[2] + "     Description: " + themeInfo[3];
             }
         }
 
@@ -323,8 +323,8 @@ namespace Lordero.Dialogs.ThemeBoxEx
                 if (themeUsed != groupBox.Items[groupBox.SelectedIndex].ToString())
                 {
                     // The "xx" in the localized question is replaced with the theme name.
-                    MsgBox fxMessage = new MsgBox(lang.Text("DeleteThemeQuestion").Replace("xx", groupBox.Items[groupBox.SelectedIndex].ToString()), lang.Text("Themes"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, this.Visible);
-                    if (fxMessage.ShowDialog(this) == DialogResult.Yes)
+                    MsgBox question = new MsgBox(lang.Text("DeleteThemeQuestion").Replace("xx", groupBox.Items[groupBox.SelectedIndex].ToString()), lang.Text("Themes"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, this.Visible);
+                    if (question.ShowDialog(this) == DialogResult.Yes)
                     {
                         // Below OS major version 5, the folder is deleted recursively here.
                         // Otherwise the deletion goes through met.Explorer.
