@@ -104,7 +104,7 @@ namespace Lordero.Components.IconListEx
             
             isMouseDown = false;
             isMouseUp = false;
-            dragType = 0;
+            dragType = IconListDragType.None;
             dragDisable = false;
             toExternal = false;
             // Starting grid of 2 by 1 cells until CalculateNowCel is run against the real control
