@@ -261,7 +261,7 @@ namespace Lordero.Dialogs.ChangeIconBoxEx
 
         private void Browse()
         {
-            string path = filePathBox.Text.ToString();
+            string path = filePathBox.Text;
 
             // Starts in the folder of the typed path, so "C:\Tools\app.exe" gives "C:\Tools". With
             // no backslash, or one only at the first character, it starts in "c:".
