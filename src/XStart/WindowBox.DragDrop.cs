@@ -719,7 +719,7 @@ namespace XStart
                         }
                    }
 
-                   CalcolateMaxItemsOnWindow();
+                   CalculateMaxItemsOnWindow();
                    UpdateWindow();
                 }
                 return;
@@ -882,7 +882,7 @@ namespace XStart
                         iconList.DragType = DragTypes.External;
                     }
                 }
-                CalcolateMaxItemsOnWindow();
+                CalculateMaxItemsOnWindow();
                 UpdateWindow();
                 return;
             }

@@ -318,7 +318,7 @@ namespace XStart
             return maxItems;
         }
 
-        public void CalcolateMaxItemsOnWindow()
+        public void CalculateMaxItemsOnWindow()
         {
             try
             {
@@ -366,7 +366,7 @@ namespace XStart
 
         private bool AllowWindowReducement(int xAllow, int yAllow)
         {
-            CalcolateMaxItemsOnWindow();
+            CalculateMaxItemsOnWindow();
 
             // Zero is raised to one so an empty tree still keeps a grid of at least one cell.
             if (iconList.MaxItemsOnWindow == 0) iconList.MaxItemsOnWindow = 1;
@@ -438,7 +438,7 @@ namespace XStart
 
         private void UpdateAll()
         {
-            CalcolateMaxItemsOnWindow();
+            CalculateMaxItemsOnWindow();
             UpdateList();
             UpdateWindow();
         }
@@ -454,7 +454,7 @@ namespace XStart
             }
 
             CleanKeysTree();
-            CalcolateMaxItemsOnWindow();
+            CalculateMaxItemsOnWindow();
 
             // When group icons were cleaned on OS version 6 or higher, a new instance is started
             // with -restart, plus -show if this window is visible.

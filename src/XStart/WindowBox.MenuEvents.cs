@@ -587,7 +587,7 @@ namespace XStart {
                     iconList.DragType = 0;
                 }
                 // Adding an item can change how many fit, so the window size is computed again.
-                CalcolateMaxItemsOnWindow();
+                CalculateMaxItemsOnWindow();
                 UpdateWindow();
             }
             catch (Exception)

@@ -82,7 +82,7 @@ namespace XStart
       ReadSettings();
 
       //FINISH INITIALIZING COMPONENTS//
-      CalcolateMaxItemsOnWindow();
+      CalculateMaxItemsOnWindow();
       SetWindowSize();
       UpdateDefaultWindow();
       UpdateList();
