@@ -93,7 +93,7 @@ namespace XStart
             if (!var.Product.IsAdmin) setAsDefault.Text += " (only admin)";
         }
 
-        private void UpdateNagivationButtons()
+        private void UpdateNavigationButtons()
         {
             string[] groups = GetItemsName("", true);
 
@@ -180,7 +180,7 @@ namespace XStart
         private void UpdateList()
         {
             UpdateWindowTitle();
-            UpdateNagivationButtons();
+            UpdateNavigationButtons();
             UpdateToolTip();
             iconList.SetExStyles();
             iconList.BeginUpdate();
