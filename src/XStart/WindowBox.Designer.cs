@@ -280,7 +280,7 @@ namespace XStart
             this.iconList.DragEnter += new System.Windows.Forms.DragEventHandler(this.iconList_DragEnter);
             this.iconList.DragLeave += new System.EventHandler(this.iconList_DragLeave);
             this.iconList.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.iconList_KeyPress);
-            this.iconList.MouseDown += new System.Windows.Forms.MouseEventHandler(this.iconList_mouseDown);
+            this.iconList.MouseDown += new System.Windows.Forms.MouseEventHandler(this.iconList_MouseDown);
             this.iconList.MouseMove += new System.Windows.Forms.MouseEventHandler(this.iconList_MouseMove);
             // 
             // iconMenu

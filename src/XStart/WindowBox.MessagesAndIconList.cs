@@ -545,7 +545,7 @@ namespace XStart
 			iconList.DragDisable = true;
 		}
 
-		private void iconList_mouseDown(object sender, MouseEventArgs e)
+		private void iconList_MouseDown(object sender, MouseEventArgs e)
 		{
 			iconList.IsMouseDown = true;
 			iconList.MouseDownPosition = new Point(e.X,e.Y);
