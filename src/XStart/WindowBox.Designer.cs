@@ -199,7 +199,7 @@ namespace XStart
             // 
             // processMessageTimer
             // 
-            this.processMessageTimer.Tick += new System.EventHandler(this.ProcessMessageTimer_Tick);
+            this.processMessageTimer.Tick += new System.EventHandler(this.processMessageTimer_Tick);
             // 
             // notifyIcon
             // 

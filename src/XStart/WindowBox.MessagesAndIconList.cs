@@ -74,7 +74,7 @@ namespace XStart
                     if (this.notifyIcon.ContextMenuStrip == null)
                         return;
 
-                    // The first character is the opcode that ProcessMessageTimer_Tick reads: 0
+                    // The first character is the opcode that processMessageTimer_Tick reads: 0
                     // toggle, 1 theme, 2 file, 3 folder, 4 show, 5 hide, 6 exit, 7 restart, 8
                     // restart success. Whatever follows it is the payload.
                     var.Window.ProcessMessageData = "0" + cmd;
@@ -235,7 +235,7 @@ namespace XStart
         /// <summary>
         /// Called after a timer tick.
         /// </summary>
-        private void ProcessMessageTimer_Tick(object sender, EventArgs e)
+        private void processMessageTimer_Tick(object sender, EventArgs e)
 		{
             // The timer is stopped first, so each queued message runs only once. ProcessReceived
             // also treats an enabled timer as busy.

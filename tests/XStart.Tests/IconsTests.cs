@@ -197,7 +197,7 @@ namespace XStart.Tests
 			Assert.True(File.Exists(Root + "/G/Mono.url"));
 
 			Program.Call(window, "ProcessReceived", "xstart" + files + "/other.txt");
-			Program.Click(window, "ProcessMessageTimer_Tick");
+			Program.Click(window, "processMessageTimer_Tick");
 			Assert.True(File.Exists(Root + "/other.lnk"));
 			window.Dispose();
 		}
