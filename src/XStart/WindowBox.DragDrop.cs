@@ -26,10 +26,10 @@ namespace XStart
         /// </summary>
         private bool CleanSubGroupIcons(string groupPath)
         {
-            bool flag = false;
-            string pathZip;
+            bool anyReset = false;
+            string subGroup;
             int index;
-            string pathNotZip;
+            string iconFile;
             
             bool iconIndexFilled;
             bool iconFileFilled;
@@ -41,17 +41,17 @@ namespace XStart
             {
                 // Each child is handled, then recursed into, so a repair deep in the tree still
                 // sets the result for the caller.
-                foreach(string groupPath1 in Directory.GetDirectories(iconList.RootPath + groupPath))
+                foreach(string subGroupDir in Directory.GetDirectories(iconList.RootPath + groupPath))
                 {
                     // Kept as a leading backslash plus the folder name so it can be appended to
                     // groupPath, which also starts with a backslash or is empty for the root.
-                    pathZip = @"\" + Path.GetFileName(groupPath1);
+                    subGroup = @"\" + Path.GetFileName(subGroupDir);
                     index = -1;
-                    pathNotZip = "";
+                    iconFile = "";
                     
                     // A folder without desktop.ini is repaired in the else branch. A file that
                     // exists but cannot be read leaves both flags false, so it is repaired too.
-                    if (File.Exists(iconList.RootPath + groupPath + pathZip + @"\desktop.ini"))
+                    if (File.Exists(iconList.RootPath + groupPath + subGroup + @"\desktop.ini"))
                     {
                         iconIndexFilled = false;
                         iconFileFilled = false;
@@ -59,7 +59,7 @@ namespace XStart
                         try {
                             // Any read or parse error is swallowed by the catch below. The flags
                             // and values set before the error still count.
-                            fileStream = new FileStream(iconList.RootPath + groupPath + pathZip + @"\desktop.ini", FileMode.Open, FileAccess.Read);
+                            fileStream = new FileStream(iconList.RootPath + groupPath + subGroup + @"\desktop.ini", FileMode.Open, FileAccess.Read);
                             streamReader = new StreamReader(fileStream);
 
                             text = " ";
@@ -81,7 +81,7 @@ namespace XStart
                                     // keeps the rest of the line as the icon path.
                                     if (text.Length > 8 && text.Substring(0, 8).ToLower() == "iconfile")
                                     {
-                                        pathNotZip = text.Substring(9);
+                                        iconFile = text.Substring(9);
                                         iconFileFilled = true;
                                     }
                                     
@@ -96,7 +96,7 @@ namespace XStart
                         
                         // Both values must have been read before the pair is compared with the
                         // shell32 entry below.
-                        if(index != -1 && pathNotZip != "")
+                        if(index != -1 && iconFile != "")
                         {
                             // The index that counts as the default pair depends on the Windows
                             // major version: 19 from version 6 on, 3 before it. A folder still
@@ -104,14 +104,14 @@ namespace XStart
                             // the default group icon.
                             if(var.Product.OSVersion.Major >= 6)
                             {
-                                if(index == 19 && pathNotZip.ToLower() == @"%SystemRoot%\system32\SHELL32.dll".ToLower())
+                                if(index == 19 && iconFile.ToLower() == @"%SystemRoot%\system32\SHELL32.dll".ToLower())
                                 {
                                     iconIndexFilled = false;
                                 }
                             }
                             else
                             {
-                                if(index == 3 && pathNotZip.ToLower() == @"%SystemRoot%\system32\SHELL32.dll".ToLower())
+                                if(index == 3 && iconFile.ToLower() == @"%SystemRoot%\system32\SHELL32.dll".ToLower())
                                 {
                                     iconIndexFilled = false;
                                 }
@@ -122,20 +122,20 @@ namespace XStart
                         // read-only before SetDefaultIcon writes the folder icon again.
                         if(iconIndexFilled == false || iconFileFilled == false)
                         {
-                            flag = true;
-                            File.SetAttributes(iconList.RootPath + groupPath + pathZip + @"\desktop.ini", FileAttributes.Archive);
-                            SetDefaultIcon(groupPath + pathZip);
+                            anyReset = true;
+                            File.SetAttributes(iconList.RootPath + groupPath + subGroup + @"\desktop.ini", FileAttributes.Archive);
+                            SetDefaultIcon(groupPath + subGroup);
                         }
                     }
                     else
                     {
-                        flag = true;
-                        SetDefaultIcon(groupPath + pathZip);
+                        anyReset = true;
+                        SetDefaultIcon(groupPath + subGroup);
                     }
-                    if (CleanSubGroupIcons(groupPath + pathZip)) flag = true;
+                    if (CleanSubGroupIcons(groupPath + subGroup)) anyReset = true;
                 }
             }
-            return flag;
+            return anyReset;
         }
         
         /// <summary>
