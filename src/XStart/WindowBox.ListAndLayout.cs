@@ -642,8 +642,8 @@ namespace XStart
             if (var.Window.WindowChangedPos == false) return;
             var.Window.WindowChangedPos = false;
 
-            var.Window.WindowCenterPos = new Point(this.Location.X + ((int)this.Bounds.Width / 2), var.Window.WindowCenterPos.Y);
-            var.Window.WindowCenterPos = new Point(var.Window.WindowCenterPos.X, this.Location.Y + ((int)this.Bounds.Height / 2));
+            var.Window.WindowCenterPos = new Point(this.Location.X + (this.Bounds.Width / 2), var.Window.WindowCenterPos.Y);
+            var.Window.WindowCenterPos = new Point(var.Window.WindowCenterPos.X, this.Location.Y + (this.Bounds.Height / 2));
         }
 
         private void SetWindowLocation()
@@ -655,7 +655,7 @@ namespace XStart
             if (var.Window.WindowCenterPos == new Point(-1000, -1000))
             {
                 defaultRect = Screen.GetWorkingArea(new Point(0, 0));
-                this.Location = new Point((int)(defaultRect.Width / 2) + defaultRect.Left - (int)(this.Bounds.Width / 2), (int)(defaultRect.Height / 2) + defaultRect.Top - (int)(this.Bounds.Height / 2));
+                this.Location = new Point(defaultRect.Width / 2 + defaultRect.Left - this.Bounds.Width / 2, defaultRect.Height / 2 + defaultRect.Top - this.Bounds.Height / 2);
                 return;
             }
 
@@ -668,13 +668,13 @@ namespace XStart
             if (var.Window.WindowCenterPos.X > (specifiedRect.Width + specifiedRect.Left) - this.Bounds.Width / 2 + 1
                 || var.Window.WindowCenterPos.X < (specifiedRect.X) + this.Bounds.Width / 2 - 1)
             {
-                var.Window.WindowCenterPos = new Point((int)(specifiedRect.Width / 2) + specifiedRect.Left, var.Window.WindowCenterPos.Y);
+                var.Window.WindowCenterPos = new Point(specifiedRect.Width / 2 + specifiedRect.Left, var.Window.WindowCenterPos.Y);
             }
 
             if (var.Window.WindowCenterPos.Y > (specifiedRect.Height + specifiedRect.Top) - this.Bounds.Height / 2 + 1
                 || var.Window.WindowCenterPos.Y < (specifiedRect.Y) + this.Bounds.Height / 2 - 1)
             {
-                var.Window.WindowCenterPos = new Point(var.Window.WindowCenterPos.X, (int)(specifiedRect.Height / 2) + specifiedRect.Top);
+                var.Window.WindowCenterPos = new Point(var.Window.WindowCenterPos.X, specifiedRect.Height / 2 + specifiedRect.Top);
             }
 
             // Dock type per axis is 0 = centered on the saved point, 1 = left or top edge, 2 =
@@ -683,30 +683,30 @@ namespace XStart
             switch (var.Window.WindowDockType.X)
             {
                 case 0:
-                    this.Location = new Point((int)(var.Window.WindowCenterPos.X - (int)(this.Bounds.Width / 2)), this.Location.Y);
+                    this.Location = new Point(var.Window.WindowCenterPos.X - this.Bounds.Width / 2, this.Location.Y);
                     break;
                 case 1:
                     if (var.Window.WindowInternalDock == true) this.Location = new Point(specifiedWorkingRect.X, this.Location.Y);
                     else this.Location = new Point(specifiedRect.X, this.Location.Y);
                     break;
                 case 2:
-                    if (var.Window.WindowInternalDock == true) this.Location = new Point(specifiedWorkingRect.Width + specifiedWorkingRect.Left - (int)this.Bounds.Width, this.Location.Y);
-                    else this.Location = new Point(specifiedRect.Width + specifiedRect.Left - (int)this.Bounds.Width, this.Location.Y);
+                    if (var.Window.WindowInternalDock == true) this.Location = new Point(specifiedWorkingRect.Width + specifiedWorkingRect.Left - this.Bounds.Width, this.Location.Y);
+                    else this.Location = new Point(specifiedRect.Width + specifiedRect.Left - this.Bounds.Width, this.Location.Y);
                     break;
             }
 
             switch (var.Window.WindowDockType.Y)
             {
                 case 0:
-                    this.Location = new Point(this.Location.X, (int)(var.Window.WindowCenterPos.Y - (int)(this.Bounds.Height / 2)));
+                    this.Location = new Point(this.Location.X, var.Window.WindowCenterPos.Y - this.Bounds.Height / 2);
                     break;
                 case 1:
                     if (var.Window.WindowInternalDock == true) this.Location = new Point(this.Location.X, specifiedWorkingRect.Y);
                     else this.Location = new Point(this.Location.X, specifiedRect.Y);
                     break;
                 case 2:
-                    if (var.Window.WindowInternalDock == true) this.Location = new Point(this.Location.X, specifiedWorkingRect.Height + specifiedWorkingRect.Top - (int)this.Bounds.Height);
-                    else this.Location = new Point(this.Location.X, specifiedRect.Height + specifiedRect.Top - (int)this.Bounds.Height);
+                    if (var.Window.WindowInternalDock == true) this.Location = new Point(this.Location.X, specifiedWorkingRect.Height + specifiedWorkingRect.Top - this.Bounds.Height);
+                    else this.Location = new Point(this.Location.X, specifiedRect.Height + specifiedRect.Top - this.Bounds.Height);
                     break;
             }
         }

@@ -110,7 +110,7 @@ namespace XStart
 					int itemIndex = 0;
 					// One slot per item. The foreach indexes every slot, and items that are
 					// neither shortcuts nor folders still get a nameless entry.
-					newIcons = new ToolStripItem[items.Length + 0];
+					newIcons = new ToolStripItem[items.Length];
 					
 					foreach (string itemName in items)
 					{
@@ -134,7 +134,7 @@ namespace XStart
                                 newIcon.Open(subMenu.Name);
                                 if (newIcon.SmallIconHandle != IntPtr.Zero)
                                 {
-                                    subMenu.Image = (Image)Icon.FromHandle(newIcon.SmallIconHandle).ToBitmap();
+                                    subMenu.Image = Icon.FromHandle(newIcon.SmallIconHandle).ToBitmap();
                                     newIcon.DisposeIconHandle();
                                 }
                                 else
@@ -143,7 +143,7 @@ namespace XStart
                                     // icon from FileIcon(0, false).
                                     FileIcon dImage = new FileIcon(0, false);
                                     if (dImage.GetIconHandle != IntPtr.Zero)
-                                        subMenu.Image = (Image)Icon.FromHandle(dImage.GetIconHandle).ToBitmap();
+                                        subMenu.Image = Icon.FromHandle(dImage.GetIconHandle).ToBitmap();
                                     dImage.Dispose();
                                 }
                                 newIcon.Dispose();
@@ -163,7 +163,7 @@ namespace XStart
 								if (fileImage.GetIconHandle == IntPtr.Zero)
 									fileImage = new FileIcon(0, false);
 								if (fileImage.GetIconHandle != IntPtr.Zero)
-									subMenu.Image = (Image)Icon.FromHandle(fileImage.GetIconHandle).ToBitmap();
+									subMenu.Image = Icon.FromHandle(fileImage.GetIconHandle).ToBitmap();
 								fileImage.Dispose();
 							}
 							catch (Exception) { }
@@ -183,7 +183,7 @@ namespace XStart
                                 if (dImage.GetIconHandle == IntPtr.Zero)
                                     dImage = new FileIcon(0, false);
                                 if (dImage.GetIconHandle != IntPtr.Zero)
-                                    subMenu.Image = (Image)Icon.FromHandle(dImage.GetIconHandle).ToBitmap();
+                                    subMenu.Image = Icon.FromHandle(dImage.GetIconHandle).ToBitmap();
                                 dImage.Dispose();
                             }
                             catch (Exception) { }
@@ -332,7 +332,7 @@ namespace XStart
                         if (dImage.GetIconHandle == IntPtr.Zero)
                             dImage = new FileIcon(0, false);
                         if (dImage.GetIconHandle != IntPtr.Zero)
-                            subMenu.Image = (Image)Icon.FromHandle(dImage.GetIconHandle).ToBitmap();
+                            subMenu.Image = Icon.FromHandle(dImage.GetIconHandle).ToBitmap();
                         dImage.Dispose();
 
                         // This highlights the item that lies on the path to the current group.
@@ -431,7 +431,7 @@ namespace XStart
                 // The layout is root entry, separator, then the groups. The separator is left out
                 // when there are no groups, so the array has one slot or items.Length + 2 slots.
                 if (items.Length == 0)
-                    buttonsMenuItems = new ToolStripItem[1 + 0];
+                    buttonsMenuItems = new ToolStripItem[1];
                 else
                     buttonsMenuItems = new ToolStripItem[1 + 1 + items.Length];
 
@@ -445,7 +445,7 @@ namespace XStart
                 if (dImage.GetIconHandle == IntPtr.Zero)
                     dImage = new FileIcon(0, false);
                 if (dImage.GetIconHandle != IntPtr.Zero)
-                    menuRoot.Image = (Image)Icon.FromHandle(dImage.GetIconHandle).ToBitmap();
+                    menuRoot.Image = Icon.FromHandle(dImage.GetIconHandle).ToBitmap();
                 dImage.Dispose();
 
                 if (newGroups[0] == "")
@@ -471,7 +471,7 @@ namespace XStart
                         if (dSubImage.GetIconHandle == IntPtr.Zero)
                             dSubImage = new FileIcon(0, false);
                         if (dSubImage.GetIconHandle != IntPtr.Zero)
-                            menuSubItem.Image = (Image)Icon.FromHandle(dSubImage.GetIconHandle).ToBitmap();
+                            menuSubItem.Image = Icon.FromHandle(dSubImage.GetIconHandle).ToBitmap();
                         dSubImage.Dispose();
 
                         if (newGroups[0] == menuSubItem.Text)
@@ -675,7 +675,7 @@ namespace XStart
 
                         // The value is deleted only if present, because DeleteValue throws when
                         // the value is missing.
-                        if ((String)autoRunKey.GetValue("xstart") != null)
+                        if (autoRunKey.GetValue("xstart") != null)
                             autoRunKey.DeleteValue("xstart");
                         autoRunKey.Close();
 
