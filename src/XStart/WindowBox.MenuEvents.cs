@@ -582,7 +582,7 @@ namespace XStart {
                     SetOrderItems();
                     // Drag type 1 is set only while the new last item is moved to the click point.
                     // It is then reset to 0.
-                    iconList.DragType = 1;
+                    iconList.DragType = Lordero.Components.IconListEx.DragTypes.Internal;
                     MoveIcon(iconList.Items.Count - 1, mousePoint);
                     iconList.DragType = 0;
                 }

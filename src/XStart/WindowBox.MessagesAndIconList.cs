@@ -499,7 +499,7 @@ namespace XStart
 			switch (iconList.DragType)
 			{
 				//In drag
-				case 1:
+				case Lordero.Components.IconListEx.DragTypes.Internal:
 					Point clientPoint = iconList.PointToClient(new Point(e.X , e.Y));
 					// An internal drag starts with DoDragDrop(""), so empty text means an icon is
 					// being moved. Any other text is treated as a link to add.
@@ -514,7 +514,7 @@ namespace XStart
 					break;
 
 				//File drop
-				case 2:
+				case Lordero.Components.IconListEx.DragTypes.External:
 					Point clientPoint2 = iconList.PointToClient(new Point(e.X , e.Y));
 					AddIcons((string[])e.Data.GetData(DataFormats.FileDrop), clientPoint2);
 					break;
@@ -525,12 +525,12 @@ namespace XStart
 		{
 			if(e.Data.GetDataPresent(DataFormats.Text))
 			{
-				iconList.DragType = 1;
+				iconList.DragType = Lordero.Components.IconListEx.DragTypes.Internal;
 				e.Effect = DragDropEffects.All;
 			}
 			else if(e.Data.GetDataPresent(DataFormats.FileDrop, false))
 			{
-				iconList.DragType = 2;
+				iconList.DragType = Lordero.Components.IconListEx.DragTypes.External;
 				e.Effect = DragDropEffects.All;
 			}
 			else
