@@ -369,7 +369,7 @@ namespace XStart
                 Int32 y = 0;
                 Int32 locX = 0;
                 Int32 locY = 0;
-                Boolean flag = false;
+                Boolean resize = false;
 
                 Int32 allowSpaceX, allowSpaceY;
                 Size winSpaceX, winSpaceY;
@@ -391,7 +391,7 @@ namespace XStart
                     {
                         if (xAllow == 1)
                         {
-                            x = winSpaceX.Width; flag = true;
+                            x = winSpaceX.Width; resize = true;
                         }
                         else
                         {
@@ -399,7 +399,7 @@ namespace XStart
                             // reducement check to pass.
                             if (iconList.Width >= winSpaceX.Width && AllowWindowReducement(xAllow, yAllow))
                             {
-                                x = -winSpaceX.Width; locX = 1; flag = true;
+                                x = -winSpaceX.Width; locX = 1; resize = true;
                             }
                         }
                     }
@@ -409,12 +409,12 @@ namespace XStart
                         {
                             if (iconList.Width >= winSpaceX.Width && AllowWindowReducement(xAllow, yAllow))
                             {
-                                x = -winSpaceX.Width; flag = true;
+                                x = -winSpaceX.Width; resize = true;
                             }
                         }
                         else
                         {
-                            x = winSpaceX.Width; locX = 1; flag = true;
+                            x = winSpaceX.Width; locX = 1; resize = true;
                         }
                     }
                 }
@@ -425,13 +425,13 @@ namespace XStart
                     {
                         if (yAllow == 1)
                         {
-                            y = winSpaceY.Height; flag = true;
+                            y = winSpaceY.Height; resize = true;
                         }
                         else
                         {
                             if (iconList.Height >= winSpaceY.Height && AllowWindowReducement(xAllow, yAllow))
                             {
-                                y = -winSpaceY.Height; locY = 1; flag = true;
+                                y = -winSpaceY.Height; locY = 1; resize = true;
                             }
                         }
                     }
@@ -441,17 +441,17 @@ namespace XStart
                         {
                             if (iconList.Height >= winSpaceY.Height && AllowWindowReducement(xAllow, yAllow))
                             {
-                                y = -winSpaceY.Height; flag = true;
+                                y = -winSpaceY.Height; resize = true;
                             }
                         }
                         else
                         {
-                            y = winSpaceY.Height; locY = 1; flag = true;
+                            y = winSpaceY.Height; locY = 1; resize = true;
                         }
                     }
                 }
 
-                if (flag == true)
+                if (resize == true)
                 {
                     // For left or top edges the location moves opposite to the size change, so the
                     // far edge stays put.
@@ -555,17 +555,17 @@ namespace XStart
             {
                 // If the key, the value or its parsing fails, the catch still lets Escape hide the
                 // window.
-                string inf;
+                string hideKey;
                 using (RegistryKey key = Registry.CurrentUser.OpenSubKey(var.Path.ProgramKey))
-                    inf = ((string)key.GetValue("ShortcutKey Hide")).Trim();
-                string[] inf2 = inf.Split(',');
+                    hideKey = ((string)key.GetValue("ShortcutKey Hide")).Trim();
+                string[] hideKeyParts = hideKey.Split(',');
 
-                Int32 ct = Int32.Parse(inf2[0]);
-                Int32 kc = Int32.Parse(inf2[1]);
+                Int32 modifiers = Int32.Parse(hideKeyParts[0]);
+                Int32 keyCode = Int32.Parse(hideKeyParts[1]);
 
                 // When the hide shortcut is plain Escape it is handled elsewhere, so Escape here
                 // would hide twice.
-                if (ct != (Int32)KeyMouseModifiers.None || kc != (Int32)Keys.Escape)
+                if (modifiers != (Int32)KeyMouseModifiers.None || keyCode != (Int32)Keys.Escape)
                 {
                     if (e.KeyCode == Keys.Escape)
                     {
