@@ -230,8 +230,6 @@ namespace XStart
 										
 										FontStyle _fs = FontStyle.Regular;
 										
-										_fs = FontStyle.Regular;
-										
 										if (_datasplit[2].IndexOf("bold") != -1) {_fs |= FontStyle.Bold;}
 										if (_datasplit[2].IndexOf("italic") != -1) {_fs |= FontStyle.Italic;}
 										if (_datasplit[2].IndexOf("underline") != -1) {_fs |= FontStyle.Underline;}
@@ -334,8 +332,6 @@ namespace XStart
 										_datasplit[2] = _datasplit[2].ToLower();
 										
 										FontStyle _fs = FontStyle.Regular;
-										
-										_fs = FontStyle.Regular;
 										
 										if (_datasplit[2].IndexOf("bold") != -1) {_fs |= FontStyle.Bold;}
 										if (_datasplit[2].IndexOf("italic") != -1) {_fs |= FontStyle.Italic;}
