@@ -510,7 +510,7 @@ namespace XStart
                 // value are present.
                 SetOrderItems();
                 
-                orderList = (string)Registry.CurrentUser.OpenSubKey(@var.Path.RootKey + iconList.GroupPath).GetValue("Order");
+                orderList = (string)Registry.CurrentUser.OpenSubKey(var.Path.RootKey + iconList.GroupPath).GetValue("Order");
                 // Order is a '>'-separated list of names, each followed by '>'. Split therefore
                 // yields an empty last element, which the loop bound Length - 1 skips.
                 splitStr = orderList.Split('>');
