@@ -348,8 +348,7 @@ namespace XStart
             
             if(iconList.DragType == DragTypes.Internal)
             {
-                int outIndex = 0;
-                outIndex = GetOutIndex(mousePos, true);
+                int outIndex = GetOutIndex(mousePos, true);
                 // -10000 is the "no target" code from GetOutIndex.
                 if(outIndex == -10000) return;
                 MoveIcon(inIndex, outIndex);
@@ -553,8 +552,7 @@ namespace XStart
                 
         private void AddIcons(string[] inPath, Point mousePos)
         {
-            int outIndex = 0;
-            outIndex = GetOutIndex(mousePos, true);
+            int outIndex = GetOutIndex(mousePos, true);
             if(outIndex == -10000) return;
             AddIcons(inPath, outIndex);
         }
@@ -890,8 +888,7 @@ namespace XStart
         
         private void AddUrlTextIcons(string inPath, string inName, Point mousePos)
         {
-            int groupIndex = 0;
-            groupIndex = GetOutIndex(mousePos, true);
+            int groupIndex = GetOutIndex(mousePos, true);
             if(groupIndex == -10000) return;
             AddUrlTextIcons(inPath, inName, groupIndex);
         }

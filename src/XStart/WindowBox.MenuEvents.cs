@@ -706,8 +706,7 @@ namespace XStart {
                         }
                     }
                     #endregion
-                    ChangeIconBox cIconBox = null;
-                    cIconBox = new ChangeIconBox(null, iconFile, iconIndex, 0);
+                    ChangeIconBox cIconBox = new ChangeIconBox(null, iconFile, iconIndex, 0);
                     if (cIconBox.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                     {
                         iconFile = cIconBox.IconFile;
@@ -859,8 +858,7 @@ namespace XStart {
                             {
                             }
 
-                            ChangeIconBox cIconBox = null;
-                            cIconBox = new ChangeIconBox(null, iconFile, iconIndex, 1);
+                            ChangeIconBox cIconBox = new ChangeIconBox(null, iconFile, iconIndex, 1);
                             if (cIconBox.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                             {
                                 iconFile = cIconBox.IconFile;

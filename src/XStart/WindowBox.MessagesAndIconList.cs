@@ -711,9 +711,8 @@ namespace XStart
             // The source holds three strips stacked top to bottom. pos chooses a strip from 0 to
             // 2, for example a 30 px image with pos 1 gives rows 10 to 19.
             Bitmap tempBmp = new Bitmap(sourceImg.Width, sourceImg.Height / 3);
-            Graphics tempGfx = null;
+            Graphics tempGfx = Graphics.FromImage(tempBmp);
 
-            tempGfx = Graphics.FromImage(tempBmp);
             tempGfx.SmoothingMode = SmoothingMode.HighQuality;
             tempGfx.DrawImage(sourceImg, new Rectangle(0, 0, tempBmp.Width, tempBmp.Height), 0, tempBmp.Height * pos, tempBmp.Width, tempBmp.Height, GraphicsUnit.Pixel);
 
@@ -735,9 +734,8 @@ namespace XStart
 		private Bitmap GetButtonImg(Image sourceImg, Size destinationSize, int pos, bool isHide)
 		{
 			Bitmap tempBmp = new Bitmap(destinationSize.Width, destinationSize.Height);
-			Graphics tempGfx = null;
+			Graphics tempGfx = Graphics.FromImage(tempBmp);
 
-			tempGfx = Graphics.FromImage(tempBmp);
 			tempGfx.SmoothingMode = SmoothingMode.HighQuality;
             // The image is centred vertically and then moved by the theme offset. With a
             // destination 20 tall and a source 12 tall, Y = 20 - 12 - 4 + offset = 4 + offset.

@@ -69,10 +69,9 @@ namespace XStart
       // opened on half-initialised state.
       notifyIcon.ContextMenuStrip = null;
 
-      bool isFirstTime = false;
       // This must run before CheckDoUpgrade, because it sets iconList.RootPath, which the upgrade
       // uses to rewrite desktop.ini.
-      isFirstTime = InitializeMainData();
+      bool isFirstTime = InitializeMainData();
       CheckDoUpgrade();
 
       //INSTALL & UPGRADE SETTINGS//
