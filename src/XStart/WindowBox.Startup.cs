@@ -333,16 +333,16 @@ namespace XStart
             // overwrite a hidden file.
             if (File.Exists(iconList.RootPath + "\\desktop.ini"))
               File.SetAttributes(iconList.RootPath + "\\desktop.ini", FileAttributes.Archive);
-            FileStream setRootIini = new FileStream(iconList.RootPath + "\\desktop.ini", FileMode.Create, FileAccess.Write);
-            StreamWriter IiniWrite = new StreamWriter(setRootIini);
-            IiniWrite.WriteLine("[.ShellClassInfo]");
-            IiniWrite.WriteLine("IconFile=%SystemRoot%\\system32\\SHELL32.dll");
+            FileStream rootIniStream = new FileStream(iconList.RootPath + "\\desktop.ini", FileMode.Create, FileAccess.Write);
+            StreamWriter rootIniWriter = new StreamWriter(rootIniStream);
+            rootIniWriter.WriteLine("[.ShellClassInfo]");
+            rootIniWriter.WriteLine("IconFile=%SystemRoot%\\system32\\SHELL32.dll");
             // The icon index written differs by OS major version.
             if (var.Product.OSVersion.Major >= 6)
-              IiniWrite.WriteLine("IconIndex=3");
+              rootIniWriter.WriteLine("IconIndex=3");
             else
-              IiniWrite.WriteLine("IconIndex=19");
-            IiniWrite.Close();
+              rootIniWriter.WriteLine("IconIndex=19");
+            rootIniWriter.Close();
             // The folder needs the System attribute for the shell to read its desktop.ini.
             File.SetAttributes(iconList.RootPath + "\\desktop.ini", FileAttributes.Hidden | FileAttributes.System);
             File.SetAttributes(iconList.RootPath, FileAttributes.System);
