@@ -856,25 +856,25 @@ namespace XStart
 
             try
             {
-                string path1 = null;
-                string path2 = null;
+                string sourcePath = null;
+                string destinationPath = null;
 
                 // Saving as default copies the user's registry tree and folders into the
                 // machine-wide Default location. Restoring copies them back the other way. A
                 // failed registry copy or any exception returns false.
                 if (saveAsDefault == true)
                 {
-                    path1 = iconList.RootPath;
-                    path2 = var.Path.ProgramPath + "\\Default";
+                    sourcePath = iconList.RootPath;
+                    destinationPath = var.Path.ProgramPath + "\\Default";
                     status = met.Utility.CopyKeyTree(Registry.CurrentUser, Registry.LocalMachine, var.Path.ProgramKey, var.Path.ProgramKey + "\\Default", true);
                 }
                 else
                 {
-                    path1 = var.Path.ProgramPath + "\\Default";
-                    path2 = iconList.RootPath;
+                    sourcePath = var.Path.ProgramPath + "\\Default";
+                    destinationPath = iconList.RootPath;
                     status = met.Utility.CopyKeyTree(Registry.LocalMachine, Registry.CurrentUser, var.Path.ProgramKey + "\\Default", var.Path.ProgramKey, true);
                 }
-                met.Utility.CopyDirectoryTree(path1, path2, true);
+                met.Utility.CopyDirectoryTree(sourcePath, destinationPath, true);
             }
             catch (Exception)
             {
