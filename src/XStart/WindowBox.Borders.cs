@@ -810,7 +810,7 @@ namespace XStart
 			int x = 0, y = 0;
 			String text;
 			SizeF strSize;
-			Font fontArr = var.Theme.Title_Font;
+			Font font = var.Theme.Title_Font;
 			SolidBrush sb = new SolidBrush(var.Theme.Title_TextColor);
 			SolidBrush sbSec = new SolidBrush(var.Theme.Title_ShadowColor);
 			
@@ -825,17 +825,17 @@ namespace XStart
 				else
 					text = iconList.GroupName + " - XStart";
 				
-				strSize = e.Graphics.MeasureString(text, fontArr);
+				strSize = e.Graphics.MeasureString(text, font);
 				
 				// Pour les noms de groupes trop long
 				if (strSize.Width > titlePl.Bounds.Width - 10) { // 10 : Espace pour la mise en forme
-					SizeF addStrSize = e.Graphics.MeasureString("...", fontArr);
+					SizeF addStrSize = e.Graphics.MeasureString("...", font);
 					do
 					{
 						// Each pass drops the last character and measures again, down to no
 						// character at all when even "..." does not fit.
 						text = text.Substring(0, text.Length - 1);
-						strSize = e.Graphics.MeasureString(text, fontArr);
+						strSize = e.Graphics.MeasureString(text, font);
 					} while (text.Length > 0 && (strSize.Width + addStrSize.Width) > titlePl.Bounds.Width - 10); // 10 : Espace pour la mise en forme
 					text += "...";
 				}
@@ -843,7 +843,7 @@ namespace XStart
 				
 				// The text is measured again after truncation so the alignment uses the final
 				// string.
-				strSize = e.Graphics.MeasureString(text, fontArr);
+				strSize = e.Graphics.MeasureString(text, font);
 				
 				// Alignement horizontal
 				if (var.Theme.Title_Alignment == "Center")
@@ -864,10 +864,10 @@ namespace XStart
 				
 				// Ombre du texte
 				if (sbSec.Color != Color.Empty)
-					e.Graphics.DrawString(text, fontArr, sbSec, x + 1, y + 1);
+					e.Graphics.DrawString(text, font, sbSec, x + 1, y + 1);
 				
 				// Text of the window (name of the group ou ...)
-				e.Graphics.DrawString(text, fontArr, sb, x, y);
+				e.Graphics.DrawString(text, font, sb, x, y);
 			}
 			sb.Dispose();
 			sbSec.Dispose();
