@@ -748,7 +748,7 @@ namespace XStart
 			
 			// The visible state is saved before the window is hidden, so that Cancel only shows
 			// the window again if it was shown before.
-			bool _isstat = this.Visible;
+			bool _wasvisible = this.Visible;
 			
 			WindowHide();
 			
@@ -781,7 +781,7 @@ namespace XStart
 			}
 			else
 			{
-				if (_isstat == true)
+				if (_wasvisible == true)
 				{
 					WindowShow();
 				}
