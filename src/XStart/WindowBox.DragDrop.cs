@@ -902,7 +902,7 @@ namespace XStart
             string defText;
             int index;
             string groupName;
-            bool reAnswer;
+            bool nameUsed;
             string[] getPath;
             if(inName != null && inName != "")
             {
@@ -953,12 +953,12 @@ namespace XStart
                     // is still created in the temp folder below.
                     if(Directory.Exists(iconList.RootPath + iconList.GroupPath + @"\" + groupName))
                     {
-                        reAnswer = false;
+                        nameUsed = false;
                         // Keeps asking until the name is free in the target group. An empty answer
                         // cancels the whole operation.
                         do
                         {
-                            reAnswer = false;
+                            nameUsed = false;
                             defText = TxtBox(lang.Text("InsertNameI"), lang.Text("NewLink"), inName);
                             if(defText == "")
                             {
@@ -966,22 +966,22 @@ namespace XStart
                             }
                             if(File.Exists(iconList.RootPath + iconList.GroupPath + @"\" + groupName + @"\" + defText + ".url"))
                             {
-                                reAnswer = true;
+                                nameUsed = true;
                                 DialogPrep(true);
                                 msgBox = new MsgBox(lang.Text("NameUsed"), lang.Text("Error"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, this.Visible);
                                 msgBox.ShowDialog(this);
                                 DialogPrep(false);
                             }
                         }
-                        while(reAnswer == true);
+                        while(nameUsed == true);
                     }
                 }
                 else
                 {
-                    reAnswer = false;
+                    nameUsed = false;
                     do
                     {
-                        reAnswer = false;
+                        nameUsed = false;
                         defText = TxtBox(lang.Text("InsertNameI"), lang.Text("NewLink"), inName);
                         if(defText == "")
                         {
@@ -989,14 +989,14 @@ namespace XStart
                         }
                         if(File.Exists(iconList.RootPath + iconList.GroupPath + @"\" + defText + ".url"))
                         {
-                            reAnswer = true;
+                            nameUsed = true;
                             DialogPrep(true);
                             msgBox = new MsgBox(lang.Text("NameUsed"), lang.Text("Error"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, this.Visible);
                             msgBox.ShowDialog(this);
                             DialogPrep(false);
                         }
                     }
-                    while(reAnswer == true);
+                    while(nameUsed == true);
                 }
 
                 // The temp folder is recreated empty, so the new .url is the only file in it while
