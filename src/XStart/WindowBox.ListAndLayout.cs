@@ -889,28 +889,28 @@ namespace XStart
 
             if (Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath).GetValue("Order") != null)
             {
-                bool ok = false;
+                bool hasItems = false;
 
                 // An Order value is removed when the folder has no links and no subfolders left.
                 foreach (string item in Directory.GetFiles(iconList.RootPath + groupPath))
                 {
                     if (met.Utility.IsLink(item))
                     {
-                        ok = true;
+                        hasItems = true;
                         break;
                     }
                 }
 
-                if (ok == false)
+                if (hasItems == false)
                 {
                     foreach (string item in Directory.GetDirectories(iconList.RootPath + groupPath))
                     {
-                        ok = true;
+                        hasItems = true;
                         break;
                     }
                 }
 
-                if (ok == false) Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath, true).DeleteValue("Order", false);
+                if (hasItems == false) Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath, true).DeleteValue("Order", false);
             }
 
             int subKeysCount = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath).SubKeyCount;
