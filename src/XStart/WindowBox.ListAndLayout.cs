@@ -543,10 +543,10 @@ namespace XStart
                 return a;
             }
 
-            string b = (string)Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath).GetValue("Order");
+            string order = (string)Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath).GetValue("Order");
             // A trailing ">" leaves an empty last element. Example: "a>b>" splits into {"a", "b",
             // ""}. That empty entry never matches an item name and so has no effect.
-            return b.Split(new Char[] { '>' });
+            return order.Split(new Char[] { '>' });
         }
 
         private void SetOrderItems()
