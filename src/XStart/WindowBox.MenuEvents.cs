@@ -582,12 +582,12 @@ namespace XStart {
                     SetOrderItems();
                     // Drag type 1 is set only while the new last item is moved to the click point.
                     // It is then reset to 0.
-                    iconList.DragType = 1;
+                    iconList.DragType = Lordero.Components.IconListEx.DragTypes.Internal;
                     MoveIcon(iconList.Items.Count - 1, mousePoint);
                     iconList.DragType = 0;
                 }
                 // Adding an item can change how many fit, so the window size is computed again.
-                CalcolateMaxItemsOnWindow();
+                CalculateMaxItemsOnWindow();
                 UpdateWindow();
             }
             catch (Exception)
@@ -706,8 +706,7 @@ namespace XStart {
                         }
                     }
                     #endregion
-                    ChangeIconBox cIconBox = null;
-                    cIconBox = new ChangeIconBox(null, iconFile, iconIndex, 0);
+                    ChangeIconBox cIconBox = new ChangeIconBox(null, iconFile, iconIndex, 0);
                     if (cIconBox.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                     {
                         iconFile = cIconBox.IconFile;
@@ -859,8 +858,7 @@ namespace XStart {
                             {
                             }
 
-                            ChangeIconBox cIconBox = null;
-                            cIconBox = new ChangeIconBox(null, iconFile, iconIndex, 1);
+                            ChangeIconBox cIconBox = new ChangeIconBox(null, iconFile, iconIndex, 1);
                             if (cIconBox.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                             {
                                 iconFile = cIconBox.IconFile;

@@ -26,10 +26,10 @@ namespace XStart
         /// </summary>
         private bool CleanSubGroupIcons(string groupPath)
         {
-            bool flag = false;
-            string pathZip;
+            bool anyReset = false;
+            string subGroup;
             int index;
-            string pathNotZip;
+            string iconFile;
             
             bool iconIndexFilled;
             bool iconFileFilled;
@@ -41,17 +41,17 @@ namespace XStart
             {
                 // Each child is handled, then recursed into, so a repair deep in the tree still
                 // sets the result for the caller.
-                foreach(string groupPath1 in Directory.GetDirectories(iconList.RootPath + groupPath))
+                foreach(string subGroupDir in Directory.GetDirectories(iconList.RootPath + groupPath))
                 {
                     // Kept as a leading backslash plus the folder name so it can be appended to
                     // groupPath, which also starts with a backslash or is empty for the root.
-                    pathZip = @"\" + Path.GetFileName(groupPath1);
+                    subGroup = @"\" + Path.GetFileName(subGroupDir);
                     index = -1;
-                    pathNotZip = "";
+                    iconFile = "";
                     
                     // A folder without desktop.ini is repaired in the else branch. A file that
                     // exists but cannot be read leaves both flags false, so it is repaired too.
-                    if (File.Exists(iconList.RootPath + groupPath + pathZip + @"\desktop.ini"))
+                    if (File.Exists(iconList.RootPath + groupPath + subGroup + @"\desktop.ini"))
                     {
                         iconIndexFilled = false;
                         iconFileFilled = false;
@@ -59,7 +59,7 @@ namespace XStart
                         try {
                             // Any read or parse error is swallowed by the catch below. The flags
                             // and values set before the error still count.
-                            fileStream = new FileStream(iconList.RootPath + groupPath + pathZip + @"\desktop.ini", FileMode.Open, FileAccess.Read);
+                            fileStream = new FileStream(iconList.RootPath + groupPath + subGroup + @"\desktop.ini", FileMode.Open, FileAccess.Read);
                             streamReader = new StreamReader(fileStream);
 
                             text = " ";
@@ -81,7 +81,7 @@ namespace XStart
                                     // keeps the rest of the line as the icon path.
                                     if (text.Length > 8 && text.Substring(0, 8).ToLower() == "iconfile")
                                     {
-                                        pathNotZip = text.Substring(9);
+                                        iconFile = text.Substring(9);
                                         iconFileFilled = true;
                                     }
                                     
@@ -96,7 +96,7 @@ namespace XStart
                         
                         // Both values must have been read before the pair is compared with the
                         // shell32 entry below.
-                        if(index != -1 && pathNotZip != "")
+                        if(index != -1 && iconFile != "")
                         {
                             // The index that counts as the default pair depends on the Windows
                             // major version: 19 from version 6 on, 3 before it. A folder still
@@ -104,14 +104,14 @@ namespace XStart
                             // the default group icon.
                             if(var.Product.OSVersion.Major >= 6)
                             {
-                                if(index == 19 && pathNotZip.ToLower() == @"%SystemRoot%\system32\SHELL32.dll".ToLower())
+                                if(index == 19 && iconFile.ToLower() == @"%SystemRoot%\system32\SHELL32.dll".ToLower())
                                 {
                                     iconIndexFilled = false;
                                 }
                             }
                             else
                             {
-                                if(index == 3 && pathNotZip.ToLower() == @"%SystemRoot%\system32\SHELL32.dll".ToLower())
+                                if(index == 3 && iconFile.ToLower() == @"%SystemRoot%\system32\SHELL32.dll".ToLower())
                                 {
                                     iconIndexFilled = false;
                                 }
@@ -122,20 +122,20 @@ namespace XStart
                         // read-only before SetDefaultIcon writes the folder icon again.
                         if(iconIndexFilled == false || iconFileFilled == false)
                         {
-                            flag = true;
-                            File.SetAttributes(iconList.RootPath + groupPath + pathZip + @"\desktop.ini", FileAttributes.Archive);
-                            SetDefaultIcon(groupPath + pathZip);
+                            anyReset = true;
+                            File.SetAttributes(iconList.RootPath + groupPath + subGroup + @"\desktop.ini", FileAttributes.Archive);
+                            SetDefaultIcon(groupPath + subGroup);
                         }
                     }
                     else
                     {
-                        flag = true;
-                        SetDefaultIcon(groupPath + pathZip);
+                        anyReset = true;
+                        SetDefaultIcon(groupPath + subGroup);
                     }
-                    if (CleanSubGroupIcons(groupPath + pathZip)) flag = true;
+                    if (CleanSubGroupIcons(groupPath + subGroup)) anyReset = true;
                 }
             }
-            return flag;
+            return anyReset;
         }
         
         /// <summary>
@@ -348,8 +348,7 @@ namespace XStart
             
             if(iconList.DragType == DragTypes.Internal)
             {
-                int outIndex = 0;
-                outIndex = GetOutIndex(mousePos, true);
+                int outIndex = GetOutIndex(mousePos, true);
                 // -10000 is the "no target" code from GetOutIndex.
                 if(outIndex == -10000) return;
                 MoveIcon(inIndex, outIndex);
@@ -510,7 +509,7 @@ namespace XStart
                 // value are present.
                 SetOrderItems();
                 
-                orderList = (string)Registry.CurrentUser.OpenSubKey(@var.Path.RootKey + iconList.GroupPath).GetValue("Order");
+                orderList = (string)Registry.CurrentUser.OpenSubKey(var.Path.RootKey + iconList.GroupPath).GetValue("Order");
                 // Order is a '>'-separated list of names, each followed by '>'. Split therefore
                 // yields an empty last element, which the loop bound Length - 1 skips.
                 splitStr = orderList.Split('>');
@@ -553,8 +552,7 @@ namespace XStart
                 
         private void AddIcons(string[] inPath, Point mousePos)
         {
-            int outIndex = 0;
-            outIndex = GetOutIndex(mousePos, true);
+            int outIndex = GetOutIndex(mousePos, true);
             if(outIndex == -10000) return;
             AddIcons(inPath, outIndex);
         }
@@ -719,7 +717,7 @@ namespace XStart
                         }
                    }
 
-                   CalcolateMaxItemsOnWindow();
+                   CalculateMaxItemsOnWindow();
                    UpdateWindow();
                 }
                 return;
@@ -882,7 +880,7 @@ namespace XStart
                         iconList.DragType = DragTypes.External;
                     }
                 }
-                CalcolateMaxItemsOnWindow();
+                CalculateMaxItemsOnWindow();
                 UpdateWindow();
                 return;
             }
@@ -890,8 +888,7 @@ namespace XStart
         
         private void AddUrlTextIcons(string inPath, string inName, Point mousePos)
         {
-            int groupIndex = 0;
-            groupIndex = GetOutIndex(mousePos, true);
+            int groupIndex = GetOutIndex(mousePos, true);
             if(groupIndex == -10000) return;
             AddUrlTextIcons(inPath, inName, groupIndex);
         }
@@ -905,7 +902,7 @@ namespace XStart
             string defText;
             int index;
             string groupName;
-            bool reAnswer;
+            bool nameUsed;
             string[] getPath;
             if(inName != null && inName != "")
             {
@@ -956,12 +953,12 @@ namespace XStart
                     // is still created in the temp folder below.
                     if(Directory.Exists(iconList.RootPath + iconList.GroupPath + @"\" + groupName))
                     {
-                        reAnswer = false;
+                        nameUsed = false;
                         // Keeps asking until the name is free in the target group. An empty answer
                         // cancels the whole operation.
                         do
                         {
-                            reAnswer = false;
+                            nameUsed = false;
                             defText = TxtBox(lang.Text("InsertNameI"), lang.Text("NewLink"), inName);
                             if(defText == "")
                             {
@@ -969,22 +966,22 @@ namespace XStart
                             }
                             if(File.Exists(iconList.RootPath + iconList.GroupPath + @"\" + groupName + @"\" + defText + ".url"))
                             {
-                                reAnswer = true;
+                                nameUsed = true;
                                 DialogPrep(true);
                                 msgBox = new MsgBox(lang.Text("NameUsed"), lang.Text("Error"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, this.Visible);
                                 msgBox.ShowDialog(this);
                                 DialogPrep(false);
                             }
                         }
-                        while(reAnswer == true);
+                        while(nameUsed == true);
                     }
                 }
                 else
                 {
-                    reAnswer = false;
+                    nameUsed = false;
                     do
                     {
-                        reAnswer = false;
+                        nameUsed = false;
                         defText = TxtBox(lang.Text("InsertNameI"), lang.Text("NewLink"), inName);
                         if(defText == "")
                         {
@@ -992,14 +989,14 @@ namespace XStart
                         }
                         if(File.Exists(iconList.RootPath + iconList.GroupPath + @"\" + defText + ".url"))
                         {
-                            reAnswer = true;
+                            nameUsed = true;
                             DialogPrep(true);
                             msgBox = new MsgBox(lang.Text("NameUsed"), lang.Text("Error"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, this.Visible);
                             msgBox.ShowDialog(this);
                             DialogPrep(false);
                         }
                     }
-                    while(reAnswer == true);
+                    while(nameUsed == true);
                 }
 
                 // The temp folder is recreated empty, so the new .url is the only file in it while

@@ -74,7 +74,7 @@ namespace XStart
                     if (this.notifyIcon.ContextMenuStrip == null)
                         return;
 
-                    // The first character is the opcode that ProcessMessageTimer_Tick reads: 0
+                    // The first character is the opcode that processMessageTimer_Tick reads: 0
                     // toggle, 1 theme, 2 file, 3 folder, 4 show, 5 hide, 6 exit, 7 restart, 8
                     // restart success. Whatever follows it is the payload.
                     var.Window.ProcessMessageData = "0" + cmd;
@@ -235,7 +235,7 @@ namespace XStart
         /// <summary>
         /// Called after a timer tick.
         /// </summary>
-        private void ProcessMessageTimer_Tick(object sender, EventArgs e)
+        private void processMessageTimer_Tick(object sender, EventArgs e)
 		{
             // The timer is stopped first, so each queued message runs only once. ProcessReceived
             // also treats an enabled timer as busy.
@@ -499,7 +499,7 @@ namespace XStart
 			switch (iconList.DragType)
 			{
 				//In drag
-				case 1:
+				case Lordero.Components.IconListEx.DragTypes.Internal:
 					Point clientPoint = iconList.PointToClient(new Point(e.X , e.Y));
 					// An internal drag starts with DoDragDrop(""), so empty text means an icon is
 					// being moved. Any other text is treated as a link to add.
@@ -514,7 +514,7 @@ namespace XStart
 					break;
 
 				//File drop
-				case 2:
+				case Lordero.Components.IconListEx.DragTypes.External:
 					Point clientPoint2 = iconList.PointToClient(new Point(e.X , e.Y));
 					AddIcons((string[])e.Data.GetData(DataFormats.FileDrop), clientPoint2);
 					break;
@@ -525,12 +525,12 @@ namespace XStart
 		{
 			if(e.Data.GetDataPresent(DataFormats.Text))
 			{
-				iconList.DragType = 1;
+				iconList.DragType = Lordero.Components.IconListEx.DragTypes.Internal;
 				e.Effect = DragDropEffects.All;
 			}
 			else if(e.Data.GetDataPresent(DataFormats.FileDrop, false))
 			{
-				iconList.DragType = 2;
+				iconList.DragType = Lordero.Components.IconListEx.DragTypes.External;
 				e.Effect = DragDropEffects.All;
 			}
 			else
@@ -545,7 +545,7 @@ namespace XStart
 			iconList.DragDisable = true;
 		}
 
-		private void iconList_mouseDown(object sender, MouseEventArgs e)
+		private void iconList_MouseDown(object sender, MouseEventArgs e)
 		{
 			iconList.IsMouseDown = true;
 			iconList.MouseDownPosition = new Point(e.X,e.Y);
@@ -711,9 +711,8 @@ namespace XStart
             // The source holds three strips stacked top to bottom. pos chooses a strip from 0 to
             // 2, for example a 30 px image with pos 1 gives rows 10 to 19.
             Bitmap tempBmp = new Bitmap(sourceImg.Width, sourceImg.Height / 3);
-            Graphics tempGfx = null;
+            Graphics tempGfx = Graphics.FromImage(tempBmp);
 
-            tempGfx = Graphics.FromImage(tempBmp);
             tempGfx.SmoothingMode = SmoothingMode.HighQuality;
             tempGfx.DrawImage(sourceImg, new Rectangle(0, 0, tempBmp.Width, tempBmp.Height), 0, tempBmp.Height * pos, tempBmp.Width, tempBmp.Height, GraphicsUnit.Pixel);
 
@@ -735,9 +734,8 @@ namespace XStart
 		private Bitmap GetButtonImg(Image sourceImg, Size destinationSize, int pos, bool isHide)
 		{
 			Bitmap tempBmp = new Bitmap(destinationSize.Width, destinationSize.Height);
-			Graphics tempGfx = null;
+			Graphics tempGfx = Graphics.FromImage(tempBmp);
 
-			tempGfx = Graphics.FromImage(tempBmp);
 			tempGfx.SmoothingMode = SmoothingMode.HighQuality;
             // The image is centred vertically and then moved by the theme offset. With a
             // destination 20 tall and a source 12 tall, Y = 20 - 12 - 4 + offset = 4 + offset.

@@ -230,8 +230,6 @@ namespace XStart
 										
 										FontStyle _fs = FontStyle.Regular;
 										
-										_fs = FontStyle.Regular;
-										
 										if (_datasplit[2].IndexOf("bold") != -1) {_fs |= FontStyle.Bold;}
 										if (_datasplit[2].IndexOf("italic") != -1) {_fs |= FontStyle.Italic;}
 										if (_datasplit[2].IndexOf("underline") != -1) {_fs |= FontStyle.Underline;}
@@ -334,8 +332,6 @@ namespace XStart
 										_datasplit[2] = _datasplit[2].ToLower();
 										
 										FontStyle _fs = FontStyle.Regular;
-										
-										_fs = FontStyle.Regular;
 										
 										if (_datasplit[2].IndexOf("bold") != -1) {_fs |= FontStyle.Bold;}
 										if (_datasplit[2].IndexOf("italic") != -1) {_fs |= FontStyle.Italic;}
@@ -752,7 +748,7 @@ namespace XStart
 			
 			// The visible state is saved before the window is hidden, so that Cancel only shows
 			// the window again if it was shown before.
-			bool _isstat = this.Visible;
+			bool _wasvisible = this.Visible;
 			
 			WindowHide();
 			
@@ -785,7 +781,7 @@ namespace XStart
 			}
 			else
 			{
-				if (_isstat == true)
+				if (_wasvisible == true)
 				{
 					WindowShow();
 				}

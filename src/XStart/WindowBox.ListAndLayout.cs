@@ -93,7 +93,7 @@ namespace XStart
             if (!var.Product.IsAdmin) setAsDefault.Text += " (only admin)";
         }
 
-        private void UpdateNagivationButtons()
+        private void UpdateNavigationButtons()
         {
             string[] groups = GetItemsName("", true);
 
@@ -180,7 +180,7 @@ namespace XStart
         private void UpdateList()
         {
             UpdateWindowTitle();
-            UpdateNagivationButtons();
+            UpdateNavigationButtons();
             UpdateToolTip();
             iconList.SetExStyles();
             iconList.BeginUpdate();
@@ -318,7 +318,7 @@ namespace XStart
             return maxItems;
         }
 
-        public void CalcolateMaxItemsOnWindow()
+        public void CalculateMaxItemsOnWindow()
         {
             try
             {
@@ -366,7 +366,7 @@ namespace XStart
 
         private bool AllowWindowReducement(int xAllow, int yAllow)
         {
-            CalcolateMaxItemsOnWindow();
+            CalculateMaxItemsOnWindow();
 
             // Zero is raised to one so an empty tree still keeps a grid of at least one cell.
             if (iconList.MaxItemsOnWindow == 0) iconList.MaxItemsOnWindow = 1;
@@ -438,7 +438,7 @@ namespace XStart
 
         private void UpdateAll()
         {
-            CalcolateMaxItemsOnWindow();
+            CalculateMaxItemsOnWindow();
             UpdateList();
             UpdateWindow();
         }
@@ -454,7 +454,7 @@ namespace XStart
             }
 
             CleanKeysTree();
-            CalcolateMaxItemsOnWindow();
+            CalculateMaxItemsOnWindow();
 
             // When group icons were cleaned on OS version 6 or higher, a new instance is started
             // with -restart, plus -show if this window is visible.
@@ -543,10 +543,10 @@ namespace XStart
                 return a;
             }
 
-            string b = (string)Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath).GetValue("Order");
+            string order = (string)Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath).GetValue("Order");
             // A trailing ">" leaves an empty last element. Example: "a>b>" splits into {"a", "b",
             // ""}. That empty entry never matches an item name and so has no effect.
-            return b.Split(new Char[] { '>' });
+            return order.Split(new Char[] { '>' });
         }
 
         private void SetOrderItems()
@@ -642,8 +642,8 @@ namespace XStart
             if (var.Window.WindowChangedPos == false) return;
             var.Window.WindowChangedPos = false;
 
-            var.Window.WindowCenterPos = new Point(this.Location.X + ((int)this.Bounds.Width / 2), var.Window.WindowCenterPos.Y);
-            var.Window.WindowCenterPos = new Point(var.Window.WindowCenterPos.X, this.Location.Y + ((int)this.Bounds.Height / 2));
+            var.Window.WindowCenterPos = new Point(this.Location.X + (this.Bounds.Width / 2), var.Window.WindowCenterPos.Y);
+            var.Window.WindowCenterPos = new Point(var.Window.WindowCenterPos.X, this.Location.Y + (this.Bounds.Height / 2));
         }
 
         private void SetWindowLocation()
@@ -655,7 +655,7 @@ namespace XStart
             if (var.Window.WindowCenterPos == new Point(-1000, -1000))
             {
                 defaultRect = Screen.GetWorkingArea(new Point(0, 0));
-                this.Location = new Point((int)(defaultRect.Width / 2) + defaultRect.Left - (int)(this.Bounds.Width / 2), (int)(defaultRect.Height / 2) + defaultRect.Top - (int)(this.Bounds.Height / 2));
+                this.Location = new Point(defaultRect.Width / 2 + defaultRect.Left - this.Bounds.Width / 2, defaultRect.Height / 2 + defaultRect.Top - this.Bounds.Height / 2);
                 return;
             }
 
@@ -668,13 +668,13 @@ namespace XStart
             if (var.Window.WindowCenterPos.X > (specifiedRect.Width + specifiedRect.Left) - this.Bounds.Width / 2 + 1
                 || var.Window.WindowCenterPos.X < (specifiedRect.X) + this.Bounds.Width / 2 - 1)
             {
-                var.Window.WindowCenterPos = new Point((int)(specifiedRect.Width / 2) + specifiedRect.Left, var.Window.WindowCenterPos.Y);
+                var.Window.WindowCenterPos = new Point(specifiedRect.Width / 2 + specifiedRect.Left, var.Window.WindowCenterPos.Y);
             }
 
             if (var.Window.WindowCenterPos.Y > (specifiedRect.Height + specifiedRect.Top) - this.Bounds.Height / 2 + 1
                 || var.Window.WindowCenterPos.Y < (specifiedRect.Y) + this.Bounds.Height / 2 - 1)
             {
-                var.Window.WindowCenterPos = new Point(var.Window.WindowCenterPos.X, (int)(specifiedRect.Height / 2) + specifiedRect.Top);
+                var.Window.WindowCenterPos = new Point(var.Window.WindowCenterPos.X, specifiedRect.Height / 2 + specifiedRect.Top);
             }
 
             // Dock type per axis is 0 = centered on the saved point, 1 = left or top edge, 2 =
@@ -683,30 +683,30 @@ namespace XStart
             switch (var.Window.WindowDockType.X)
             {
                 case 0:
-                    this.Location = new Point((int)(var.Window.WindowCenterPos.X - (int)(this.Bounds.Width / 2)), this.Location.Y);
+                    this.Location = new Point(var.Window.WindowCenterPos.X - this.Bounds.Width / 2, this.Location.Y);
                     break;
                 case 1:
                     if (var.Window.WindowInternalDock == true) this.Location = new Point(specifiedWorkingRect.X, this.Location.Y);
                     else this.Location = new Point(specifiedRect.X, this.Location.Y);
                     break;
                 case 2:
-                    if (var.Window.WindowInternalDock == true) this.Location = new Point(specifiedWorkingRect.Width + specifiedWorkingRect.Left - (int)this.Bounds.Width, this.Location.Y);
-                    else this.Location = new Point(specifiedRect.Width + specifiedRect.Left - (int)this.Bounds.Width, this.Location.Y);
+                    if (var.Window.WindowInternalDock == true) this.Location = new Point(specifiedWorkingRect.Width + specifiedWorkingRect.Left - this.Bounds.Width, this.Location.Y);
+                    else this.Location = new Point(specifiedRect.Width + specifiedRect.Left - this.Bounds.Width, this.Location.Y);
                     break;
             }
 
             switch (var.Window.WindowDockType.Y)
             {
                 case 0:
-                    this.Location = new Point(this.Location.X, (int)(var.Window.WindowCenterPos.Y - (int)(this.Bounds.Height / 2)));
+                    this.Location = new Point(this.Location.X, var.Window.WindowCenterPos.Y - this.Bounds.Height / 2);
                     break;
                 case 1:
                     if (var.Window.WindowInternalDock == true) this.Location = new Point(this.Location.X, specifiedWorkingRect.Y);
                     else this.Location = new Point(this.Location.X, specifiedRect.Y);
                     break;
                 case 2:
-                    if (var.Window.WindowInternalDock == true) this.Location = new Point(this.Location.X, specifiedWorkingRect.Height + specifiedWorkingRect.Top - (int)this.Bounds.Height);
-                    else this.Location = new Point(this.Location.X, specifiedRect.Height + specifiedRect.Top - (int)this.Bounds.Height);
+                    if (var.Window.WindowInternalDock == true) this.Location = new Point(this.Location.X, specifiedWorkingRect.Height + specifiedWorkingRect.Top - this.Bounds.Height);
+                    else this.Location = new Point(this.Location.X, specifiedRect.Height + specifiedRect.Top - this.Bounds.Height);
                     break;
             }
         }
@@ -856,25 +856,25 @@ namespace XStart
 
             try
             {
-                string path1 = null;
-                string path2 = null;
+                string sourcePath = null;
+                string destinationPath = null;
 
                 // Saving as default copies the user's registry tree and folders into the
                 // machine-wide Default location. Restoring copies them back the other way. A
                 // failed registry copy or any exception returns false.
                 if (saveAsDefault == true)
                 {
-                    path1 = iconList.RootPath;
-                    path2 = var.Path.ProgramPath + "\\Default";
+                    sourcePath = iconList.RootPath;
+                    destinationPath = var.Path.ProgramPath + "\\Default";
                     status = met.Utility.CopyKeyTree(Registry.CurrentUser, Registry.LocalMachine, var.Path.ProgramKey, var.Path.ProgramKey + "\\Default", true);
                 }
                 else
                 {
-                    path1 = var.Path.ProgramPath + "\\Default";
-                    path2 = iconList.RootPath;
+                    sourcePath = var.Path.ProgramPath + "\\Default";
+                    destinationPath = iconList.RootPath;
                     status = met.Utility.CopyKeyTree(Registry.LocalMachine, Registry.CurrentUser, var.Path.ProgramKey + "\\Default", var.Path.ProgramKey, true);
                 }
-                met.Utility.CopyDirectoryTree(path1, path2, true);
+                met.Utility.CopyDirectoryTree(sourcePath, destinationPath, true);
             }
             catch (Exception)
             {
@@ -889,28 +889,28 @@ namespace XStart
 
             if (Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath).GetValue("Order") != null)
             {
-                bool ok = false;
+                bool hasItems = false;
 
                 // An Order value is removed when the folder has no links and no subfolders left.
                 foreach (string item in Directory.GetFiles(iconList.RootPath + groupPath))
                 {
                     if (met.Utility.IsLink(item))
                     {
-                        ok = true;
+                        hasItems = true;
                         break;
                     }
                 }
 
-                if (ok == false)
+                if (hasItems == false)
                 {
                     foreach (string item in Directory.GetDirectories(iconList.RootPath + groupPath))
                     {
-                        ok = true;
+                        hasItems = true;
                         break;
                     }
                 }
 
-                if (ok == false) Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath, true).DeleteValue("Order", false);
+                if (hasItems == false) Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath, true).DeleteValue("Order", false);
             }
 
             int subKeysCount = Registry.CurrentUser.OpenSubKey(var.Path.RootKey + groupPath).SubKeyCount;
