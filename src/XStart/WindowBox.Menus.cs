@@ -675,7 +675,7 @@ namespace XStart
 
                         // The value is deleted only if present, because DeleteValue throws when
                         // the value is missing.
-                        if (autoRunKey.GetValue("xstart") != null)
+                        if ((String)autoRunKey.GetValue("xstart") != null)
                             autoRunKey.DeleteValue("xstart");
                         autoRunKey.Close();
 
