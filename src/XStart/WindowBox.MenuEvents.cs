@@ -350,7 +350,7 @@ namespace XStart {
             {
                 // Drag type 0 is set before the rename so a drag state left from before is not
                 // applied to the renamed item.
-                iconList.DragType = 0;
+                iconList.DragType = Lordero.Components.IconListDragType.None;
                 bool val = false;
                 string newName = "";
                 // A directory at this path means the item is a group. Anything else is handled as
@@ -584,7 +584,7 @@ namespace XStart {
                     // It is then reset to 0.
                     iconList.DragType = Lordero.Components.IconListEx.DragTypes.Internal;
                     MoveIcon(iconList.Items.Count - 1, mousePoint);
-                    iconList.DragType = 0;
+                    iconList.DragType = Lordero.Components.IconListDragType.None;
                 }
                 // Adding an item can change how many fit, so the window size is computed again.
                 CalculateMaxItemsOnWindow();

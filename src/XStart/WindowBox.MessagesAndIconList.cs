@@ -535,7 +535,7 @@ namespace XStart
 			}
 			else
 			{
-				iconList.DragType = 0;
+				iconList.DragType = Lordero.Components.IconListDragType.None;
 				e.Effect = DragDropEffects.None;
 			}
 		}
