@@ -11,7 +11,7 @@
 	using Lordero.Components.ShortcutEx;
 	using Lordero.Dialogs.MsgBoxEx;
 	using Lordero.Dialogs.ProxyBoxEx;
-	using xshell;
+	using Shell32;
 	
 #endregion
 

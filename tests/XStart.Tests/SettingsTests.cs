@@ -238,7 +238,7 @@ namespace XStart.Tests
 			string[] folders = Array.ConvertAll(File.ReadAllLines(log), line => line.Trim());
 			Array.Sort(folders);
 			Assert.Equal(new[] { "control.exe", "explorer.exe ::{20D04FE0-3AEA-1069-A2D8-08002B30309D}", "explorer.exe ::{450D8FBA-AD25-11D0-98A8-0800361B1103}" }, folders);
-			Assert.Equal("[xshell] FindFiles()\n[xshell] FileRun()\n[xshell] ShutdownWindows()\n", shell.ToString().Replace("\r", ""));
+			Assert.Equal("[Shell32] FindFiles()\n[Shell32] FileRun()\n[Shell32] ShutdownWindows()\n", shell.ToString().Replace("\r", ""));
 		}
 
 		[Fact]

@@ -2,7 +2,7 @@
 // Automation"): there is no COM here, so each call only reports itself on stderr.
 using System;
 
-namespace xshell
+namespace Shell32
 {
 
 	/// <summary>
@@ -25,7 +25,7 @@ namespace xshell
 		/// </summary>
 		public void FindFiles()
 		{
-			Console.Error.WriteLine("[xshell] FindFiles()");
+			Console.Error.WriteLine("[Shell32] FindFiles()");
 		}
 
 		/// <summary>
@@ -33,7 +33,7 @@ namespace xshell
 		/// </summary>
 		public void FileRun()
 		{
-			Console.Error.WriteLine("[xshell] FileRun()");
+			Console.Error.WriteLine("[Shell32] FileRun()");
 		}
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace xshell
 		/// </summary>
 		public void ShutdownWindows()
 		{
-			Console.Error.WriteLine("[xshell] ShutdownWindows()");
+			Console.Error.WriteLine("[Shell32] ShutdownWindows()");
 		}
 	}
 }
