@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Lordero.Utilities.Zip;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace XStart.Libraries.Methods
